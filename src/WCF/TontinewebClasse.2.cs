@@ -1,0 +1,390 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using System.Configuration;
+using TontineMobile.WSBLL;
+using TontineMobile.BOJ;
+
+namespace TontineMobile.WCF
+{
+    public partial class TontinewebClasse : ITontinewebClasse
+    {
+        #region pvgTransfertportefeuilleclientTontine
+        public clsMiccomptewebResultat pvgTransfertPortefeuilleClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string CM_IDCOMMERCIALINITIAL, string CM_IDCOMMERCIALFINAL, string[] EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION)
+        {
+            clsObjetRetour Api_retour = new clsObjetRetour();
+            List<clsMiccomptewebResultat> SL_RESULTAT = new List<clsMiccomptewebResultat>();
+            bool GE_Transaction = false;
+            clsObjetEnvoi Api_objet = new clsObjetEnvoi();
+            Api_objet.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            Api_objet.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = Api_objet.OE_D;
+            clsDonnee.vogUtilisateur = Api_objet.OE_X;
+            List<clsMiccomptewebResultat> SL_Result = new List<clsMiccomptewebResultat>();
+            if (EJ_IDEPARGNANTJOURNALIER == null)
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE ="Le client est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (EJ_IDEPARGNANTJOURNALIER.Length==0)
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE ="Le client est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(AG_CODEAGENCE))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE ="L'agence est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(CM_IDCOMMERCIALINITIAL))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE ="Le commercial initial est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(CM_IDCOMMERCIALFINAL))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE ="Le commercial final est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(DATEJOURNEE))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else
+            {
+                clsJourneetravailWSBLL JourneetravailWSBLL = new clsJourneetravailWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                Api_objet.OE_A = AG_CODEAGENCE;
+                Api_objet.OE_J = DateTime.Parse(DATEJOURNEE);
+                if (JourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, Api_objet) == "0")
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(LG_CODELANGUE))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(OS_MACADRESSE))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(SL_LOGIN))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(SL_MOTPASSE))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else
+                {
+                    try
+                    {
+                        clsDonnee.pvgDemarrerTransaction();
+                        foreach (var i in EJ_IDEPARGNANTJOURNALIER)
+                        {
+                            SL_Result = clsTontinewebWSBLL.pvgTransfertPortefeuilleClientTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, CM_IDCOMMERCIALINITIAL, CM_IDCOMMERCIALFINAL, i, OP_CODEOPERATEUR, DATEJOURNEE, TYPEOPERATION);
+                        }
+                    }
+                    catch (System.Data.SqlClient.SqlException ex)
+                    {
+                        clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
+                        SL_TEMPO.SL_RESULTAT = "FALSE";
+                        SL_TEMPO.SL_MESSAGE = ex.Message;
+                        SL_Result.Add(SL_TEMPO);
+                        GE_Transaction = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
+                        SL_TEMPO.SL_RESULTAT = "FALSE";
+                        SL_TEMPO.SL_MESSAGE = ex.Message;
+                        SL_Result.Add(SL_TEMPO);
+                        GE_Transaction = true;
+                    }
+                    finally
+                    {
+                        clsDonnee.pvgTerminerTransaction(!Api_retour.OR_BOOLEEN);
+                    }
+                    return SL_Result[0];
+
+                }
+            }
+
+
+        }
+        #endregion
+
+        #region pvgActivationDesactivationClientTontine
+        public clsMiccomptewebResultat pvgActivationDesactivationClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION)
+        {
+            clsObjetRetour Api_retour = new clsObjetRetour();
+            List<clsMiccomptewebResultat> SL_RESULTAT = new List<clsMiccomptewebResultat>();
+            bool GE_Transaction = false;
+            clsObjetEnvoi Api_objet = new clsObjetEnvoi();
+            Api_objet.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            Api_objet.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = Api_objet.OE_D;
+            clsDonnee.vogUtilisateur = Api_objet.OE_X;
+            List<clsMiccomptewebResultat> SL_Result = new List<clsMiccomptewebResultat>();
+            if (string.IsNullOrEmpty(AG_CODEAGENCE))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = "L'agence est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = "Le client est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = "L'opérateur est obligatoire !!!";
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (string.IsNullOrEmpty(DATEJOURNEE))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
+            {
+                clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                SL_Result.Add(Result);
+                return SL_Result[0];
+            }
+            else
+            {
+                clsJourneetravailWSBLL JourneetravailWSBLL = new clsJourneetravailWSBLL();
+                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                Api_objet.OE_A = AG_CODEAGENCE;
+                Api_objet.OE_J = DateTime.Parse(DATEJOURNEE);
+                if (JourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, Api_objet) == "0")
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(LG_CODELANGUE))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(OS_MACADRESSE))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(SL_LOGIN))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else if (string.IsNullOrEmpty(SL_MOTPASSE))
+                {
+                    clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                    clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    SL_Result.Add(Result);
+                    return SL_Result[0];
+                }
+                else
+                {
+                    try
+                    {
+                        clsDonnee.pvgDemarrerTransaction();
+                        SL_Result = clsTontinewebWSBLL.pvgActivationDesactivationClientTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, OP_CODEOPERATEUR, DATEJOURNEE, TYPEOPERATION);
+                    }
+                    catch (System.Data.SqlClient.SqlException ex)
+                    {
+                        clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
+                        SL_TEMPO.SL_RESULTAT = "FALSE";
+                        SL_TEMPO.SL_MESSAGE = ex.Message;
+                        SL_Result.Add(SL_TEMPO);
+                        GE_Transaction = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
+                        SL_TEMPO.SL_RESULTAT = "FALSE";
+                        SL_TEMPO.SL_MESSAGE = ex.Message;
+                        SL_Result.Add(SL_TEMPO);
+                        GE_Transaction = true;
+                    }
+                    finally
+                    {
+                        clsDonnee.pvgTerminerTransaction(!Api_retour.OR_BOOLEEN);
+                    }
+
+                    return SL_Result[0];
+
+                }
+            }
+
+
+        }
+        #endregion
+
+    }
+}

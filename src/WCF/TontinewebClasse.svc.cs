@@ -1,0 +1,399 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using TontineMobile.BOJ;
+using TontineMobile.WSBLL;
+using TontineMobile.WSTOOLS;
+
+namespace TontineMobile.WCF
+{
+    public partial class TontinewebClasse : ITontinewebClasse
+    {
+        public clsCommissioncinetpay pvgCommissioncinetpay(string MONTANT, string MONTANTMF, string CODESERVICE, string TYPEOPERATION, string LG_CODELANGUE)
+        {
+            clsObjetRetour V_objRetour = new clsObjetRetour();
+            clsObjetEnvoi V_objEnvoi = new clsObjetEnvoi();
+            V_objEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            V_objEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;// Cle de cryptage
+            clsDonnee.vogUtilisateur = V_objEnvoi.OE_X;//Utilisateur
+
+            List<clsCommissioncinetpay> V_lstCommissioncinetpay = new List<clsCommissioncinetpay>();
+            clsCommissioncinetpay V_objCommissioncinetpay = new clsCommissioncinetpay();
+            List<clsMiccomptewebResultat> V_lst = new List<clsMiccomptewebResultat>();
+
+            if (string.IsNullOrEmpty(CODESERVICE)) CODESERVICE = "";
+
+            if (string.IsNullOrEmpty(LG_CODELANGUE))
+            {
+                clsTontinewebWSBLL V_objLangue = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objLangue.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objCommissioncinetpay.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+            if (string.IsNullOrEmpty(MONTANT))
+            {
+                clsTontinewebWSBLL V_objMONTANTCINETPAY = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objMONTANTCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objCommissioncinetpay.SL_MESSAGE = "Le montant doit être renseigné !!!";
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+            if (string.IsNullOrEmpty(MONTANTMF))
+            {
+                clsTontinewebWSBLL V_objMONTANTMFCINETPAY = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objMONTANTMFCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objCommissioncinetpay.SL_MESSAGE = "Le montant mf doit être renseigné !!!";
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+            if (double.Parse(MONTANTMF) > 0 && double.Parse(MONTANT) > 0)
+            {
+                clsTontinewebWSBLL V_objMONTANTBOTHCINETPAY = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objMONTANTBOTHCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objCommissioncinetpay.SL_MESSAGE = "Les deux montants ne doivent pas être supérieur à zéro !!!";
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+            if (TYPEOPERATION != "01" && TYPEOPERATION != "02")
+            {
+                V_objCommissioncinetpay.SL_RESULTAT = "FALSE";
+                V_objCommissioncinetpay.SL_MESSAGE = "Le type opération n'est pas correct !!!";
+                V_objCommissioncinetpay.SL_CODEMESSAGE = "00";
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+
+            try
+            {
+                this.clsDonnee.pvgDemarrerTransaction();
+                clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
+                V_lstCommissioncinetpay = V_objTontinewebWSBLL.pvgCommissioncinetpay(this.clsDonnee, MONTANT, MONTANTMF, CODESERVICE, TYPEOPERATION, LG_CODELANGUE);
+
+            }
+            catch (System.Data.SqlClient.SqlException e)
+            {
+                V_objCommissioncinetpay.SL_CODEMESSAGE = "00";
+                V_objCommissioncinetpay.SL_RESULTAT = "FALSE";
+                V_objCommissioncinetpay.SL_MESSAGE = e.Message;
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+            }
+            catch (System.Exception e)
+            {
+
+                V_objCommissioncinetpay.SL_CODEMESSAGE = "00";
+                V_objCommissioncinetpay.SL_RESULTAT = "FALSE";
+                V_objCommissioncinetpay.SL_MESSAGE = e.Message;
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+            }
+            finally
+            {
+                if (V_lstCommissioncinetpay[0].SL_RESULTAT == "FALSE") { V_objRetour.SetValue(false); }
+                this.clsDonnee.pvgTerminerTransaction(!V_objRetour.OR_BOOLEEN);
+            }
+
+            return V_lstCommissioncinetpay[0];
+
+        }
+
+
+        public clsCommissioncinetpay pvgFraisTontine(string TC_CODECARTETYPECARNET, string TYPEOPERATION, string LG_CODELANGUE)
+        {
+            clsObjetRetour V_objRetour = new clsObjetRetour();
+            clsObjetEnvoi V_objEnvoi = new clsObjetEnvoi();
+            V_objEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            V_objEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;// Cle de cryptage
+            clsDonnee.vogUtilisateur = V_objEnvoi.OE_X;//Utilisateur
+
+            List<clsCommissioncinetpay> V_lstCommissioncinetpay = new List<clsCommissioncinetpay>();
+            clsCommissioncinetpay V_objCommissioncinetpay = new clsCommissioncinetpay();
+            List<clsMiccomptewebResultat> V_lst = new List<clsMiccomptewebResultat>();
+
+            if (string.IsNullOrEmpty(LG_CODELANGUE))
+            {
+                clsTontinewebWSBLL V_objLangue = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objLangue.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objCommissioncinetpay.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+            if (string.IsNullOrEmpty(TC_CODECARTETYPECARNET))
+            {
+                clsTontinewebWSBLL V_objMONTANTCINETPAY = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objMONTANTCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objCommissioncinetpay.SL_MESSAGE = "Le code type carnet doit être renseigné !!!";
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+            if (TYPEOPERATION != "01" && TYPEOPERATION != "02")
+            {
+                V_objCommissioncinetpay.SL_RESULTAT = "FALSE";
+                V_objCommissioncinetpay.SL_MESSAGE = "Le type opération n'est pas correct !!!";
+                V_objCommissioncinetpay.SL_CODEMESSAGE = "00";
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+                return V_lstCommissioncinetpay[0];
+            }
+
+
+            try
+            {
+                this.clsDonnee.pvgDemarrerTransaction();
+                clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
+                V_lstCommissioncinetpay = V_objTontinewebWSBLL.pvgFraisTontine(this.clsDonnee, TC_CODECARTETYPECARNET, TYPEOPERATION, LG_CODELANGUE);
+
+            }
+            catch (System.Data.SqlClient.SqlException e)
+            {
+                V_objCommissioncinetpay.SL_CODEMESSAGE = "00";
+                V_objCommissioncinetpay.SL_RESULTAT = "FALSE";
+                V_objCommissioncinetpay.SL_MESSAGE = e.Message;
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+            }
+            catch (System.Exception e)
+            {
+
+                V_objCommissioncinetpay.SL_CODEMESSAGE = "00";
+                V_objCommissioncinetpay.SL_RESULTAT = "FALSE";
+                V_objCommissioncinetpay.SL_MESSAGE = e.Message;
+                V_lstCommissioncinetpay.Add(V_objCommissioncinetpay);
+            }
+            finally
+            {
+                if (V_lstCommissioncinetpay[0].SL_RESULTAT == "FALSE") { V_objRetour.SetValue(false); }
+                this.clsDonnee.pvgTerminerTransaction(!V_objRetour.OR_BOOLEEN);
+            }
+
+            return V_lstCommissioncinetpay[0];
+        }
+
+        public List<clsNumeroMobileMappe> pvgCompteMobileMappe(string LG_CODELANGUE, string AG_CODEAGENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string CT_CODECARTE, string SO_TELEPHONE, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE)
+        {
+            clsObjetRetour V_objRetour = new clsObjetRetour();
+            clsObjetEnvoi V_objEnvoi = new clsObjetEnvoi();
+            V_objEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            V_objEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;// Cle de cryptage
+            clsDonnee.vogUtilisateur = V_objEnvoi.OE_X;//Utilisateur
+
+            List<clsNumeroMobileMappe> V_lstreponse = new List<clsNumeroMobileMappe>();
+            clsNumeroMobileMappe V_objclsNumeroMobileMappe = new clsNumeroMobileMappe();
+            List<clsMiccomptewebResultat> V_lst = new List<clsMiccomptewebResultat>();
+
+
+            if (string.IsNullOrEmpty(CT_CODECARTE)) CT_CODECARTE = "";
+            if (string.IsNullOrEmpty(SO_TELEPHONE)) SO_TELEPHONE = "";
+
+            if (string.IsNullOrEmpty(SL_VERSIONAPK))
+            {
+                clsTontinewebWSBLL V_objLangue = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objLangue.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(LG_CODELANGUE))
+            {
+                clsTontinewebWSBLL V_objLANGUE = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objLANGUE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+
+            if (string.IsNullOrEmpty(OS_MACADRESSE))
+            {
+                clsTontinewebWSBLL V_objOS = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objOS.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(AG_CODEAGENCE))
+            {
+                clsTontinewebWSBLL V_objAG_CODEAGENCE = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objAG_CODEAGENCE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = "L'agence est obligatoire !!!";
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(CL_IDCLIENT))
+            {
+                clsTontinewebWSBLL V_objCL_IDCLIENT = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objCL_IDCLIENT.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = "Le code du client est obligatoire !!!";
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(CT_CODECARTE) && TYPEOPERATION != "05" && TYPEOPERATION != "06")
+            {
+                clsTontinewebWSBLL V_objCT_CODECARTE = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objCT_CODECARTE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = "Le code de la carte est obligatoire !!!";
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(SO_TELEPHONE) && TYPEOPERATION == "06")
+            {
+                clsTontinewebWSBLL V_objSO_TELEPHONE = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objSO_TELEPHONE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = "Le numéro de téléphone est obligatoire !!!";
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+
+
+            if (TYPEOPERATION != "01" && TYPEOPERATION != "02" && TYPEOPERATION != "03" && TYPEOPERATION != "04" && TYPEOPERATION != "05" && TYPEOPERATION != "06")
+            {
+                V_objclsNumeroMobileMappe.SL_RESULTAT = "FALSE";
+                V_objclsNumeroMobileMappe.SL_MESSAGE = "Le type opération n'est pas correct !!!";
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = "00";
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(CO_CODECOMPTE) && TYPEOPERATION == "01")
+            {
+                V_objclsNumeroMobileMappe.SL_RESULTAT = "FALSE";
+                V_objclsNumeroMobileMappe.SL_MESSAGE = "Le compte est obligatoire !!!";
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = "00";
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(SL_LOGIN))
+            {
+                clsTontinewebWSBLL V_objSL_LOGIN = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objSL_LOGIN.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+
+            }
+
+            if (string.IsNullOrEmpty(SL_MOTDEPASSE))
+            {
+                clsTontinewebWSBLL V_objSL_MOTDEPASSE = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objSL_MOTDEPASSE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+            if (string.IsNullOrEmpty(SL_CLESESSION))
+            {
+                clsTontinewebWSBLL V_objSL_CLESESSION = new clsTontinewebWSBLL();
+                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                V_lst = V_objSL_CLESESSION.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                return V_lstreponse;
+            }
+
+
+
+            try
+            {
+                this.clsDonnee.pvgDemarrerTransaction();
+                clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
+
+                //Validation licence
+                V_lst = V_objTontinewebWSBLL.pvgValidationdelaLicence(this.clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
+                if (V_lst[0].SL_RESULTAT == "FALSE")
+                {
+                    V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                    V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                    V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                    V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                    return V_lstreponse;
+                }
+
+
+                V_lstreponse = V_objTontinewebWSBLL.pvgCompteMobileMappe(this.clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, CO_CODECOMPTE, CL_IDCLIENT, CT_CODECARTE, SO_TELEPHONE, TYPEOPERATION);
+
+            }
+            catch (System.Data.SqlClient.SqlException e)
+            {
+                V_objclsNumeroMobileMappe.SL_RESULTAT = "FALSE";
+                V_objclsNumeroMobileMappe.SL_MESSAGE = e.Message;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+            }
+            catch (System.Exception e)
+            {
+
+                V_objclsNumeroMobileMappe.SL_RESULTAT = "FALSE";
+                V_objclsNumeroMobileMappe.SL_MESSAGE = e.Message;
+                V_lstreponse.Add(V_objclsNumeroMobileMappe);
+            }
+
+            finally
+            {
+                if (V_lstreponse[0].SL_RESULTAT == "FALSE") { V_objRetour.SetValue(false); }
+                this.clsDonnee.pvgTerminerTransaction(!V_objRetour.OR_BOOLEEN);
+            }
+            return V_lstreponse;
+
+        }
+    }
+}
