@@ -19,11 +19,11 @@ namespace TontineMobile.WCF
     {
         #region Les Propriétés
 
-        private clsTontinewebWSBLL clsTontinewebWSBLL;
-        public clsDonnee clsDonnee { get; set; }
+        private clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+        public clsDonnee clsDonnee { get; set; } = new clsDonnee();
 
         //classe pour enregistrer les LOG
-        LogController Logger;
+        LogController Logger = new LogController();
         #endregion
 
 

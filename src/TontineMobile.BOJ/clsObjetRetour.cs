@@ -1,0 +1,21 @@
+namespace TontineMobile.BOJ
+{
+    /// <summary>
+    /// Objet de retour d'un traitement : OR_BOOLEEN reste a true tant qu'aucune erreur n'est signalee
+    /// </summary>
+    public class clsObjetRetour
+    {
+        #region Les Propriétés
+        public bool OR_BOOLEEN { get; set; } = true;
+        public string OR_MESSAGE { get; set; }
+        #endregion
+
+        #region Les Méthodes
+        public void SetValueMessage(bool vppBooleen, string vppMessage)
+        {
+            OR_BOOLEEN = vppBooleen;
+            OR_MESSAGE = vppMessage;
+        }
+        #endregion
+    }
+}

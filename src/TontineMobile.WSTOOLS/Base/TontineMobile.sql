@@ -1,0 +1,311 @@
+-- ------------------------------------------------------------------------------
+-- Base TontineMobile (SQLite) : schema et donnees de reference
+-- Applique par clsDonnee quand le fichier de la base n'existe pas encore
+-- ------------------------------------------------------------------------------
+
+-- Messages du systeme (FR, EN)
+CREATE TABLE MOBILEMESSAGE (
+    MS_CODEMESSAGE TEXT NOT NULL,
+    LG_CODELANGUE TEXT NOT NULL,
+    MS_LIBELLE TEXT NOT NULL,
+    PRIMARY KEY (MS_CODEMESSAGE, LG_CODELANGUE)
+);
+
+-- Parametres
+CREATE TABLE PARAMETRE (
+    PP_CODEPARAMETRE TEXT PRIMARY KEY,
+    PP_LIBELLE TEXT,
+    PP_VALEUR TEXT
+);
+
+-- Licences des terminaux (adresse MAC); aucune ligne n'est creee par le service
+CREATE TABLE LICENCE (
+    LI_MACADRESSE TEXT PRIMARY KEY,
+    LI_DATEDEBUT TEXT NOT NULL,
+    LI_DATEFIN TEXT NOT NULL
+);
+
+CREATE TABLE AGENCE (
+    AG_CODEAGENCE TEXT PRIMARY KEY,
+    AG_RAISONSOCIAL TEXT,
+    AG_TELEPHONE TEXT,
+    AG_EMAIL TEXT,
+    AG_EMAILMOTDEPASSE TEXT
+);
+
+-- Journees de travail (JT_STATUT : O ouverte, F fermee)
+CREATE TABLE JOURNEETRAVAIL (
+    AG_CODEAGENCE TEXT NOT NULL,
+    JT_DATEJOURNEETRAVAIL TEXT NOT NULL,
+    JT_STATUT TEXT NOT NULL DEFAULT 'O',
+    PRIMARY KEY (AG_CODEAGENCE, JT_DATEJOURNEETRAVAIL)
+);
+
+-- Clients (CL_TYPECLIENT : 01 employe, 02 client)
+CREATE TABLE MICCLIENT (
+    CL_IDCLIENT TEXT PRIMARY KEY,
+    AG_CODEAGENCE TEXT NOT NULL,
+    CL_CODECLIENT TEXT NOT NULL,
+    CL_NOMCLIENT TEXT,
+    CL_PRENOMSCLIENT TEXT,
+    CL_TELEPHONE TEXT,
+    CL_EMAIL TEXT,
+    OP_CODEOPERATEUR TEXT,
+    CL_TYPECLIENT TEXT NOT NULL DEFAULT '02',
+    UNIQUE (AG_CODEAGENCE, CL_CODECLIENT)
+);
+
+-- Comptes web de l'application mobile et leur session (CW_CONNECTE : O connecte, N deconnecte)
+CREATE TABLE MICCOMPTEWEB (
+    CW_IDCOMPTEWEB INTEGER PRIMARY KEY AUTOINCREMENT,
+    CW_TYPEOPERATEUR TEXT NOT NULL,
+    SL_LOGIN TEXT NOT NULL,
+    SL_MOTPASSE TEXT NOT NULL,
+    AG_CODEAGENCE TEXT,
+    OP_CODEOPERATEUR TEXT,
+    CL_IDCLIENT TEXT,
+    CW_NOMPRENOM TEXT,
+    CL_TELEPHONE TEXT,
+    CL_EMAIL TEXT,
+    SL_CLESESSION TEXT,
+    CW_CONNECTE TEXT NOT NULL DEFAULT 'N',
+    CW_NOMBRECONNECTION INTEGER NOT NULL DEFAULT 0,
+    CW_DATECONNEXION TEXT,
+    UNIQUE (SL_LOGIN, CW_TYPEOPERATEUR)
+);
+
+-- Modeles de SMS et d'e-mail ({0}, {1} : libelles)
+CREATE TABLE SMSMODELE (
+    SM_CODEMODELE TEXT NOT NULL,
+    LG_CODELANGUE TEXT NOT NULL,
+    SM_OBJET TEXT,
+    SM_LIBELLE TEXT NOT NULL,
+    PRIMARY KEY (SM_CODEMODELE, LG_CODELANGUE)
+);
+
+-- Boite d'envoi des SMS (SM_STATUT : 0 a envoyer)
+CREATE TABLE SMSOUT (
+    SM_IDSMS INTEGER PRIMARY KEY AUTOINCREMENT,
+    AG_CODEAGENCE TEXT,
+    SM_TELEPHONE TEXT NOT NULL,
+    SM_MESSAGE TEXT NOT NULL,
+    SM_DATEPIECE TEXT,
+    SM_STATUT TEXT NOT NULL DEFAULT '0',
+    SM_LIBELLE1 TEXT,
+    SM_LIBELLE2 TEXT,
+    SM_DATESAISIE TEXT
+);
+
+-- Listes
+CREATE TABLE PIECEIDENTITE (PI_CODEPIECE TEXT PRIMARY KEY, PI_LIBELLE TEXT NOT NULL);
+CREATE TABLE TONTINEMISE (MI_CODEMISE TEXT PRIMARY KEY, MI_VALEUR INTEGER NOT NULL, MI_LIBELLE TEXT NOT NULL);
+CREATE TABLE ACTIVITE (AC_CODEACTIVITE TEXT PRIMARY KEY, AC_LIBELLE TEXT NOT NULL);
+CREATE TABLE VILLE (VL_CODEVILLE TEXT PRIMARY KEY, PY_CODEPAYS TEXT, VL_LIBELLE TEXT NOT NULL);
+CREATE TABLE COMMUNE (CO_CODECOMMUNE TEXT PRIMARY KEY, VL_CODEVILLE TEXT NOT NULL REFERENCES VILLE (VL_CODEVILLE), CO_LIBELLE TEXT NOT NULL);
+
+-- ------------------------------------------------------------------------------
+-- Donnees de reference
+-- ------------------------------------------------------------------------------
+INSERT INTO PARAMETRE (PP_CODEPARAMETRE, PP_LIBELLE, PP_VALEUR) VALUES ('VERSIONAPK', 'Version de l''APK acceptee', '1.0.0');
+
+INSERT INTO SMSMODELE (SM_CODEMODELE, LG_CODELANGUE, SM_OBJET, SM_LIBELLE) VALUES
+('CONNEXION', 'FR', 'Connexion a votre compte', 'Une connexion a votre compte {0} a eu lieu le {1}.'),
+('CONNEXION', 'EN', 'Login to your account', 'Your account {0} was logged into on {1}.');
+
+INSERT INTO PIECEIDENTITE (PI_CODEPIECE, PI_LIBELLE) VALUES
+('01', 'Carte nationale d''identité'),
+('02', 'Passeport'),
+('03', 'Permis de conduire'),
+('04', 'Attestation d''identité'),
+('05', 'Carte consulaire'),
+('06', 'Carte de séjour');
+
+INSERT INTO TONTINEMISE (MI_CODEMISE, MI_VALEUR, MI_LIBELLE) VALUES
+('01', 100, '100 FCFA'),
+('02', 200, '200 FCFA'),
+('03', 250, '250 FCFA'),
+('04', 500, '500 FCFA'),
+('05', 1000, '1 000 FCFA'),
+('06', 1500, '1 500 FCFA'),
+('07', 2000, '2 000 FCFA'),
+('08', 2500, '2 500 FCFA'),
+('09', 5000, '5 000 FCFA'),
+('10', 10000, '10 000 FCFA');
+
+INSERT INTO ACTIVITE (AC_CODEACTIVITE, AC_LIBELLE) VALUES
+('01', 'Commerce'),
+('02', 'Artisanat'),
+('03', 'Agriculture'),
+('04', 'Elevage'),
+('05', 'Transport'),
+('06', 'Restauration'),
+('07', 'Couture'),
+('08', 'Coiffure'),
+('09', 'Services'),
+('10', 'Autre');
+
+INSERT INTO VILLE (VL_CODEVILLE, PY_CODEPAYS, VL_LIBELLE) VALUES
+('01', 'CI', 'Abidjan'),
+('02', 'CI', 'Bouaké'),
+('03', 'CI', 'Yamoussoukro');
+
+INSERT INTO COMMUNE (CO_CODECOMMUNE, VL_CODEVILLE, CO_LIBELLE) VALUES
+('0101', '01', 'Abobo'),
+('0102', '01', 'Adjamé'),
+('0103', '01', 'Attécoubé'),
+('0104', '01', 'Cocody'),
+('0105', '01', 'Koumassi'),
+('0106', '01', 'Marcory'),
+('0107', '01', 'Plateau'),
+('0108', '01', 'Port-Bouët'),
+('0109', '01', 'Treichville'),
+('0110', '01', 'Yopougon'),
+('0201', '02', 'Bouaké'),
+('0301', '03', 'Yamoussoukro');
+
+-- Messages : codes passes par le service (MSB, GNE) et messages des regles de gestion (WSB)
+INSERT INTO MOBILEMESSAGE (MS_CODEMESSAGE, LG_CODELANGUE, MS_LIBELLE) VALUES
+('GNE0076', 'FR', 'La journée de travail n''est pas ouverte pour cette agence à cette date.'),
+('GNE0076', 'EN', 'The working day is not open for this branch on this date.'),
+('MSB0001', 'FR', 'La version du Package APK est obligatoire.'),
+('MSB0001', 'EN', 'The APK package version is required.'),
+('MSB0002', 'FR', 'Le client ou le membre est obligatoire.'),
+('MSB0002', 'EN', 'The customer or member is required.'),
+('MSB0003', 'FR', 'Le login est obligatoire.'),
+('MSB0003', 'EN', 'The login is required.'),
+('MSB0004', 'FR', 'Le mot de passe est obligatoire.'),
+('MSB0004', 'EN', 'The password is required.'),
+('MSB0005', 'FR', 'La clé de session est obligatoire.'),
+('MSB0005', 'EN', 'The session key is required.'),
+('MSB0006', 'FR', 'Le type d''opération est obligatoire.'),
+('MSB0006', 'EN', 'The operation type is required.'),
+('MSB0007', 'FR', 'Le nombre de lignes est obligatoire et doit être un nombre supérieur à zéro.'),
+('MSB0007', 'EN', 'The number of lines is required and must be a number greater than zero.'),
+('MSB0010', 'FR', 'Le numéro de téléphone (mobile ou fixe) est obligatoire.'),
+('MSB0010', 'EN', 'The phone number (mobile or landline) is required.'),
+('MSB0011', 'FR', 'Le numéro de téléphone envoyé n''est pas valide, car il contient un '' '' dans ses caractères.'),
+('MSB0011', 'EN', 'The phone number sent is not valid because it contains a '' '' character.'),
+('MSB0012', 'FR', 'Le numéro de téléphone envoyé n''est pas valide, car il contient un ''-'' dans ses caractères.'),
+('MSB0012', 'EN', 'The phone number sent is not valid because it contains a ''-'' character.'),
+('MSB0013', 'FR', 'Le code de validation est obligatoire.'),
+('MSB0013', 'EN', 'The validation code is required.'),
+('MSB0014', 'FR', 'La date de la journée est obligatoire.'),
+('MSB0014', 'EN', 'The working day date is required.'),
+('MSB0015', 'FR', 'La date envoyée n''est pas valide.'),
+('MSB0015', 'EN', 'The date sent is not valid.'),
+('MSB0016', 'FR', 'L''heure est obligatoire.'),
+('MSB0016', 'EN', 'The time is required.'),
+('MSB0022', 'FR', 'L''ancien mot de passe est obligatoire.'),
+('MSB0022', 'EN', 'The old password is required.'),
+('MSB0023', 'FR', 'L''ancien login est obligatoire.'),
+('MSB0023', 'EN', 'The old login is required.'),
+('MSB0024', 'FR', 'Le nouveau mot de passe est obligatoire.'),
+('MSB0024', 'EN', 'The new password is required.'),
+('MSB0025', 'FR', 'Le nouveau login est obligatoire.'),
+('MSB0025', 'EN', 'The new login is required.'),
+('MSB0027', 'FR', 'L''agence est obligatoire.'),
+('MSB0027', 'EN', 'The branch is required.'),
+('MSB0028', 'FR', 'L''opérateur est obligatoire.'),
+('MSB0028', 'EN', 'The operator is required.'),
+('MSB0030', 'FR', 'La date de début est obligatoire.'),
+('MSB0030', 'EN', 'The start date is required.'),
+('MSB0031', 'FR', 'La date de fin est obligatoire.'),
+('MSB0031', 'EN', 'The end date is required.'),
+('MSB0032', 'FR', 'La date de début n''est pas valide.'),
+('MSB0032', 'EN', 'The start date is not valid.'),
+('MSB0033', 'FR', 'La date de fin n''est pas valide.'),
+('MSB0033', 'EN', 'The end date is not valid.'),
+('MSB0034', 'FR', 'Le type d''opération envoyé n''existe pas.'),
+('MSB0034', 'EN', 'The operation type sent does not exist.'),
+('MSB0046', 'FR', 'Le type de pièce d''identité est obligatoire.'),
+('MSB0046', 'EN', 'The identity document type is required.'),
+('MSB0047', 'FR', 'Le numéro de la pièce d''identité est obligatoire.'),
+('MSB0047', 'EN', 'The identity document number is required.'),
+('MSB0059', 'FR', 'Le montant est obligatoire.'),
+('MSB0059', 'EN', 'The amount is required.'),
+('MSB0060', 'FR', 'Le montant doit être un nombre.'),
+('MSB0060', 'EN', 'The amount must be a number.'),
+('MSB0065', 'FR', 'La date de début doit être antérieure ou égale à la date de fin.'),
+('MSB0065', 'EN', 'The start date must be on or before the end date.'),
+('MSB0066', 'FR', 'Le nom de l''épargnant est obligatoire.'),
+('MSB0066', 'EN', 'The saver''s last name is required.'),
+('MSB0067', 'FR', 'Le prénom de l''épargnant est obligatoire.'),
+('MSB0067', 'EN', 'The saver''s first name is required.'),
+('MSB0072', 'FR', 'La commune est obligatoire.'),
+('MSB0072', 'EN', 'The commune is required.'),
+('MSB0074', 'FR', 'L''agence est obligatoire.'),
+('MSB0074', 'EN', 'The branch is required.'),
+('MSB0081', 'FR', 'Le lieu de naissance est obligatoire.'),
+('MSB0081', 'EN', 'The place of birth is required.'),
+('MSB0082', 'FR', 'Le régime matrimonial est obligatoire.'),
+('MSB0082', 'EN', 'The matrimonial regime is required.'),
+('MSB0084', 'FR', 'La nationalité est obligatoire.'),
+('MSB0084', 'EN', 'The nationality is required.'),
+('MSB0085', 'FR', 'L''adresse géographique est obligatoire.'),
+('MSB0085', 'EN', 'The address is required.'),
+('MSB0086', 'FR', 'La profession est obligatoire.'),
+('MSB0086', 'EN', 'The profession is required.'),
+('MSB0087', 'FR', 'La situation matrimoniale est obligatoire.'),
+('MSB0087', 'EN', 'The marital status is required.'),
+('MSB0155', 'FR', 'Le code du client est obligatoire.'),
+('MSB0155', 'EN', 'The customer code is required.'),
+('MSB0157', 'FR', 'Le code de la carte est obligatoire.'),
+('MSB0157', 'EN', 'The card code is required.'),
+('MSB0202', 'FR', 'Le nom du tiers est obligatoire.'),
+('MSB0202', 'EN', 'The third party''s name is required.'),
+('MSB0203', 'FR', 'Le code de l''opérateur est obligatoire.'),
+('MSB0203', 'EN', 'The operator code is required.'),
+('MSB0230', 'FR', 'Le type d''opération SMS est obligatoire.'),
+('MSB0230', 'EN', 'The SMS operation type is required.'),
+('MSB0231', 'FR', 'La mise est obligatoire.'),
+('MSB0231', 'EN', 'The stake is required.'),
+('MSB0232', 'FR', 'Le premier code du sticker est obligatoire.'),
+('MSB0232', 'EN', 'The first sticker code is required.'),
+('MSB0233', 'FR', 'Le second code du sticker est obligatoire.'),
+('MSB0233', 'EN', 'The second sticker code is required.'),
+('MSB0236', 'FR', 'Le type d''opérateur est obligatoire.'),
+('MSB0236', 'EN', 'The operator type is required.'),
+('MSB0237', 'FR', 'L''opérateur guichet est obligatoire.'),
+('MSB0237', 'EN', 'The counter operator is required.'),
+('MSB0240', 'FR', 'Le numéro de téléphone de l''opérateur est obligatoire.'),
+('MSB0240', 'EN', 'The operator''s phone number is required.'),
+('MSB0241', 'FR', 'L''adresse MAC est obligatoire.'),
+('MSB0241', 'EN', 'The MAC address is required.'),
+('MSB0255', 'FR', 'La langue est obligatoire.'),
+('MSB0255', 'EN', 'The language is required.'),
+('MSB0257', 'FR', 'La carte est obligatoire.'),
+('MSB0257', 'EN', 'The card is required.'),
+('MSB0258', 'FR', 'Le numéro de pièce est obligatoire.'),
+('MSB0258', 'EN', 'The voucher number is required.'),
+('MSB0261', 'FR', 'Le numéro de pièce doit être un nombre.'),
+('MSB0261', 'EN', 'The voucher number must be a number.'),
+('MSB0264', 'FR', 'Le nom de l''image est obligatoire.'),
+('MSB0264', 'EN', 'The image name is required.'),
+('MSB0268', 'FR', 'Le commercial est obligatoire.'),
+('MSB0268', 'EN', 'The sales agent is required.'),
+('MSB0270', 'FR', 'Le nombre d''enfants est obligatoire.'),
+('MSB0270', 'EN', 'The number of children is required.'),
+('MSB0271', 'FR', 'Le nombre d''enfants doit être un nombre.'),
+('MSB0271', 'EN', 'The number of children must be a number.'),
+('MSB0278', 'FR', 'Aucun compte n''est associé à ce client.'),
+('MSB0278', 'EN', 'No account is linked to this customer.'),
+('WSB0001', 'FR', 'Aucun enregistrement trouvé.'),
+('WSB0001', 'EN', 'No record found.'),
+('WSB0002', 'FR', 'Cette version de l''application n''est plus valide, veuillez la mettre à jour.'),
+('WSB0002', 'EN', 'This version of the application is no longer valid, please update it.'),
+('WSB0003', 'FR', 'Votre session n''est pas valide, veuillez vous reconnecter.'),
+('WSB0003', 'EN', 'Your session is not valid, please log in again.'),
+('WSB0004', 'FR', 'Ce terminal n''a pas de licence.'),
+('WSB0004', 'EN', 'This device has no licence.'),
+('WSB0005', 'FR', 'La licence de ce terminal a expiré.'),
+('WSB0005', 'EN', 'This device''s licence has expired.'),
+('WSB0006', 'FR', 'Login ou mot de passe incorrect.'),
+('WSB0006', 'EN', 'Incorrect login or password.'),
+('WSB0007', 'FR', 'Connexion réussie.'),
+('WSB0007', 'EN', 'Login successful.'),
+('WSB0008', 'FR', 'Déconnexion réussie.'),
+('WSB0008', 'EN', 'Logout successful.'),
+('WSB0009', 'FR', 'Client introuvable.'),
+('WSB0009', 'EN', 'Customer not found.'),
+('WSB0010', 'FR', 'Opération réussie.'),
+('WSB0010', 'EN', 'Operation successful.');

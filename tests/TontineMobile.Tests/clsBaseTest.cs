@@ -1,0 +1,47 @@
+using System;
+using System.Data;
+using System.IO;
+using TontineMobile.WSTOOLS;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TontineMobile.Tests
+{
+    /// <summary>
+    /// Base des tests : une base neuve par execution, et l'ecriture des donnees que chaque test insere
+    /// </summary>
+    public abstract class clsBaseTest
+    {
+        protected const string VERSIONAPK = "1.0.0";
+
+        static clsBaseTest()
+        {
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TontineMobileTests.db"));
+        }
+
+        protected static int pvgExecuter(string vppRequete, params object[] vppValeurs)
+        {
+            return new clsDonnee().pvgExecuterRequete(vppRequete, pvpNoms(vppValeurs), vppValeurs);
+        }
+
+        protected static DataTable pvgLire(string vppRequete, params object[] vppValeurs)
+        {
+            return new clsDonnee().pvgExecuterRequeteDataSet(vppRequete, pvpNoms(vppValeurs), vppValeurs).Tables[0];
+        }
+
+        //Parametres @P0, @P1, ... dans l'ordre des valeurs
+        private static object[] pvpNoms(object[] vppValeurs)
+        {
+            object[] vlpNoms = new object[vppValeurs.Length];
+            for (int i = 0; i < vlpNoms.Length; i++) vlpNoms[i] = "@P" + i;
+            return vlpNoms;
+        }
+
+        protected static void pvgCreerCompteWeb(string SL_LOGIN, string SL_MOTPASSE, string CW_TYPEOPERATEUR, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string CL_IDCLIENT)
+        {
+            pvgExecuter("INSERT INTO MICCOMPTEWEB (SL_LOGIN, SL_MOTPASSE, CW_TYPEOPERATEUR, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT, CL_TELEPHONE) VALUES (@P0, @P1, @P2, @P3, @P4, @P5, '0102030405')",
+                SL_LOGIN, SL_MOTPASSE, CW_TYPEOPERATEUR, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT);
+        }
+    }
+}
