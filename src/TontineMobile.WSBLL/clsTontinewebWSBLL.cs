@@ -69,11 +69,6 @@ namespace TontineMobile.WSBLL
             return vlpObjet;
         }
 
-        private static object pvpScalaire(clsDonnee clsDonnee, string vppRequete, object[] vppNomParametre, object[] vppValeurParametre)
-        {
-            DataTable vlpTable = clsDonnee.pvgExecuterRequeteDataSet(vppRequete, vppNomParametre, vppValeurParametre).Tables[0];
-            return vlpTable.Rows.Count == 0 ? null : vlpTable.Rows[0][0];
-        }
         #endregion
 
         #region Messages du systeme
@@ -82,7 +77,7 @@ namespace TontineMobile.WSBLL
         //------------------------------------------------------------------------------
         public List<clsMiccomptewebResultat> pvgMobileSystemeException(clsDonnee clsDonnee, string LG_CODELANGUE, string MS_CODEMESSAGE, string TYPEOPERATION)
         {
-            object vlpMessage = pvpScalaire(clsDonnee,
+            object vlpMessage = clsDonnee.pvgExecuterRequeteScalaire(
                 "SELECT MS_LIBELLE FROM MOBILEMESSAGE WHERE MS_CODEMESSAGE = @MS_CODEMESSAGE AND LG_CODELANGUE IN (@LG_CODELANGUE, 'FR') " +
                 "ORDER BY CASE WHEN LG_CODELANGUE = @LG_CODELANGUE THEN 0 ELSE 1 END LIMIT 1",
                 new object[] { "@MS_CODEMESSAGE", "@LG_CODELANGUE" },
@@ -102,12 +97,12 @@ namespace TontineMobile.WSBLL
         //------------------------------------------------------------------------------
         public List<clsMiccomptewebResultat> pvgValidationdelaCledeSession(clsDonnee clsDonnee, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string TYPEOPERATION)
         {
-            object PP_VALEUR = pvpScalaire(clsDonnee, "SELECT PP_VALEUR FROM PARAMETRE WHERE PP_CODEPARAMETRE = 'VERSIONAPK'", null, null);
+            object PP_VALEUR = clsDonnee.pvgExecuterRequeteScalaire("SELECT PP_VALEUR FROM PARAMETRE WHERE PP_CODEPARAMETRE = 'VERSIONAPK'", null, null);
             if (PP_VALEUR == null || PP_VALEUR.ToString() != SL_VERSIONAPK)
                 return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0002") };
             if (!string.IsNullOrEmpty(SL_LOGIN))
             {
-                object vlpNombre = pvpScalaire(clsDonnee,
+                object vlpNombre = clsDonnee.pvgExecuterRequeteScalaire(
                     "SELECT COUNT(*) FROM MICCOMPTEWEB WHERE SL_LOGIN = @SL_LOGIN AND SL_MOTPASSE = @SL_MOTPASSE AND SL_CLESESSION = @SL_CLESESSION AND CW_CONNECTE = 'O' " +
                     "AND (@TYPEOPERATION <> '01' OR IFNULL(CL_IDCLIENT, '') <> '') AND (@TYPEOPERATION <> '03' OR IFNULL(OP_CODEOPERATEUR, '') <> '')",
                     new object[] { "@SL_LOGIN", "@SL_MOTPASSE", "@SL_CLESESSION", "@TYPEOPERATION" },
@@ -123,7 +118,7 @@ namespace TontineMobile.WSBLL
         //------------------------------------------------------------------------------
         public List<clsMiccomptewebResultat> pvgValidationdelaLicence(clsDonnee clsDonnee, string LG_CODELANGUE, string OS_MACADRESSE, string TYPEOPERATION)
         {
-            object LI_DATEFIN = pvpScalaire(clsDonnee, "SELECT LI_DATEFIN FROM LICENCE WHERE LI_MACADRESSE = @OS_MACADRESSE",
+            object LI_DATEFIN = clsDonnee.pvgExecuterRequeteScalaire("SELECT LI_DATEFIN FROM LICENCE WHERE LI_MACADRESSE = @OS_MACADRESSE",
                 new object[] { "@OS_MACADRESSE" }, new object[] { OS_MACADRESSE });
             if (LI_DATEFIN == null)
                 return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0004") };
@@ -158,7 +153,7 @@ namespace TontineMobile.WSBLL
                 new object[] { clsMiccomptewebUserLogin.SL_CLESESSION, vlpMaintenant.ToString("yyyy-MM-dd HH:mm:ss"), SL_LOGIN, SL_MOTPASSE, TYPEOPERATEUR });
 
             //Journee de travail ouverte de l'agence (a defaut, la date du jour)
-            object JT_DATEJOURNEETRAVAIL = pvpScalaire(clsDonnee,
+            object JT_DATEJOURNEETRAVAIL = clsDonnee.pvgExecuterRequeteScalaire(
                 "SELECT MAX(JT_DATEJOURNEETRAVAIL) FROM JOURNEETRAVAIL WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND JT_STATUT = 'O'",
                 new object[] { "@AG_CODEAGENCE" }, new object[] { clsMiccomptewebUserLogin.AG_CODEAGENCE });
             clsMiccomptewebUserLogin.JT_DATEJOURNEETRAVAIL = JT_DATEJOURNEETRAVAIL == null || JT_DATEJOURNEETRAVAIL == DBNull.Value

@@ -117,6 +117,12 @@ namespace TontineMobile.WSTOOLS
             });
         }
 
+        //Premiere colonne de la premiere ligne (null sans ligne)
+        public object pvgExecuterRequeteScalaire(string vppRequete, object[] vppNomParametre, object[] vppValeurParametre)
+        {
+            return pvpExecuter(vppRequete, vppNomParametre, vppValeurParametre, vlpCommande => vlpCommande.ExecuteScalar());
+        }
+
         public int pvgExecuterRequete(string vppRequete, object[] vppNomParametre, object[] vppValeurParametre)
         {
             return pvpExecuter(vppRequete, vppNomParametre, vppValeurParametre, vlpCommande => vlpCommande.ExecuteNonQuery());
