@@ -9,11 +9,8 @@ using WEB.WSTOOLS;
 
 namespace TontineMobile.WCF
 {
-    public class TontinewebClasse : ITontinewebClasse
+    public partial class TontinewebClasse : ITontinewebClasse
     {
-        public clsDonnee clsDonnee { get; set; }
-        private clsTontinewebWSBLL clsTontinewebWSBLL;
-        
         public clsMiccomptewebmotpasseoublie pvgSMSTraitement(string DATEJOURNEE, string AG_CODEAGENCE, string TE_CODESMSTYPEOPERATION, string CL_CODECLIENT, string MONTANTOPERATION, string MC_LIBELLE, string MC_REFERENCEPIECE, string SM_TELEPHONE, string PI_CODEPIECE, string PI_NUMPIECE, string MC_NOMTIERS, string OP_CODEOPERATEUR, string OP_CODEOPERATEURGUICHET, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             clsObjetRetour ClasseObjetretour = new clsObjetRetour();

@@ -9,6 +9,9 @@ namespace TontineMobile.BOJ
         public string OE_D { get; set; }
         public string OE_X { get; set; }
         public string[] OE_PARAM { get; set; }
+        //Agence et date de la journee de travail
+        public string OE_A { get; set; }
+        public System.DateTime OE_J { get; set; }
         #endregion
     }
 }

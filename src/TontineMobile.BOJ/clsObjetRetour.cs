@@ -11,6 +11,11 @@ namespace TontineMobile.BOJ
         #endregion
 
         #region Les Méthodes
+        public void SetValue(bool vppBooleen)
+        {
+            OR_BOOLEEN = vppBooleen;
+        }
+
         public void SetValueMessage(bool vppBooleen, string vppMessage)
         {
             OR_BOOLEEN = vppBooleen;

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Globalization;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Threading;
@@ -13,6 +14,9 @@ namespace TontineMobile.WCF
     {
         public static void Main(string[] args)
         {
+            //Parametres regionaux francais (dates jj/mm/aaaa), comme sur le serveur d'origine
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture;
             string vlpAdresse = ConfigurationManager.AppSettings["ADRESSESERVICE"];
             WebHttpBinding vlpBinding = new WebHttpBinding();
             //Les photos et signatures (base64) doivent passer

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using System.IO;
 using TontineMobile.WSTOOLS;
 using Xunit;
@@ -17,7 +19,13 @@ namespace TontineMobile.Tests
 
         static clsBaseTest()
         {
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("fr-FR");
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TontineMobileTests.db"));
+        }
+
+        protected clsBaseTest()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture;
         }
 
         protected static int pvgExecuter(string vppRequete, params object[] vppValeurs)

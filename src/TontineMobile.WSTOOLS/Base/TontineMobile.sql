@@ -30,7 +30,28 @@ CREATE TABLE AGENCE (
     AG_RAISONSOCIAL TEXT,
     AG_TELEPHONE TEXT,
     AG_EMAIL TEXT,
-    AG_EMAILMOTDEPASSE TEXT
+    AG_EMAILMOTDEPASSE TEXT,
+    AG_ENVOISMS TEXT NOT NULL DEFAULT 'O'
+);
+
+-- Operateurs (agents) de l'agence
+CREATE TABLE OPERATEUR (
+    OP_CODEOPERATEUR TEXT PRIMARY KEY,
+    AG_CODEAGENCE TEXT NOT NULL,
+    PV_CODEPOINTVENTE TEXT,
+    OP_NOMPRENOM TEXT,
+    OP_TELEPHONE TEXT
+);
+
+-- Telephones des operateurs enregistres pour une agence
+CREATE TABLE TELEPHONEOPERATEUR (
+    AG_CODEAGENCE TEXT NOT NULL,
+    OS_MACADRESSE TEXT NOT NULL,
+    OS_CODEVALIDATION TEXT NOT NULL,
+    OS_TELEPHONE TEXT NOT NULL,
+    OP_CODEOPERATEUR TEXT,
+    OS_DATECREATION TEXT NOT NULL,
+    PRIMARY KEY (AG_CODEAGENCE, OS_MACADRESSE)
 );
 
 -- Journees de travail (JT_STATUT : O ouverte, F fermee)
@@ -74,6 +95,65 @@ CREATE TABLE MICCOMPTEWEB (
     UNIQUE (SL_LOGIN, CW_TYPEOPERATEUR)
 );
 
+-- Demandes de reinitialisation du mot de passe (RP_STATUT : N nouvelle, U utilisee)
+CREATE TABLE REINITIALISATIONMOTPASSE (
+    RP_IDREINITIALISATION INTEGER PRIMARY KEY AUTOINCREMENT,
+    CW_IDCOMPTEWEB INTEGER NOT NULL REFERENCES MICCOMPTEWEB (CW_IDCOMPTEWEB),
+    RP_CODEVALIDATION TEXT NOT NULL,
+    RP_DATE TEXT NOT NULL,
+    RP_HEURE TEXT NOT NULL,
+    RP_STATUT TEXT NOT NULL DEFAULT 'N'
+);
+
+-- Comptes des clients
+CREATE TABLE MICCOMPTE (
+    CO_CODECOMPTE TEXT PRIMARY KEY,
+    AG_CODEAGENCE TEXT NOT NULL,
+    CL_IDCLIENT TEXT NOT NULL REFERENCES MICCLIENT (CL_IDCLIENT)
+);
+
+-- Jetons a usage unique des operations d'un epargnant (TK_STATUT : N nouveau, U utilise, A annule)
+CREATE TABLE TOKEN (
+    TK_IDTOKEN INTEGER PRIMARY KEY AUTOINCREMENT,
+    AG_CODEAGENCE TEXT NOT NULL,
+    EJ_IDEPARGNANTJOURNALIER TEXT NOT NULL,
+    TK_CODETYPEOPERATION TEXT NOT NULL,
+    TK_TOKEN TEXT NOT NULL,
+    TK_DATECREATION TEXT NOT NULL,
+    TK_STATUT TEXT NOT NULL DEFAULT 'N'
+);
+
+-- Types d'operation de caisse signales par SMS (TE_SENS : sens du compte du client ou de l'operateur; TE_ENVOISMS : 1 le client recoit un SMS)
+CREATE TABLE SMSTYPEOPERATION (
+    TE_CODESMSTYPEOPERATION TEXT PRIMARY KEY,
+    TE_LIBELLE TEXT NOT NULL,
+    TE_SENS TEXT NOT NULL,
+    TE_ENVOISMS TEXT NOT NULL
+);
+
+-- Operations et leurs mouvements comptables : une piece (MC_NUMPIECE) par operation, une ligne par mouvement (MC_SENS : D debit, C credit)
+CREATE TABLE MOUVEMENTCOMPTABLE (
+    MC_IDMOUVEMENT INTEGER PRIMARY KEY AUTOINCREMENT,
+    AG_CODEAGENCE TEXT NOT NULL,
+    MC_NUMPIECE TEXT NOT NULL,
+    MC_NUMSEQUENCE INTEGER NOT NULL,
+    MC_DATEPIECE TEXT NOT NULL,
+    PV_CODEPOINTVENTE TEXT,
+    CO_CODECOMPTE TEXT,
+    CL_IDCLIENT TEXT,
+    OP_CODEOPERATEUR TEXT,
+    TO_CODETYPEOPERATION TEXT,
+    MC_LIBELLE TEXT,
+    MC_REFERENCEPIECE TEXT,
+    MC_NOMTIERS TEXT,
+    PI_CODEPIECE TEXT,
+    MC_NUMPIECETIERS TEXT,
+    MC_SENS TEXT NOT NULL,
+    MC_MONTANT REAL NOT NULL,
+    MC_DATESAISIE TEXT NOT NULL,
+    UNIQUE (AG_CODEAGENCE, MC_NUMPIECE, MC_NUMSEQUENCE)
+);
+
 -- Modeles de SMS et d'e-mail ({0}, {1} : libelles)
 CREATE TABLE SMSMODELE (
     SM_CODEMODELE TEXT NOT NULL,
@@ -93,7 +173,11 @@ CREATE TABLE SMSOUT (
     SM_STATUT TEXT NOT NULL DEFAULT '0',
     SM_LIBELLE1 TEXT,
     SM_LIBELLE2 TEXT,
-    SM_DATESAISIE TEXT
+    SM_DATESAISIE TEXT,
+    OP_CODEOPERATEUR TEXT,
+    CL_IDCLIENT TEXT,
+    TE_CODESMSTYPEOPERATION TEXT,
+    SM_ORIGINEMOBILE TEXT
 );
 
 -- Listes
@@ -110,7 +194,22 @@ INSERT INTO PARAMETRE (PP_CODEPARAMETRE, PP_LIBELLE, PP_VALEUR) VALUES ('VERSION
 
 INSERT INTO SMSMODELE (SM_CODEMODELE, LG_CODELANGUE, SM_OBJET, SM_LIBELLE) VALUES
 ('CONNEXION', 'FR', 'Connexion a votre compte', 'Une connexion a votre compte {0} a eu lieu le {1}.'),
-('CONNEXION', 'EN', 'Login to your account', 'Your account {0} was logged into on {1}.');
+('CONNEXION', 'EN', 'Login to your account', 'Your account {0} was logged into on {1}.'),
+('MOTPASSEOUBLIE', 'FR', 'Réinitialisation du mot de passe', 'Le code de validation pour réinitialiser le mot de passe du compte {0} est {1}.'),
+('MOTPASSEOUBLIE', 'EN', 'Password reset', 'The validation code to reset the password of account {0} is {1}.'),
+('TELEPHONEOPERATEUR', 'FR', 'Enregistrement du téléphone', 'Votre téléphone est enregistré pour l''agence {0}. Code de validation : {1}.'),
+('TELEPHONEOPERATEUR', 'EN', 'Phone registration', 'Your phone is registered for branch {0}. Validation code: {1}.'),
+('SMS15', 'FR', 'Dépôt', 'Dépôt de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),
+('SMS15', 'EN', 'Deposit', 'Deposit of {0} to your account {1} on {2}. Voucher no. {3}.'),
+('SMS16', 'FR', 'Retrait', 'Retrait de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),
+('SMS16', 'EN', 'Withdrawal', 'Withdrawal of {0} from your account {1} on {2}. Voucher no. {3}.');
+
+INSERT INTO SMSTYPEOPERATION (TE_CODESMSTYPEOPERATION, TE_LIBELLE, TE_SENS, TE_ENVOISMS) VALUES
+('15', 'Dépôt', 'C', '1'),
+('16', 'Retrait', 'D', '1'),
+('18', 'Versement de fonds', 'C', '0'),
+('19', 'Retrait de fonds', 'D', '0'),
+('20', 'Passation de fonds au guichet', 'C', '0');
 
 INSERT INTO PIECEIDENTITE (PI_CODEPIECE, PI_LIBELLE) VALUES
 ('01', 'Carte nationale d''identité'),
@@ -308,4 +407,18 @@ INSERT INTO MOBILEMESSAGE (MS_CODEMESSAGE, LG_CODELANGUE, MS_LIBELLE) VALUES
 ('WSB0009', 'FR', 'Client introuvable.'),
 ('WSB0009', 'EN', 'Customer not found.'),
 ('WSB0010', 'FR', 'Opération réussie.'),
-('WSB0010', 'EN', 'Operation successful.');
+('WSB0010', 'EN', 'Operation successful.'),
+('WSB0011', 'FR', 'Aucun compte n''est associé à ce contact.'),
+('WSB0011', 'EN', 'No account is linked to this contact.'),
+('WSB0012', 'FR', 'Le code de validation, la date ou l''heure ne correspond à aucune demande en cours.'),
+('WSB0012', 'EN', 'The validation code, date or time matches no pending request.'),
+('WSB0013', 'FR', 'La génération de licence n''est pas assurée par ce service.'),
+('WSB0013', 'EN', 'Licence generation is not provided by this service.'),
+('WSB0014', 'FR', 'L''ancien login ou l''ancien mot de passe est incorrect.'),
+('WSB0014', 'EN', 'The old login or old password is incorrect.'),
+('WSB0015', 'FR', 'Le nouveau login est déjà utilisé.'),
+('WSB0015', 'EN', 'The new login is already in use.'),
+('WSB0016', 'FR', 'Ce téléphone n''est pas enregistré pour cette agence.'),
+('WSB0016', 'EN', 'This phone is not registered for this branch.'),
+('WSB0017', 'FR', 'Le code de validation est incorrect ou a déjà été utilisé.'),
+('WSB0017', 'EN', 'The validation code is incorrect or has already been used.');

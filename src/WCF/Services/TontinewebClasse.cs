@@ -7,11 +7,8 @@ using System.Data.SqlClient;
 
 namespace TontineMobile.WCF
 {
-    public class TontinewebClasse : ITontinewebClasse
+    public partial class TontinewebClasse : ITontinewebClasse
     {
-        clsTontinewebWSBLL clsTontinewebWSBLL;
-        public clsDonnee clsDonnee { get; set; }
-
         public clsHttoken pvgDemandeToken(string LG_CODELANGUE,
                                            string AG_CODEAGENCE,
                                            string TK_TOKEN,
