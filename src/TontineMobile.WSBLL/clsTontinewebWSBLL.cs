@@ -249,6 +249,91 @@ namespace TontineMobile.WSBLL
                 "SELECT CO_CODECOMMUNE, VL_CODEVILLE, CO_LIBELLE FROM COMMUNE WHERE @VL_CODEVILLE = '' OR VL_CODEVILLE = @VL_CODEVILLE ORDER BY CO_LIBELLE",
                 new object[] { "@VL_CODEVILLE" }, new object[] { VL_CODEVILLE });
         }
+
+        //------------------------------------------------------------------------------
+        //Commerciaux; TYPEOPERATION "02" : sauf le commercial CM_IDCOMMERCIAL
+        //------------------------------------------------------------------------------
+        public List<clsMiccommercial> pvgChargerDansDataSetPourComboCommercial(clsDonnee clsDonnee, string LG_CODELANGUE, string TYPEOPERATION, string CM_IDCOMMERCIAL)
+        {
+            return pvpListe<clsMiccommercial>(clsDonnee, LG_CODELANGUE,
+                "SELECT CM_IDCOMMERCIAL, AG_CODEAGENCE, CM_NOMPRENOM, CM_TELEPHONE FROM MICCOMMERCIAL WHERE @TYPEOPERATION <> '02' OR CM_IDCOMMERCIAL <> @CM_IDCOMMERCIAL ORDER BY CM_NOMPRENOM",
+                new object[] { "@TYPEOPERATION", "@CM_IDCOMMERCIAL" }, new object[] { TYPEOPERATION, CM_IDCOMMERCIAL });
+        }
+
+        public List<clsSituationmatrimoniale> pvgChargerDansDataSetPourComboSituationMatrimoniale(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsSituationmatrimoniale>(clsDonnee, LG_CODELANGUE, "SELECT SM_CODESITUATIONMATRIMONIALE, SM_LIBELLE FROM SITUATIONMATRIMONIALE ORDER BY SM_CODESITUATIONMATRIMONIALE", null, null);
+        }
+
+        public List<clsTontineCarteTypecarnet> pvgChargerDansDataSetPourComboTontineCarteTypeCarnet(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsTontineCarteTypecarnet>(clsDonnee, LG_CODELANGUE, "SELECT TC_CODECARTETYPECARNET, TC_LIBELLE FROM TONTINECARTETYPECARNET ORDER BY TC_CODECARTETYPECARNET", null, null);
+        }
+
+        public List<clsPays> pvgChargerDansDataSetPourComboPays(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsPays>(clsDonnee, LG_CODELANGUE, "SELECT PY_CODEPAYS, PY_LIBELLE, PY_CODEPOSTALE FROM PAYS ORDER BY PY_LIBELLE", null, null);
+        }
+
+        public List<clsProfession> pvgChargerDansDataSetPourComboProfession(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsProfession>(clsDonnee, LG_CODELANGUE, "SELECT PF_CODEPROFESSION, PF_LIBELLE FROM PROFESSION ORDER BY PF_CODEPROFESSION", null, null);
+        }
+
+        public List<clsPeriodicite> pvgChargerDansDataSetPourComboPeriodicite(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsPeriodicite>(clsDonnee, LG_CODELANGUE, "SELECT PE_CODEPERIODICITE, PE_LIBELLE FROM PERIODICITE ORDER BY PE_CODEPERIODICITE", null, null);
+        }
+
+        public List<clsFormejuridique> pvgChargerDansDataSetPourComboFormjuridique(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsFormejuridique>(clsDonnee, LG_CODELANGUE, "SELECT FJ_CODEFORMEJURIDIQUE, FJ_LIBELLE FROM FORMEJURIDIQUE ORDER BY FJ_CODEFORMEJURIDIQUE", null, null);
+        }
+
+        //------------------------------------------------------------------------------
+        //Guichets de l'agence ouverts a l'operateur : ceux qui lui sont affectes et ceux qui ne le sont a personne
+        //------------------------------------------------------------------------------
+        public List<clsGuichet> pvgChargerDansDataSetPourComboGuichet(clsDonnee clsDonnee, string AG_CODEAGENCE, string LG_CODELANGUE, string OP_CODEOPERATEUR)
+        {
+            return pvpListe<clsGuichet>(clsDonnee, LG_CODELANGUE,
+                "SELECT GU_CODEGUICHET, AG_CODEAGENCE, GU_LIBELLE, OP_CODEOPERATEUR FROM GUICHET WHERE AG_CODEAGENCE = @AG_CODEAGENCE " +
+                "AND (IFNULL(OP_CODEOPERATEUR, '') = '' OR OP_CODEOPERATEUR = @OP_CODEOPERATEUR) ORDER BY GU_CODEGUICHET",
+                new object[] { "@AG_CODEAGENCE", "@OP_CODEOPERATEUR" }, new object[] { AG_CODEAGENCE, OP_CODEOPERATEUR });
+        }
+
+        public List<clsSexe> pvgChargerDansDataSetPourComboSexe(clsDonnee clsDonnee, string LG_CODELANGUE)
+        {
+            return pvpListe<clsSexe>(clsDonnee, LG_CODELANGUE, "SELECT SX_CODESEXE, SX_LIBELLE FROM SEXE ORDER BY SX_LIBELLE", null, null);
+        }
+
+        //------------------------------------------------------------------------------
+        //Cartes de l'epargnant (de tous les epargnants sans epargnant, TYPEOPERATION "02")
+        //------------------------------------------------------------------------------
+        public List<clsTontineCarte> pvgChargerDansDataSetPourComboCartes(clsDonnee clsDonnee, string EJ_IDEPARGNANTJOURNALIER, string LG_CODELANGUE, string TYPEOPERATION)
+        {
+            return pvpListe<clsTontineCarte>(clsDonnee, LG_CODELANGUE,
+                "SELECT * FROM TONTINECARTE WHERE IFNULL(@EJ_IDEPARGNANTJOURNALIER, '') = '' OR EJ_IDEPARGNANTJOURNALIER = @EJ_IDEPARGNANTJOURNALIER ORDER BY AG_CODEAGENCE, CT_CODECARTE",
+                new object[] { "@EJ_IDEPARGNANTJOURNALIER" }, new object[] { EJ_IDEPARGNANTJOURNALIER });
+        }
+
+        //------------------------------------------------------------------------------
+        //Villes, du pays s'il est donne
+        //------------------------------------------------------------------------------
+        public List<clsVille> pvgChargerDansDataSetPourComboVille(clsDonnee clsDonnee, string LG_CODELANGUE, string PY_CODEPAYS)
+        {
+            return pvpListe<clsVille>(clsDonnee, LG_CODELANGUE,
+                "SELECT VL_CODEVILLE, PY_CODEPAYS, VL_LIBELLE FROM VILLE WHERE IFNULL(@PY_CODEPAYS, '') = '' OR PY_CODEPAYS = @PY_CODEPAYS ORDER BY VL_LIBELLE",
+                new object[] { "@PY_CODEPAYS" }, new object[] { PY_CODEPAYS });
+        }
+
+        //------------------------------------------------------------------------------
+        //Points de vente de l'agence
+        //------------------------------------------------------------------------------
+        public DataSet pvgChargerDansDataSetPourComboPointVente(clsDonnee clsDonnee, string AG_CODEAGENCE)
+        {
+            return clsDonnee.pvgExecuterRequeteDataSet("SELECT PV_CODEPOINTVENTE, PV_RAISONSOCIAL FROM POINTVENTE WHERE AG_CODEAGENCE = @AG_CODEAGENCE ORDER BY PV_RAISONSOCIAL",
+                new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE });
+        }
         #endregion
     }
 }
