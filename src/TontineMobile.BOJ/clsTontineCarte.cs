@@ -10,6 +10,9 @@ namespace TontineMobile.BOJ
         public string AG_CODEAGENCE { get; set; }
         public string CT_CODECARTE { get; set; }
         public string EJ_IDEPARGNANTJOURNALIER { get; set; }
+        public string EJ_CODEEPARGNANTJOURNALIER { get; set; }
+        public string EJ_NOMEPARGNANTJOURNALIER { get; set; }
+        public string EJ_PRENOMEPARGNANTJOURNALIER { get; set; }
         public string CM_IDCOMMERCIAL { get; set; }
         public string OP_CODEOPERATEUR { get; set; }
         public string MI_VALEUR { get; set; }

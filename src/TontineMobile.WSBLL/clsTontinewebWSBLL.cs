@@ -334,6 +334,20 @@ namespace TontineMobile.WSBLL
             return clsDonnee.pvgExecuterRequeteDataSet("SELECT PV_CODEPOINTVENTE, PV_RAISONSOCIAL FROM POINTVENTE WHERE AG_CODEAGENCE = @AG_CODEAGENCE ORDER BY PV_RAISONSOCIAL",
                 new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE });
         }
+
+        //------------------------------------------------------------------------------
+        //Valeurs de la liste de parametres de l'agence; chaque autre critere s'applique s'il est donne
+        //------------------------------------------------------------------------------
+        public List<clsMicparametrelistevaleurtontine> pvgParametrelistevaleur(clsDonnee clsDonnee, string AG_CODEAGENCE, string CODE, string SX_CODESEXE, string PL_CODEPARAMETRELISTE, string VP_MONTANT, string VP_TYPEPARAMETRE, string VP_DETAIL)
+        {
+            return pvpListe<clsMicparametrelistevaleurtontine>(clsDonnee, "",
+                "SELECT AG_CODEAGENCE, PL_CODEPARAMETRELISTE, VP_CODE, VP_LIBELLE, SX_CODESEXE, VP_MONTANT, VP_TYPEPARAMETRE, VP_DETAIL, VP_VALEUR FROM PARAMETRELISTEVALEUR " +
+                "WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND (IFNULL(@VP_CODE, '') = '' OR VP_CODE = @VP_CODE) AND (IFNULL(@SX_CODESEXE, '') = '' OR SX_CODESEXE = @SX_CODESEXE) " +
+                "AND (IFNULL(@PL_CODEPARAMETRELISTE, '') = '' OR PL_CODEPARAMETRELISTE = @PL_CODEPARAMETRELISTE) AND (IFNULL(@VP_MONTANT, '') = '' OR VP_MONTANT = CAST(@VP_MONTANT AS REAL)) " +
+                "AND (IFNULL(@VP_TYPEPARAMETRE, '') = '' OR VP_TYPEPARAMETRE = @VP_TYPEPARAMETRE) AND (IFNULL(@VP_DETAIL, '') = '' OR VP_DETAIL = @VP_DETAIL) ORDER BY PL_CODEPARAMETRELISTE, VP_CODE",
+                new object[] { "@AG_CODEAGENCE", "@VP_CODE", "@SX_CODESEXE", "@PL_CODEPARAMETRELISTE", "@VP_MONTANT", "@VP_TYPEPARAMETRE", "@VP_DETAIL" },
+                new object[] { AG_CODEAGENCE, CODE, SX_CODESEXE, PL_CODEPARAMETRELISTE, VP_MONTANT, VP_TYPEPARAMETRE, VP_DETAIL });
+        }
         #endregion
     }
 }

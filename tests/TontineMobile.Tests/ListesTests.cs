@@ -12,13 +12,6 @@ namespace TontineMobile.Tests
     /// </summary>
     public class ListesTests : clsBaseTest
     {
-        //Session d'un operateur ouverte comme a la connexion; rend la cle
-        private static string pvpSessionOperateur(string SL_LOGIN)
-        {
-            pvgCreerCompteWeb(SL_LOGIN, "mdp", "04", "A01", "OP1", "");
-            return new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", SL_LOGIN, "mdp", "04")[0].SL_CLESESSION;
-        }
-
         [Fact]
         public void pvgChargerDansDataSetPourComboPieceidentite_apres_la_licence_rend_les_pieces()
         {
@@ -37,7 +30,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgChargerDansDataSetPourComboPieceidentite_sans_licence_repond_le_refus()
         {
-            string SL_CLESESSION = pvpSessionOperateur("pieces");
+            string SL_CLESESSION = pvgSessionOperateur("pieces");
             List<clsPieceidentite> vlpListe = new TontinewebClasse().pvgChargerDansDataSetPourComboPieceidentite("10/12/2026", "pieces", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "00:11:22:33:44:55");
             Assert.Single(vlpListe);
             Assert.Equal("WSB0004", vlpListe[0].SL_CODEMESSAGE);
@@ -46,7 +39,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgChargerDansDataSetPourComboActivite_avec_une_session_valide()
         {
-            string SL_CLESESSION = pvpSessionOperateur("activites");
+            string SL_CLESESSION = pvgSessionOperateur("activites");
             List<clsActivite> vlpListe = new TontinewebClasse().pvgChargerDansDataSetPourComboActivite("10/12/2026", "activites", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA:BB");
             Assert.Contains(vlpListe, a => a.AC_CODEACTIVITE == "01" && a.AC_LIBELLE == "Commerce");
         }
@@ -54,7 +47,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgChargerDansDataSetPourComboCommune_de_la_ville_ou_de_toutes()
         {
-            string SL_CLESESSION = pvpSessionOperateur("communes");
+            string SL_CLESESSION = pvgSessionOperateur("communes");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             List<clsCommune> vlpBouake = TontinewebClasse.pvgChargerDansDataSetPourComboCommune("10/12/2026", "02", "communes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA:BB");
             Assert.Single(vlpBouake);
@@ -77,7 +70,7 @@ namespace TontineMobile.Tests
         public void pvgChargerDansDataSetPourComboCommercial_laisse_de_cote_le_commercial_donne_avec_02()
         {
             pvgExecuter("INSERT INTO MICCOMMERCIAL (CM_IDCOMMERCIAL, AG_CODEAGENCE, CM_NOMPRENOM) VALUES ('CM1', 'A01', 'ADOU Koffi'), ('CM2', 'A01', 'BAMBA Awa')");
-            string SL_CLESESSION = pvpSessionOperateur("commerciaux");
+            string SL_CLESESSION = pvgSessionOperateur("commerciaux");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             Assert.Equal(new[] { "CM1", "CM2" }, TontinewebClasse.pvgChargerDansDataSetPourComboCommercial("", "", "", "commerciaux", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA").ConvertAll(c => c.CM_IDCOMMERCIAL));
             List<clsMiccommercial> vlpAutres = TontinewebClasse.pvgChargerDansDataSetPourComboCommercial("", "02", "CM1", "commerciaux", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA");
@@ -87,42 +80,42 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgChargerDansDataSetPourComboSituationMatrimoniale_rend_les_situations()
         {
-            string SL_CLESESSION = pvpSessionOperateur("situations");
+            string SL_CLESESSION = pvgSessionOperateur("situations");
             Assert.Contains(new TontinewebClasse().pvgChargerDansDataSetPourComboSituationMatrimoniale("", "situations", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"), m => m.SM_LIBELLE == "Célibataire");
         }
 
         [Fact]
         public void pvgChargerDansDataSetPourComboTontineCarteTypeCarnet_rend_les_types()
         {
-            string SL_CLESESSION = pvpSessionOperateur("typescarnet");
+            string SL_CLESESSION = pvgSessionOperateur("typescarnet");
             Assert.Contains(new TontinewebClasse().pvgChargerDansDataSetPourComboTontineCarteTypeCarnet("", "typescarnet", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"), t => t.TC_LIBELLE == "Carnet");
         }
 
         [Fact]
         public void pvgChargerDansDataSetPourComboPays_rend_les_pays_et_leur_indicatif()
         {
-            string SL_CLESESSION = pvpSessionOperateur("pays");
+            string SL_CLESESSION = pvgSessionOperateur("pays");
             Assert.Contains(new TontinewebClasse().pvgChargerDansDataSetPourComboPays("", "pays", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"), p => p.PY_CODEPAYS == "CI" && p.PY_CODEPOSTALE == "225");
         }
 
         [Fact]
         public void pvgChargerDansDataSetPourComboProfession_rend_les_professions()
         {
-            string SL_CLESESSION = pvpSessionOperateur("professions");
+            string SL_CLESESSION = pvgSessionOperateur("professions");
             Assert.Contains(new TontinewebClasse().pvgChargerDansDataSetPourComboProfession("", "professions", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"), p => p.PF_LIBELLE == "Commerçant(e)");
         }
 
         [Fact]
         public void pvgChargerDansDataSetPourComboPeriodicite_rend_les_periodicites()
         {
-            string SL_CLESESSION = pvpSessionOperateur("periodicites");
+            string SL_CLESESSION = pvgSessionOperateur("periodicites");
             Assert.Equal("Journalière", new TontinewebClasse().pvgChargerDansDataSetPourComboPeriodicite("", "periodicites", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].PE_LIBELLE);
         }
 
         [Fact]
         public void pvgChargerDansDataSetPourComboFormjuridique_rend_les_formes()
         {
-            string SL_CLESESSION = pvpSessionOperateur("formes");
+            string SL_CLESESSION = pvgSessionOperateur("formes");
             Assert.Contains(new TontinewebClasse().pvgChargerDansDataSetPourComboFormjuridique("", "formes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"), f => f.FJ_LIBELLE == "SARL");
         }
 
@@ -130,7 +123,7 @@ namespace TontineMobile.Tests
         public void pvgChargerDansDataSetPourComboGuichet_rend_les_guichets_de_l_agence_ouverts_a_l_operateur()
         {
             pvgExecuter("INSERT INTO GUICHET (GU_CODEGUICHET, AG_CODEAGENCE, GU_LIBELLE, OP_CODEOPERATEUR) VALUES ('G1', 'A03', 'Guichet 1', NULL), ('G2', 'A03', 'Guichet 2', 'OP1'), ('G3', 'A03', 'Guichet 3', 'OP2'), ('G4', 'A04', 'Guichet 4', NULL)");
-            string SL_CLESESSION = pvpSessionOperateur("guichets");
+            string SL_CLESESSION = pvgSessionOperateur("guichets");
             List<clsGuichet> vlpListe = new TontinewebClasse().pvgChargerDansDataSetPourComboGuichet("A03", "", "guichets", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA", "OP1");
             Assert.Equal(new[] { "G1", "G2" }, vlpListe.ConvertAll(g => g.GU_CODEGUICHET));
         }
@@ -138,7 +131,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgChargerDansDataSetPourComboSexe_rend_les_sexes()
         {
-            string SL_CLESESSION = pvpSessionOperateur("sexes");
+            string SL_CLESESSION = pvgSessionOperateur("sexes");
             Assert.Equal(new[] { "F", "M" }, new TontinewebClasse().pvgChargerDansDataSetPourComboSexe("", "sexes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA").ConvertAll(x => x.SX_CODESEXE));
         }
 
@@ -146,7 +139,7 @@ namespace TontineMobile.Tests
         public void pvgChargerDansDataSetPourComboCartes_rend_les_cartes_de_l_epargnant_ou_toutes_avec_02()
         {
             pvgExecuter("INSERT INTO TONTINECARTE (CT_IDCARTE, AG_CODEAGENCE, CT_CODECARTE, EJ_IDEPARGNANTJOURNALIER, MI_VALEUR, CT_DATECREATION) VALUES ('CTL1', 'A05', 'L1', 'EJL1', 500, '2026-12-10'), ('CTL2', 'A05', 'L2', 'EJL2', 1000, '2026-12-10')");
-            string SL_CLESESSION = pvpSessionOperateur("cartes");
+            string SL_CLESESSION = pvgSessionOperateur("cartes");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             clsTontineCarte clsTontineCarte = Assert.Single(TontinewebClasse.pvgChargerDansDataSetPourComboCartes("EJL2", "01", "cartes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"));
             Assert.Equal("L2", clsTontineCarte.CT_CODECARTE);
@@ -158,7 +151,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgChargerDansDataSetPourComboVille_rend_les_villes_du_pays_ou_toutes()
         {
-            string SL_CLESESSION = pvpSessionOperateur("villes");
+            string SL_CLESESSION = pvgSessionOperateur("villes");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             Assert.Equal(new[] { "Bobo-Dioulasso", "Ouagadougou" }, TontinewebClasse.pvgChargerDansDataSetPourComboVille("", "BF", "villes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA").ConvertAll(v => v.VL_LIBELLE));
             Assert.Equal(11, TontinewebClasse.pvgChargerDansDataSetPourComboVille("", "", "villes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA").Count);
@@ -168,7 +161,7 @@ namespace TontineMobile.Tests
         public void pvgChargerDansDataSetPourComboPointVente_rend_les_points_de_vente_de_l_agence()
         {
             pvgExecuter("INSERT INTO POINTVENTE (PV_CODEPOINTVENTE, AG_CODEAGENCE, PV_RAISONSOCIAL) VALUES ('PVA', 'A06', 'Marché d''Adjamé'), ('PVB', 'A07', 'Gare routière')");
-            string SL_CLESESSION = pvpSessionOperateur("pointsvente");
+            string SL_CLESESSION = pvgSessionOperateur("pointsvente");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             clsMicpointvente clsMicpointvente = Assert.Single(TontinewebClasse.pvgChargerDansDataSetPourComboPointVente("", "A06", "pointsvente", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA"));
             Assert.Equal("Marché d'Adjamé", clsMicpointvente.PV_RAISONSOCIAL);

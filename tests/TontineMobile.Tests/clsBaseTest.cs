@@ -3,6 +3,7 @@ using System.Data;
 using System.Globalization;
 using System.Threading;
 using System.IO;
+using TontineMobile.WSBLL;
 using TontineMobile.WSTOOLS;
 using Xunit;
 
@@ -50,6 +51,13 @@ namespace TontineMobile.Tests
         {
             pvgExecuter("INSERT INTO MICCOMPTEWEB (SL_LOGIN, SL_MOTPASSE, CW_TYPEOPERATEUR, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT, CL_TELEPHONE) VALUES (@P0, @P1, @P2, @P3, @P4, @P5, '0102030405')",
                 SL_LOGIN, SL_MOTPASSE, CW_TYPEOPERATEUR, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT);
+        }
+
+        //Session d'un operateur ouverte comme a la connexion; rend la cle
+        protected static string pvgSessionOperateur(string SL_LOGIN)
+        {
+            pvgCreerCompteWeb(SL_LOGIN, "mdp", "04", "A01", "OP1", "");
+            return new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", SL_LOGIN, "mdp", "04")[0].SL_CLESESSION;
         }
     }
 }
