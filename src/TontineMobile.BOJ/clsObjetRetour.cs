@@ -8,12 +8,25 @@ namespace TontineMobile.BOJ
         #region Les Propriétés
         public bool OR_BOOLEEN { get; set; } = true;
         public string OR_MESSAGE { get; set; }
+        public object OR_OBJET { get; set; }
         #endregion
 
         #region Les Méthodes
         public void SetValue(bool vppBooleen)
         {
             OR_BOOLEEN = vppBooleen;
+        }
+
+        public void SetValue(bool vppBooleen, object vppObjet)
+        {
+            OR_BOOLEEN = vppBooleen;
+            OR_OBJET = vppObjet;
+        }
+
+        public void SetValue(bool vppBooleen, object vppObjet, string vppMessage)
+        {
+            SetValue(vppBooleen, vppObjet);
+            OR_MESSAGE = vppMessage;
         }
 
         public void SetValueMessage(bool vppBooleen, string vppMessage)

@@ -153,7 +153,7 @@ namespace TontineMobile.WCF
 				Liste_clsMiccomptewebmotpasseoublie.Add(clsMiccomptewebmotpasseoublie);
 				return Liste_clsMiccomptewebmotpasseoublie[0];
 			}
-			else if (!clsDate.ClasseDate.pvgTestSiDate1(EJ_DATENAISSANCE))
+			else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(EJ_DATENAISSANCE))
 			{
 
 
@@ -181,7 +181,7 @@ namespace TontineMobile.WCF
 				Liste_clsMiccomptewebmotpasseoublie.Add(clsMiccomptewebmotpasseoublie);
 				return Liste_clsMiccomptewebmotpasseoublie[0];
 			}
-			else if (!clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
+			else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
 			{
 
 

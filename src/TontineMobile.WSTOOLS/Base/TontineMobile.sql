@@ -236,6 +236,17 @@ CREATE TABLE EPARGNANTJOURNALIER (
     UNIQUE (AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER)
 );
 
+-- Photos et signatures des epargnants
+CREATE TABLE EPARGNANTJOURNALIERPHOTO (
+    AG_CODEAGENCE TEXT NOT NULL,
+    EJ_IDEPARGNANTJOURNALIER TEXT NOT NULL,
+    EJ_PHOTO BLOB,
+    EJ_SIGNATURE BLOB,
+    OP_CODEOPERATEUR TEXT,
+    EJ_DATESAISIE TEXT NOT NULL,
+    PRIMARY KEY (AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER)
+);
+
 -- Cartes (carnets) de tontine des epargnants (CT_STATUT : O en cours, F fermee)
 CREATE TABLE TONTINECARTE (
     CT_IDCARTE TEXT PRIMARY KEY,
@@ -320,6 +331,8 @@ INSERT INTO SMSMODELE (SM_CODEMODELE, LG_CODELANGUE, SM_OBJET, SM_LIBELLE) VALUE
 ('MOTPASSEOUBLIE', 'EN', 'Password reset', 'The validation code to reset the password of account {0} is {1}.'),
 ('TELEPHONEOPERATEUR', 'FR', 'Enregistrement du téléphone', 'Votre téléphone est enregistré pour l''agence {0}. Code de validation : {1}.'),
 ('TELEPHONEOPERATEUR', 'EN', 'Phone registration', 'Your phone is registered for branch {0}. Validation code: {1}.'),
+('CREATIONCLIENT', 'FR', 'Bienvenue', 'Bienvenue {0}. Votre code épargnant est {1} et votre compte {2}.'),
+('CREATIONCLIENT', 'EN', 'Welcome', 'Welcome {0}. Your saver code is {1} and your account {2}.'),
 ('SMS15', 'FR', 'Dépôt', 'Dépôt de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),
 ('SMS15', 'EN', 'Deposit', 'Deposit of {0} to your account {1} on {2}. Voucher no. {3}.'),
 ('SMS16', 'FR', 'Retrait', 'Retrait de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using TontineMobile.BOJ;
+using TontineMobile.WSTOOLS;
+
+namespace TontineMobile.WSBLL
+{
+    /// <summary>
+    /// Regles de gestion des epargnants journaliers : creation, photo et signature
+    /// </summary>
+    public partial class clsTontinewebWSBLL
+    {
+        #region Outils
+        //------------------------------------------------------------------------------
+        //Date jj/mm/aaaa de la culture courante en aaaa-mm-jj; la chaine telle quelle si ce n'est pas une date
+        //------------------------------------------------------------------------------
+        private static string pvpDateIso(string vppDate)
+        {
+            DateTime vlpDate;
+            return DateTime.TryParse(vppDate, CultureInfo.CurrentCulture, DateTimeStyles.None, out vlpDate) ? vlpDate.ToString("yyyy-MM-dd") : vppDate;
+        }
+        #endregion
+
+        #region Creation d'un epargnant
+        //------------------------------------------------------------------------------
+        //Nouvel epargnant de l'agence (code suivant sur 8 chiffres, identifiant agence + code), client de meme identifiant
+        //et son compte d'epargne; message de bienvenue (SMS et e-mail) et messagerie de l'agence
+        //------------------------------------------------------------------------------
+        public List<clsMiccomptewebmotpasseoublie> pvgCreationClientTontine(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string CO_CODECOMMUNE, string EJ_ADRESSEGEOGRAPHIQUE,
+            string PY_CODEPAYSNATIONALITE, string SM_CODESITUATIONMATRIMONIALE, string PF_CODEPROFESSION, string PI_CODEPIECE, string EJ_BOITEPOSTALE, string EJ_NOMEPARGNANTJOURNALIER, string EJ_PRENOMEPARGNANTJOURNALIER,
+            string DATEJOURNEE, string EJ_DATENAISSANCE, string EJ_LIEUNAISSANCE, string EJ_TELEPHONE, string EJ_FAX, string EJ_EMAIL, string EJ_SITEWEB, string EJ_NUMPIECE, string EJ_DATEEXPIRATIONPIECE,
+            string EJ_REGIMEMATRIMONIALE, string EJ_NBENFANT, string CM_IDCOMMERCIAL, string MI_VALEUR, string EJ_LONGITUDELATIITUDE, string TYPEOPERATION)
+        {
+            string EJ_CODEEPARGNANTJOURNALIER = Convert.ToInt64(clsDonnee.pvgExecuterRequeteScalaire(
+                "SELECT IFNULL(MAX(CAST(EJ_CODEEPARGNANTJOURNALIER AS INTEGER)), 0) + 1 FROM EPARGNANTJOURNALIER WHERE AG_CODEAGENCE = @AG_CODEAGENCE",
+                new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE })).ToString("00000000");
+            string EJ_IDEPARGNANTJOURNALIER = AG_CODEAGENCE + EJ_CODEEPARGNANTJOURNALIER;
+            string CO_CODECOMPTE = "251" + EJ_IDEPARGNANTJOURNALIER;
+            string PV_CODEPOINTVENTE = Convert.ToString(clsDonnee.pvgExecuterRequeteScalaire("SELECT PV_CODEPOINTVENTE FROM OPERATEUR WHERE OP_CODEOPERATEUR = @OP_CODEOPERATEUR",
+                new object[] { "@OP_CODEOPERATEUR" }, new object[] { OP_CODEOPERATEUR }));
+
+            clsDonnee.pvgExecuterRequete(
+                "INSERT INTO EPARGNANTJOURNALIER (EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, PV_CODEPOINTVENTE, OP_CODEOPERATEUR, CM_IDCOMMERCIAL, CO_CODECOMPTE, CO_CODECOMMUNE, " +
+                "EJ_ADRESSEGEOGRAPHIQUE, PY_CODEPAYSNATIONALITE, SM_CODESITUATIONMATRIMONIALE, PF_CODEPROFESSION, PI_CODEPIECE, EJ_BOITEPOSTALE, EJ_NOMEPARGNANTJOURNALIER, EJ_PRENOMEPARGNANTJOURNALIER, " +
+                "EJ_DATENAISSANCE, EJ_LIEUNAISSANCE, EJ_TELEPHONE, EJ_FAX, EJ_EMAIL, EJ_SITEWEB, EJ_NUMPIECE, EJ_DATEEXPIRATIONPIECE, EJ_REGIMEMATRIMONIALE, EJ_NBENFANT, MI_VALEUR, EJ_LONGITUDELATIITUDE, EJ_DATECREATION) " +
+                "VALUES (@EJ_IDEPARGNANTJOURNALIER, @AG_CODEAGENCE, @EJ_CODEEPARGNANTJOURNALIER, @PV_CODEPOINTVENTE, @OP_CODEOPERATEUR, @CM_IDCOMMERCIAL, @CO_CODECOMPTE, @CO_CODECOMMUNE, " +
+                "@EJ_ADRESSEGEOGRAPHIQUE, @PY_CODEPAYSNATIONALITE, @SM_CODESITUATIONMATRIMONIALE, @PF_CODEPROFESSION, @PI_CODEPIECE, @EJ_BOITEPOSTALE, @EJ_NOMEPARGNANTJOURNALIER, @EJ_PRENOMEPARGNANTJOURNALIER, " +
+                "@EJ_DATENAISSANCE, @EJ_LIEUNAISSANCE, @EJ_TELEPHONE, @EJ_FAX, @EJ_EMAIL, @EJ_SITEWEB, @EJ_NUMPIECE, @EJ_DATEEXPIRATIONPIECE, @EJ_REGIMEMATRIMONIALE, @EJ_NBENFANT, @MI_VALEUR, @EJ_LONGITUDELATIITUDE, @EJ_DATECREATION)",
+                new object[] { "@EJ_IDEPARGNANTJOURNALIER", "@AG_CODEAGENCE", "@EJ_CODEEPARGNANTJOURNALIER", "@PV_CODEPOINTVENTE", "@OP_CODEOPERATEUR", "@CM_IDCOMMERCIAL", "@CO_CODECOMPTE", "@CO_CODECOMMUNE",
+                    "@EJ_ADRESSEGEOGRAPHIQUE", "@PY_CODEPAYSNATIONALITE", "@SM_CODESITUATIONMATRIMONIALE", "@PF_CODEPROFESSION", "@PI_CODEPIECE", "@EJ_BOITEPOSTALE", "@EJ_NOMEPARGNANTJOURNALIER", "@EJ_PRENOMEPARGNANTJOURNALIER",
+                    "@EJ_DATENAISSANCE", "@EJ_LIEUNAISSANCE", "@EJ_TELEPHONE", "@EJ_FAX", "@EJ_EMAIL", "@EJ_SITEWEB", "@EJ_NUMPIECE", "@EJ_DATEEXPIRATIONPIECE", "@EJ_REGIMEMATRIMONIALE", "@EJ_NBENFANT", "@MI_VALEUR", "@EJ_LONGITUDELATIITUDE", "@EJ_DATECREATION" },
+                new object[] { EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, PV_CODEPOINTVENTE, OP_CODEOPERATEUR, CM_IDCOMMERCIAL, CO_CODECOMPTE, CO_CODECOMMUNE,
+                    EJ_ADRESSEGEOGRAPHIQUE, PY_CODEPAYSNATIONALITE, SM_CODESITUATIONMATRIMONIALE, PF_CODEPROFESSION, PI_CODEPIECE, EJ_BOITEPOSTALE, EJ_NOMEPARGNANTJOURNALIER, EJ_PRENOMEPARGNANTJOURNALIER,
+                    pvpDateIso(EJ_DATENAISSANCE), EJ_LIEUNAISSANCE, EJ_TELEPHONE, EJ_FAX, EJ_EMAIL, EJ_SITEWEB, EJ_NUMPIECE, pvpDateIso(EJ_DATEEXPIRATIONPIECE), EJ_REGIMEMATRIMONIALE, int.Parse(EJ_NBENFANT),
+                    string.IsNullOrEmpty(MI_VALEUR) ? (object)null : double.Parse(MI_VALEUR), EJ_LONGITUDELATIITUDE, pvpDateIso(DATEJOURNEE) });
+            clsDonnee.pvgExecuterRequete(
+                "INSERT INTO MICCLIENT (CL_IDCLIENT, AG_CODEAGENCE, CL_CODECLIENT, CL_NOMCLIENT, CL_PRENOMSCLIENT, CL_TELEPHONE, CL_EMAIL, OP_CODEOPERATEUR, CL_TYPECLIENT) " +
+                "VALUES (@EJ_IDEPARGNANTJOURNALIER, @AG_CODEAGENCE, @EJ_CODEEPARGNANTJOURNALIER, @EJ_NOMEPARGNANTJOURNALIER, @EJ_PRENOMEPARGNANTJOURNALIER, @EJ_TELEPHONE, @EJ_EMAIL, @OP_CODEOPERATEUR, '02'); " +
+                "INSERT INTO MICCOMPTE (CO_CODECOMPTE, AG_CODEAGENCE, CL_IDCLIENT) VALUES (@CO_CODECOMPTE, @AG_CODEAGENCE, @EJ_IDEPARGNANTJOURNALIER)",
+                new object[] { "@EJ_IDEPARGNANTJOURNALIER", "@AG_CODEAGENCE", "@EJ_CODEEPARGNANTJOURNALIER", "@EJ_NOMEPARGNANTJOURNALIER", "@EJ_PRENOMEPARGNANTJOURNALIER", "@EJ_TELEPHONE", "@EJ_EMAIL", "@OP_CODEOPERATEUR", "@CO_CODECOMPTE" },
+                new object[] { EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, EJ_NOMEPARGNANTJOURNALIER, EJ_PRENOMEPARGNANTJOURNALIER, EJ_TELEPHONE, EJ_EMAIL, OP_CODEOPERATEUR, CO_CODECOMPTE });
+
+            clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublie = new clsMiccomptewebmotpasseoublie
+            {
+                AG_CODEAGENCE = AG_CODEAGENCE, PV_CODEPOINTVENTE = PV_CODEPOINTVENTE, CO_CODECOMPTE = CO_CODECOMPTE, OB_NOMOBJET = "", OP_CODEOPERATEUR = OP_CODEOPERATEUR,
+                CL_IDCLIENT = EJ_IDEPARGNANTJOURNALIER, RP_DATE = DATEJOURNEE, SL_LIBELLE1 = EJ_CODEEPARGNANTJOURNALIER, SL_LIBELLE2 = CO_CODECOMPTE, AG_EMAIL = "", AG_EMAILMOTDEPASSE = ""
+            };
+            DataTable vlpAgence = pvgChargerDansDataSetAgence(clsDonnee, new clsObjetEnvoi { OE_PARAM = new string[] { AG_CODEAGENCE } }).Tables[0];
+            if (vlpAgence.Rows.Count > 0)
+            {
+                clsMiccomptewebmotpasseoublie.AG_EMAIL = vlpAgence.Rows[0]["AG_EMAIL"].ToString();
+                clsMiccomptewebmotpasseoublie.AG_EMAILMOTDEPASSE = vlpAgence.Rows[0]["AG_EMAILMOTDEPASSE"].ToString();
+            }
+            string[] vlpTexte = pvpTexteModeleSms(clsDonnee, LG_CODELANGUE, "CREATIONCLIENT", (EJ_NOMEPARGNANTJOURNALIER + " " + EJ_PRENOMEPARGNANTJOURNALIER).Trim(), EJ_CODEEPARGNANTJOURNALIER, CO_CODECOMPTE);
+            clsMiccomptewebmotpasseoublie.SL_MESSAGECLIENT = vlpTexte[0];
+            clsMiccomptewebmotpasseoublie.SL_MESSAGEOBJET = vlpTexte[1];
+            pvpResultat(clsMiccomptewebmotpasseoublie, "WSB0010", "TRUE", pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "WSB0010", "01")[0].SL_MESSAGE);
+            return new List<clsMiccomptewebmotpasseoublie> { clsMiccomptewebmotpasseoublie };
+        }
+        #endregion
+
+        #region Photo et signature
+        //------------------------------------------------------------------------------
+        //Enregistre (ou remplace) la photo et la signature de l'epargnant; rend l'identifiant de l'epargnant
+        //------------------------------------------------------------------------------
+        public string pvgAjouterPhotoEpargnant(clsDonnee clsDonnee, clsTontineEpargnantJournalierphoto clsTontineEpargnantJournalierphoto, clsObjetEnvoi clsObjetEnvoi)
+        {
+            clsDonnee.pvgExecuterRequete(
+                "INSERT OR REPLACE INTO EPARGNANTJOURNALIERPHOTO (AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, EJ_PHOTO, EJ_SIGNATURE, OP_CODEOPERATEUR, EJ_DATESAISIE) " +
+                "VALUES (@AG_CODEAGENCE, @EJ_IDEPARGNANTJOURNALIER, @EJ_PHOTO, @EJ_SIGNATURE, @OP_CODEOPERATEUR, @EJ_DATESAISIE)",
+                new object[] { "@AG_CODEAGENCE", "@EJ_IDEPARGNANTJOURNALIER", "@EJ_PHOTO", "@EJ_SIGNATURE", "@OP_CODEOPERATEUR", "@EJ_DATESAISIE" },
+                new object[] { clsTontineEpargnantJournalierphoto.AG_CODEAGENCE, clsTontineEpargnantJournalierphoto.EJ_IDEPARGNANTJOURNALIER, clsTontineEpargnantJournalierphoto.EJ_PHOTO,
+                    clsTontineEpargnantJournalierphoto.EJ_SIGNATURE, clsTontineEpargnantJournalierphoto.OP_CODEOPERATEUR, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+            return clsTontineEpargnantJournalierphoto.EJ_IDEPARGNANTJOURNALIER;
+        }
+
+        //------------------------------------------------------------------------------
+        //Epargnants qui ont une photo ou une signature : OE_PARAM = { }
+        //------------------------------------------------------------------------------
+        public DataSet pvgPHOTOClientTontine(clsDonnee clsDonnee, clsObjetEnvoi clsObjetEnvoi)
+        {
+            return clsDonnee.pvgExecuterRequeteDataSet("SELECT AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, IFNULL(OP_CODEOPERATEUR, '') AS OP_CODEOPERATEUR FROM EPARGNANTJOURNALIERPHOTO " +
+                "WHERE EJ_PHOTO IS NOT NULL OR EJ_SIGNATURE IS NOT NULL ORDER BY AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER", null, null);
+        }
+
+        //------------------------------------------------------------------------------
+        //Photo et signature de l'epargnant (vides s'il n'en a pas) : OE_PARAM = { AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER }
+        //------------------------------------------------------------------------------
+        public clsTontineEpargnantJournalierphoto pvgTableLabelPHOTOClientTontine(clsDonnee clsDonnee, clsObjetEnvoi clsObjetEnvoi)
+        {
+            DataTable vlpTable = clsDonnee.pvgExecuterRequeteDataSet(
+                "SELECT AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, EJ_PHOTO, EJ_SIGNATURE, OP_CODEOPERATEUR FROM EPARGNANTJOURNALIERPHOTO WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @EJ_IDEPARGNANTJOURNALIER",
+                new object[] { "@AG_CODEAGENCE", "@EJ_IDEPARGNANTJOURNALIER" }, clsObjetEnvoi.OE_PARAM).Tables[0];
+            return vlpTable.Rows.Count == 0 ? new clsTontineEpargnantJournalierphoto() : pvpLigneVersObjet<clsTontineEpargnantJournalierphoto>(vlpTable.Rows[0]);
+        }
+        #endregion
+    }
+}
