@@ -182,5 +182,27 @@ namespace TontineMobile.WCF
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsMiccomptewebUserLogin pvgAjouterPhotoEpargnantMaintenance(string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string PHOTO, string SIGNATURE, string OP_CODEOPERATEUR, string TYPEOPERATEUR, string LG_CODELANGUE);
         #endregion
+
+        #region TONTINEWEBMOBILE, WCF/TontinewebClasse.2.cs : cartes, portefeuilles des commerciaux
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebResultat pvgComptabilisationImpression(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string CT_CODECARTE, string DI_DATEIMPRESSION, string OP_CODEOPERATEUR, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string OS_MACADRESSE);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebResultat pvgCreationCarteTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string EJ_IDEPARGNANTJOURNALIER, string DATEJOURNEE, string CM_IDCOMMERCIAL, string MI_VALEUR, string TY_CODETYPECARTE, string CT_IDCARTECARNET, string CT_DUREE, string PE_CODEPERIODICITE, string TC_CODECARTETYPECARNET, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebResultat pvgCreationCarteTontineDiffere(List<clsParametreCartediffere> Objet);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebResultat pvgTransfertPortefeuilleClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string CM_IDCOMMERCIALINITIAL, string CM_IDCOMMERCIALFINAL, string[] EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebResultat pvgActivationDesactivationClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION);
+        #endregion
     }
 }

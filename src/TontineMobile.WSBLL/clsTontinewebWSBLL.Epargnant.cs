@@ -116,5 +116,45 @@ namespace TontineMobile.WSBLL
             return vlpTable.Rows.Count == 0 ? new clsTontineEpargnantJournalierphoto() : pvpLigneVersObjet<clsTontineEpargnantJournalierphoto>(vlpTable.Rows[0]);
         }
         #endregion
+
+        #region Portefeuille et etat de l'epargnant
+        //------------------------------------------------------------------------------
+        //L'epargnant (et ses cartes) passe du portefeuille du commercial initial a celui du commercial final
+        //------------------------------------------------------------------------------
+        public List<clsMiccomptewebResultat> pvgTransfertPortefeuilleClientTontine(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string CM_IDCOMMERCIALINITIAL, string CM_IDCOMMERCIALFINAL,
+            string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string TYPEOPERATION)
+        {
+            object[] vlpNomParametre = { "@AG_CODEAGENCE", "@EJ_IDEPARGNANTJOURNALIER", "@CM_IDCOMMERCIALINITIAL", "@CM_IDCOMMERCIALFINAL" };
+            object[] vlpValeurParametre = { AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, CM_IDCOMMERCIALINITIAL, CM_IDCOMMERCIALFINAL };
+            if (CM_IDCOMMERCIALINITIAL == CM_IDCOMMERCIALFINAL)
+                return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0019") };
+            object CM_IDCOMMERCIAL = clsDonnee.pvgExecuterRequeteScalaire("SELECT IFNULL(CM_IDCOMMERCIAL, '') FROM EPARGNANTJOURNALIER WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @EJ_IDEPARGNANTJOURNALIER",
+                vlpNomParametre, vlpValeurParametre);
+            if (CM_IDCOMMERCIAL == null)
+                return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0018") };
+            if (CM_IDCOMMERCIAL.ToString() != CM_IDCOMMERCIALINITIAL)
+                return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0020") };
+
+            clsDonnee.pvgExecuterRequete("UPDATE EPARGNANTJOURNALIER SET CM_IDCOMMERCIAL = @CM_IDCOMMERCIALFINAL WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @EJ_IDEPARGNANTJOURNALIER",
+                vlpNomParametre, vlpValeurParametre);
+            clsDonnee.pvgExecuterRequete("UPDATE TONTINECARTE SET CM_IDCOMMERCIAL = @CM_IDCOMMERCIALFINAL WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @EJ_IDEPARGNANTJOURNALIER",
+                vlpNomParametre, vlpValeurParametre);
+            return new List<clsMiccomptewebResultat> { pvpMessage<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0010", "TRUE") };
+        }
+
+        //------------------------------------------------------------------------------
+        //TYPEOPERATION "01" : activation de l'epargnant, "02" : desactivation
+        //------------------------------------------------------------------------------
+        public List<clsMiccomptewebResultat> pvgActivationDesactivationClientTontine(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string TYPEOPERATION)
+        {
+            if (TYPEOPERATION != "01" && TYPEOPERATION != "02")
+                return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "MSB0034") };
+            int vlpNombre = clsDonnee.pvgExecuterRequete("UPDATE EPARGNANTJOURNALIER SET EJ_STATUT = @EJ_STATUT WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @EJ_IDEPARGNANTJOURNALIER",
+                new object[] { "@EJ_STATUT", "@AG_CODEAGENCE", "@EJ_IDEPARGNANTJOURNALIER" }, new object[] { TYPEOPERATION == "01" ? "A" : "D", AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER });
+            if (vlpNombre == 0)
+                return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0018") };
+            return new List<clsMiccomptewebResultat> { pvpMessage<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0010", "TRUE") };
+        }
+        #endregion
     }
 }
