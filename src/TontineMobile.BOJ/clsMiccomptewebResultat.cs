@@ -6,6 +6,7 @@ namespace TontineMobile.BOJ
     public class clsMiccomptewebResultat
     {
         #region Les Propriétés
+        public string SL_NUMEROTRANSACTION { get; set; }
         public string SL_CODEMESSAGE { get; set; }
         public string SL_RESULTAT { get; set; }
         public string SL_MESSAGE { get; set; }

@@ -27,6 +27,7 @@ namespace TontineMobile.BOJ
         public string SL_CODEMESSAGE { get; set; }
         public string SL_RESULTAT { get; set; }
         public string SL_MESSAGE { get; set; }
+        public System.Collections.Generic.List<clsReedition> clsReeditions { get; set; }
         #endregion
     }
 }

@@ -22,6 +22,7 @@ namespace TontineMobile.BOJ
         public string PE_CODEPERIODICITE { get; set; }
         public string TC_CODECARTETYPECARNET { get; set; }
         public string CT_DATECREATION { get; set; }
+        public string CT_SOLDE { get; set; }
         public string CT_STATUT { get; set; }
         public string SL_CODEMESSAGE { get; set; }
         public string SL_RESULTAT { get; set; }

@@ -71,8 +71,8 @@ namespace TontineMobile.WSBLL
             double MC_MONTANT = Convert.ToDouble(vlpLigne["TC_MONTANTFRAIS"]);
             object[] vlpPiece = { AG_CODEAGENCE, pvpNumeroPiece(clsDonnee, AG_CODEAGENCE), pvpDateIso(DATEJOURNEE), vlpLigne["PV_CODEPOINTVENTE"], "IMPRESSION",
                 "Impression de la carte " + CT_CODECARTE, CT_CODECARTE, "", "", "" };
-            pvpAjouterMouvement(clsDonnee, vlpPiece, 1, vlpLigne["CO_CODECOMPTE"].ToString(), vlpLigne["EJ_IDEPARGNANTJOURNALIER"].ToString(), OP_CODEOPERATEUR, "D", MC_MONTANT);
-            pvpAjouterMouvement(clsDonnee, vlpPiece, 2, "", "", OP_CODEOPERATEUR, "C", MC_MONTANT);
+            pvpAjouterMouvement(clsDonnee, vlpPiece, 1, vlpLigne["CO_CODECOMPTE"].ToString(), vlpLigne["EJ_IDEPARGNANTJOURNALIER"].ToString(), vlpLigne["CT_IDCARTE"].ToString(), OP_CODEOPERATEUR, "D", MC_MONTANT);
+            pvpAjouterMouvement(clsDonnee, vlpPiece, 2, "", "", "", OP_CODEOPERATEUR, "C", MC_MONTANT);
             clsDonnee.pvgExecuterRequete("UPDATE TONTINECARTE SET CT_DATEIMPRESSION = @CT_DATEIMPRESSION WHERE CT_IDCARTE = @CT_IDCARTE",
                 new object[] { "@CT_DATEIMPRESSION", "@CT_IDCARTE" }, new object[] { pvpDateIso(DI_DATEIMPRESSION), vlpLigne["CT_IDCARTE"] });
             return new List<clsMiccomptewebResultat> { pvpMessage<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0010", "TRUE") };

@@ -26,18 +26,29 @@ namespace TontineMobile.WSBLL
         //Une ligne (mouvement) de la piece; vppPiece = { AG_CODEAGENCE, MC_NUMPIECE, MC_DATEPIECE (aaaa-mm-jj), PV_CODEPOINTVENTE,
         //TO_CODETYPEOPERATION, MC_LIBELLE, MC_REFERENCEPIECE, MC_NOMTIERS, PI_CODEPIECE, MC_NUMPIECETIERS }
         //------------------------------------------------------------------------------
-        private void pvpAjouterMouvement(clsDonnee clsDonnee, object[] vppPiece, int MC_NUMSEQUENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string OP_CODEOPERATEUR, string MC_SENS, double MC_MONTANT)
+        private void pvpAjouterMouvement(clsDonnee clsDonnee, object[] vppPiece, int MC_NUMSEQUENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string CT_IDCARTE, string OP_CODEOPERATEUR, string MC_SENS, double MC_MONTANT)
         {
-            object[] vlpValeurParametre = new object[vppPiece.Length + 7];
+            object[] vlpValeurParametre = new object[vppPiece.Length + 8];
             vppPiece.CopyTo(vlpValeurParametre, 0);
-            new object[] { MC_NUMSEQUENCE, CO_CODECOMPTE, CL_IDCLIENT, OP_CODEOPERATEUR, MC_SENS, MC_MONTANT, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }.CopyTo(vlpValeurParametre, vppPiece.Length);
+            new object[] { MC_NUMSEQUENCE, CO_CODECOMPTE, CL_IDCLIENT, CT_IDCARTE, OP_CODEOPERATEUR, MC_SENS, MC_MONTANT, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }.CopyTo(vlpValeurParametre, vppPiece.Length);
             clsDonnee.pvgExecuterRequete(
                 "INSERT INTO MOUVEMENTCOMPTABLE (AG_CODEAGENCE, MC_NUMPIECE, MC_DATEPIECE, PV_CODEPOINTVENTE, TO_CODETYPEOPERATION, MC_LIBELLE, MC_REFERENCEPIECE, MC_NOMTIERS, PI_CODEPIECE, MC_NUMPIECETIERS, " +
-                "MC_NUMSEQUENCE, CO_CODECOMPTE, CL_IDCLIENT, OP_CODEOPERATEUR, MC_SENS, MC_MONTANT, MC_DATESAISIE) VALUES (@AG_CODEAGENCE, @MC_NUMPIECE, @MC_DATEPIECE, @PV_CODEPOINTVENTE, @TO_CODETYPEOPERATION, " +
-                "@MC_LIBELLE, @MC_REFERENCEPIECE, @MC_NOMTIERS, @PI_CODEPIECE, @MC_NUMPIECETIERS, @MC_NUMSEQUENCE, @CO_CODECOMPTE, @CL_IDCLIENT, @OP_CODEOPERATEUR, @MC_SENS, @MC_MONTANT, @MC_DATESAISIE)",
+                "MC_NUMSEQUENCE, CO_CODECOMPTE, CL_IDCLIENT, CT_IDCARTE, OP_CODEOPERATEUR, MC_SENS, MC_MONTANT, MC_DATESAISIE) VALUES (@AG_CODEAGENCE, @MC_NUMPIECE, @MC_DATEPIECE, @PV_CODEPOINTVENTE, @TO_CODETYPEOPERATION, " +
+                "@MC_LIBELLE, @MC_REFERENCEPIECE, @MC_NOMTIERS, @PI_CODEPIECE, @MC_NUMPIECETIERS, @MC_NUMSEQUENCE, @CO_CODECOMPTE, @CL_IDCLIENT, @CT_IDCARTE, @OP_CODEOPERATEUR, @MC_SENS, @MC_MONTANT, @MC_DATESAISIE)",
                 new object[] { "@AG_CODEAGENCE", "@MC_NUMPIECE", "@MC_DATEPIECE", "@PV_CODEPOINTVENTE", "@TO_CODETYPEOPERATION", "@MC_LIBELLE", "@MC_REFERENCEPIECE", "@MC_NOMTIERS", "@PI_CODEPIECE", "@MC_NUMPIECETIERS",
-                    "@MC_NUMSEQUENCE", "@CO_CODECOMPTE", "@CL_IDCLIENT", "@OP_CODEOPERATEUR", "@MC_SENS", "@MC_MONTANT", "@MC_DATESAISIE" },
+                    "@MC_NUMSEQUENCE", "@CO_CODECOMPTE", "@CL_IDCLIENT", "@CT_IDCARTE", "@OP_CODEOPERATEUR", "@MC_SENS", "@MC_MONTANT", "@MC_DATESAISIE" },
                 vlpValeurParametre);
+        }
+
+        //------------------------------------------------------------------------------
+        //Lignes de la piece de l'agence (recu)
+        //------------------------------------------------------------------------------
+        private List<clsReedition> pvpReedition(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string MC_NUMPIECE)
+        {
+            return pvpListe<clsReedition>(clsDonnee, LG_CODELANGUE,
+                "SELECT AG_CODEAGENCE, MC_NUMPIECE, MC_NUMSEQUENCE, MC_DATEPIECE, PV_CODEPOINTVENTE, CO_CODECOMPTE, CL_IDCLIENT, CT_IDCARTE, OP_CODEOPERATEUR, TO_CODETYPEOPERATION, MC_LIBELLE, " +
+                "MC_REFERENCEPIECE, MC_NOMTIERS, MC_SENS, MC_MONTANT FROM MOUVEMENTCOMPTABLE WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND MC_NUMPIECE = @MC_NUMPIECE ORDER BY MC_NUMSEQUENCE",
+                new object[] { "@AG_CODEAGENCE", "@MC_NUMPIECE" }, new object[] { AG_CODEAGENCE, MC_NUMPIECE });
         }
         #endregion
 
@@ -81,8 +92,8 @@ namespace TontineMobile.WSBLL
 
             object[] vlpPiece = { AG_CODEAGENCE, clsMiccomptewebmotpasseoublie.MC_NUMPIECE, MC_DATEPIECE.ToString("yyyy-MM-dd"), clsMiccomptewebmotpasseoublie.PV_CODEPOINTVENTE, TE_CODESMSTYPEOPERATION,
                 string.IsNullOrEmpty(MC_LIBELLE) ? vlpType.Rows[0]["TE_LIBELLE"].ToString() : MC_LIBELLE, MC_REFERENCEPIECE, MC_NOMTIERS, PI_CODEPIECE, PI_NUMPIECE };
-            pvpAjouterMouvement(clsDonnee, vlpPiece, 1, clsMiccomptewebmotpasseoublie.CO_CODECOMPTE, clsMiccomptewebmotpasseoublie.CL_IDCLIENT, OP_CODEOPERATEUR, TE_SENS, MC_MONTANT);
-            pvpAjouterMouvement(clsDonnee, vlpPiece, 2, "", "", string.IsNullOrEmpty(OP_CODEOPERATEURGUICHET) ? OP_CODEOPERATEUR : OP_CODEOPERATEURGUICHET, TE_SENS == "C" ? "D" : "C", MC_MONTANT);
+            pvpAjouterMouvement(clsDonnee, vlpPiece, 1, clsMiccomptewebmotpasseoublie.CO_CODECOMPTE, clsMiccomptewebmotpasseoublie.CL_IDCLIENT, "", OP_CODEOPERATEUR, TE_SENS, MC_MONTANT);
+            pvpAjouterMouvement(clsDonnee, vlpPiece, 2, "", "", "", string.IsNullOrEmpty(OP_CODEOPERATEURGUICHET) ? OP_CODEOPERATEUR : OP_CODEOPERATEURGUICHET, TE_SENS == "C" ? "D" : "C", MC_MONTANT);
 
             clsMiccomptewebmotpasseoublie.ENVOISMS = vlpType.Rows[0]["TE_ENVOISMS"].ToString();
             clsMiccomptewebmotpasseoublie.SL_LIBELLE2 = clsMiccomptewebmotpasseoublie.MC_NUMPIECE;

@@ -143,6 +143,7 @@ CREATE TABLE MOUVEMENTCOMPTABLE (
     PV_CODEPOINTVENTE TEXT,
     CO_CODECOMPTE TEXT,
     CL_IDCLIENT TEXT,
+    CT_IDCARTE TEXT,
     OP_CODEOPERATEUR TEXT,
     TO_CODETYPEOPERATION TEXT,
     MC_LIBELLE TEXT,
@@ -198,7 +199,8 @@ CREATE TABLE FORMEJURIDIQUE (FJ_CODEFORMEJURIDIQUE TEXT PRIMARY KEY, FJ_LIBELLE 
 CREATE TABLE SEXE (SX_CODESEXE TEXT PRIMARY KEY, SX_LIBELLE TEXT NOT NULL);
 
 -- Points de vente, guichets (OP_CODEOPERATEUR : operateur affecte, vide : guichet ouvert a tous) et commerciaux des agences
-CREATE TABLE POINTVENTE (PV_CODEPOINTVENTE TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, PV_RAISONSOCIAL TEXT NOT NULL);
+-- OP_CODEOPERATEUR du point de vente : son operateur gestionnaire
+CREATE TABLE POINTVENTE (PV_CODEPOINTVENTE TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, PV_RAISONSOCIAL TEXT NOT NULL, OP_CODEOPERATEUR TEXT);
 CREATE TABLE GUICHET (GU_CODEGUICHET TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, GU_LIBELLE TEXT NOT NULL, OP_CODEOPERATEUR TEXT);
 CREATE TABLE MICCOMMERCIAL (CM_IDCOMMERCIAL TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, CM_NOMPRENOM TEXT NOT NULL, CM_TELEPHONE TEXT);
 
@@ -264,8 +266,51 @@ CREATE TABLE TONTINECARTE (
     TC_CODECARTETYPECARNET TEXT REFERENCES TONTINECARTETYPECARNET (TC_CODECARTETYPECARNET),
     CT_DATECREATION TEXT NOT NULL,
     CT_DATEIMPRESSION TEXT,
+    CT_SOLDE REAL NOT NULL DEFAULT 0,
     CT_STATUT TEXT NOT NULL DEFAULT 'O',
     UNIQUE (AG_CODEAGENCE, CT_CODECARTE)
+);
+
+-- Virements vers une carte, depuis un compte (VR_TYPEVIREMENT TONTINE) ou un compte a vue du SIG (DAV)
+-- VR_STATUT : 0 cree, 3 retire du compte, 4 ecrit au SIG, 5 verse sur la carte (clos)
+CREATE TABLE VIREMENT (
+    VR_NUMEROTRANSACTION TEXT PRIMARY KEY,
+    AG_CODEAGENCE TEXT NOT NULL,
+    VR_TYPEVIREMENT TEXT NOT NULL,
+    CO_CODECOMPTE TEXT,
+    VR_IDCOMPTESIG TEXT,
+    VR_NUMCOMPTESIG TEXT,
+    ID_CLIENTSIG TEXT,
+    VR_MONTANTTRANSACTION REAL NOT NULL,
+    EJ_CODEEPARGNANTJOURNALIER TEXT NOT NULL,
+    CT_CODECARTE TEXT NOT NULL,
+    VR_DATECREATION TEXT NOT NULL,
+    VR_DATERETRAIT TEXT,
+    VR_DATEECRITURE TEXT,
+    VR_DATECLOTURE TEXT,
+    VR_NUMEROBORDEREAUSIG TEXT,
+    VR_NUMEROBORDEREAUTONTINE TEXT,
+    VR_STATUT TEXT NOT NULL DEFAULT '0'
+);
+
+-- Souscriptions des epargnants : virements depuis un compte a vue du SIG (DAV) ou un compte client (TONTINE),
+-- banque mobile (MOBILE : numero de telephone souscrit pour le compte et la carte); SO_STATUT : A active, D desactivee
+CREATE TABLE SOUSCRIPTION (
+    SO_CODESOUSCRIPTION TEXT PRIMARY KEY,
+    AG_CODEAGENCE TEXT NOT NULL,
+    EJ_IDEPARGNANTJOURNALIER TEXT NOT NULL,
+    SO_TYPESOUSCRIPTION TEXT NOT NULL,
+    CO_CODECOMPTE TEXT,
+    CT_CODECARTE TEXT,
+    ID_CLIENTSIG TEXT,
+    AG_CODEAGENCESIG TEXT,
+    CL_IDCLIENT TEXT,
+    PY_CODEPAYS TEXT,
+    SO_TELEPHONE TEXT,
+    SO_EMAIL TEXT,
+    SO_LIEURESIDENCE TEXT,
+    SO_DATESOUSCRIPTION TEXT NOT NULL,
+    SO_STATUT TEXT NOT NULL DEFAULT 'A'
 );
 
 -- Comptabilite : plan comptable (PL_TYPECOMPTE : 0001 compte terminal), types de schema comptable d'un objet et d'un type
@@ -324,7 +369,10 @@ CREATE TABLE PARAMETRELISTEVALEUR (
 -- ------------------------------------------------------------------------------
 -- Donnees de reference
 -- ------------------------------------------------------------------------------
-INSERT INTO PARAMETRE (PP_CODEPARAMETRE, PP_LIBELLE, PP_VALEUR) VALUES ('VERSIONAPK', 'Version de l''APK acceptee', '1.0.0');
+INSERT INTO PARAMETRE (PP_CODEPARAMETRE, PP_LIBELLE, PP_VALEUR) VALUES
+('VERSIONAPK', 'Version de l''APK acceptee', '1.0.0'),
+('TAUXCOMMISSIONCINETPAY', 'Taux de la commission CinetPay (%)', '1.5'),
+('COMMISSIONMINCINETPAY', 'Commission CinetPay minimale', '100');
 
 INSERT INTO SMSMODELE (SM_CODEMODELE, LG_CODELANGUE, SM_OBJET, SM_LIBELLE) VALUES
 ('CONNEXION', 'FR', 'Connexion a votre compte', 'Une connexion a votre compte {0} a eu lieu le {1}.'),
@@ -335,6 +383,8 @@ INSERT INTO SMSMODELE (SM_CODEMODELE, LG_CODELANGUE, SM_OBJET, SM_LIBELLE) VALUE
 ('TELEPHONEOPERATEUR', 'EN', 'Phone registration', 'Your phone is registered for branch {0}. Validation code: {1}.'),
 ('CREATIONCLIENT', 'FR', 'Bienvenue', 'Bienvenue {0}. Votre code épargnant est {1} et votre compte {2}.'),
 ('CREATIONCLIENT', 'EN', 'Welcome', 'Welcome {0}. Your saver code is {1} and your account {2}.'),
+('VERSEMENT', 'FR', 'Versement tontine', 'Versement de {0} sur votre carte {1} le {2}. Nouveau solde : {3}. Pièce n° {4}.'),
+('VERSEMENT', 'EN', 'Tontine deposit', 'Deposit of {0} to your card {1} on {2}. New balance: {3}. Voucher no. {4}.'),
 ('SMS15', 'FR', 'Dépôt', 'Dépôt de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),
 ('SMS15', 'EN', 'Deposit', 'Deposit of {0} to your account {1} on {2}. Voucher no. {3}.'),
 ('SMS16', 'FR', 'Retrait', 'Retrait de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),
@@ -629,4 +679,12 @@ INSERT INTO MOBILEMESSAGE (MS_CODEMESSAGE, LG_CODELANGUE, MS_LIBELLE) VALUES
 ('WSB0020', 'FR', 'L''épargnant n''est pas dans le portefeuille du commercial initial.'),
 ('WSB0020', 'EN', 'The saver is not in the initial sales agent''s portfolio.'),
 ('WSB0021', 'FR', 'La carte est introuvable.'),
-('WSB0021', 'EN', 'The card was not found.');
+('WSB0021', 'EN', 'The card was not found.'),
+('WSB0022', 'FR', 'Le solde du compte est insuffisant.'),
+('WSB0022', 'EN', 'The account balance is insufficient.'),
+('WSB0023', 'FR', 'La carte n''appartient pas à cet épargnant.'),
+('WSB0023', 'EN', 'The card does not belong to this saver.'),
+('WSB0024', 'FR', 'La transaction est introuvable ou n''est pas à cette étape.'),
+('WSB0024', 'EN', 'The transaction was not found or is not at this step.'),
+('WSB0025', 'FR', 'Le montant est insuffisant pour couvrir la commission.'),
+('WSB0025', 'EN', 'The amount is too small to cover the commission.');

@@ -1,11 +1,7 @@
 namespace TontineMobile.WCF
 {
-    public class TontinewebClasse : ITontinewebClasse
+    public partial class TontinewebClasse : ITontinewebClasse
     {
-        public TontineMobile.WSTOOLS.clsDonnee clsDonnee { get; set; }
-
-
-        private TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL;
         public TontineMobile.BOJ.clsResultat pvgSouscriptionVirementDAV(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string ID_CLIENTSIG, string AG_CODEAGENCESIG, string SO_CODESOUSCRIPTION, string DATEJOURNEE, string TYPEOPERATION, string TK_TOKEN, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE)
         {
             //'----DECLARATION DES VARIABLES---'
