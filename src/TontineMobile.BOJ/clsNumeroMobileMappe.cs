@@ -12,6 +12,9 @@ namespace TontineMobile.BOJ
         public string CO_CODECOMPTE { get; set; }
         public string CT_CODECARTE { get; set; }
         public string SO_TELEPHONE { get; set; }
+        public string SO_TYPESOUSCRIPTION { get; set; }
+        public string ID_CLIENTSIG { get; set; }
+        public string CL_IDCLIENT { get; set; }
         public string SO_STATUT { get; set; }
         public string SL_CODEMESSAGE { get; set; }
         public string SL_RESULTAT { get; set; }

@@ -126,11 +126,11 @@ namespace TontineMobile.WCF
         #region TontineMobile.WCF/TontinewebClasse.3.cs, TontineMobile/WCF/WCF, TontineIntegree : comptabilite, caissiers, cartes, parametres
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
-        List<clsTypeschemacomptable> pvgChargerDansDataSet3Operations(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET,string TO_CODETYPEOPERATION,string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK,string LG_CODELANGUE, string OS_MACADRESSE);
+        List<clsTypeschemacomptable> pvgChargerDansDataSet3Operations(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET, string TO_CODETYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
 
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
-        List<clsOperateur> pvgChargerDansDataSetPourComboOP_CAISSIERPassationFond(string DATEJOURNEE, string AG_CODEAGENCE, string OP_JOURNEEOUVERTE, string OP_CODEOPERATEUR, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE,string OS_MACADRESSE);
+        List<clsOperateur> pvgChargerDansDataSetPourComboOP_CAISSIERPassationFond(string DATEJOURNEE, string AG_CODEAGENCE, string OP_JOURNEEOUVERTE, string OP_CODEOPERATEUR, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
 
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
@@ -245,6 +245,36 @@ namespace TontineMobile.WCF
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         List<clsNumeroMobileMappe> pvgCompteMobileMappe(string LG_CODELANGUE, string AG_CODEAGENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string CT_CODECARTE, string SO_TELEPHONE, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE);
+        #endregion
+
+        #region WCF_TONTINE, TontineMobile.WCF/clsTontinewebClasse.cs : images, souscriptions, acomptes, types d'operation
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        List<clsNumeroMobileMappe> pvgListeCodeSigUtilise(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_CODEEPARGNANTJOURNALIER, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        List<clsMiccomptewebUserAcompteList> pvgUserAcompteList(string DATEJOURNEE, string CL_IDCLIENT, string MB_IDTIERS, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebUserLogin pvgUploadPhotoSignature(string DATEJOURNEE, string PHOTO, string SIGNATURE, string NOMPHOTO, string NOMSIGNATURE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string LG_CODELANGUE, string OS_MACADRESSE);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsMiccomptewebUserLogin pvgUploadSignature(string DATEJOURNEE, string SIGNATURE, string NOMSIGNATURE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string LG_CODELANGUE, string OS_MACADRESSE);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsInfoSouscriptionMobile pvgInfoSousCriptionMobile(string AG_CODEAGENCE, string SO_TELEPHONE, string LG_CODELANGUE, string TYPEOPERATION);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        clsInfoSouscriptionMobile pvgInfoAgenceOperation(string LG_CODELANGUE, string DT_NUMEROTRANSACTION);
+
+        [OperationContract]
+        [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
+        List<clsTypeoperation> pvgChargerDansDataSet1Billetage(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
         #endregion
     }
 }

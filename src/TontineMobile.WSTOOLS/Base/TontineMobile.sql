@@ -143,6 +143,7 @@ CREATE TABLE MOUVEMENTCOMPTABLE (
     PV_CODEPOINTVENTE TEXT,
     CO_CODECOMPTE TEXT,
     CL_IDCLIENT TEXT,
+    MB_IDTIERS TEXT,
     CT_IDCARTE TEXT,
     OP_CODEOPERATEUR TEXT,
     TO_CODETYPEOPERATION TEXT,
@@ -312,6 +313,36 @@ CREATE TABLE SOUSCRIPTION (
     SO_DATESOUSCRIPTION TEXT NOT NULL,
     SO_STATUT TEXT NOT NULL DEFAULT 'A'
 );
+
+-- Operations (versements) en attente de validation par leur jeton, sous une souscription (DT_STATUT : N nouvelle, V validee)
+CREATE TABLE MOBILEDETAILOPERATIONTONTINE (
+    DT_NUMEROTRANSACTION TEXT PRIMARY KEY,
+    AG_CODEAGENCE TEXT NOT NULL,
+    SO_CODESOUSCRIPTION TEXT,
+    EJ_CODEEPARGNANTJOURNALIER TEXT,
+    CT_CODECARTE TEXT,
+    MI_CODEMISE TEXT,
+    DT_PU REAL,
+    DT_NOMTIERS TEXT,
+    DT_NUMPIECETIERS TEXT,
+    PI_CODEPIECE TEXT,
+    OP_CODEOPERATEUR TEXT,
+    DT_DATESAISIE TEXT NOT NULL,
+    DT_DATEVALIDATION TEXT,
+    DT_STATUT TEXT NOT NULL DEFAULT 'N'
+);
+
+-- Images (photos 01, signatures 02) enregistrees sous leur nom
+CREATE TABLE PHOTOSIGNATURE (
+    IM_NOMIMAGE TEXT NOT NULL,
+    IM_TYPEIMAGE TEXT NOT NULL,
+    IM_IMAGE BLOB NOT NULL,
+    IM_DATESAISIE TEXT NOT NULL,
+    PRIMARY KEY (IM_NOMIMAGE, IM_TYPEIMAGE)
+);
+
+-- Types d'operation
+CREATE TABLE TYPEOPERATION (TO_CODETYPEOPERATION TEXT PRIMARY KEY, TO_LIBELLE TEXT NOT NULL);
 
 -- Comptabilite : plan comptable (PL_TYPECOMPTE : 0001 compte terminal), types de schema comptable d'un objet et d'un type
 -- d'operation, lignes des schemas
@@ -687,4 +718,8 @@ INSERT INTO MOBILEMESSAGE (MS_CODEMESSAGE, LG_CODELANGUE, MS_LIBELLE) VALUES
 ('WSB0024', 'FR', 'La transaction est introuvable ou n''est pas à cette étape.'),
 ('WSB0024', 'EN', 'The transaction was not found or is not at this step.'),
 ('WSB0025', 'FR', 'Le montant est insuffisant pour couvrir la commission.'),
-('WSB0025', 'EN', 'The amount is too small to cover the commission.');
+('WSB0025', 'EN', 'The amount is too small to cover the commission.'),
+('WSB0026', 'FR', 'Aucune souscription mobile pour ce numéro de téléphone dans cette agence.'),
+('WSB0026', 'EN', 'No mobile subscription for this phone number in this branch.'),
+('WSB0027', 'FR', 'La transaction est introuvable.'),
+('WSB0027', 'EN', 'The transaction was not found.');

@@ -9,10 +9,8 @@ using System.Management;
 
 namespace TontineMobile.WCF
 {
-public class TontinewebClasse : ITontinewebClasse
+public partial class TontinewebClasse : ITontinewebClasse
 {
-    private TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL;
-    public TontineMobile.WSTOOLS.clsDonnee clsDonnee { get; set; }
 
 
     public List<TontineMobile.BOJ.clsNumeroMobileMappe> pvgListeCodeSigUtilise(  string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_CODEEPARGNANTJOURNALIER,
