@@ -22,6 +22,8 @@ namespace TontineMobile.BOJ
         public string SL_LIBELLE2 { get; set; }
         public string SL_RESULTATAPI { get; set; }
         public string SL_MESSAGEAPI { get; set; }
+        //Image (base64) rendue par pvgDownloadPhotoSignature
+        public string IM_IMAGE { get; set; }
         public string SL_CODEMESSAGE { get; set; }
         public string SL_RESULTAT { get; set; }
         public string SL_MESSAGE { get; set; }

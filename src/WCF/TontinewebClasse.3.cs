@@ -23,16 +23,6 @@ namespace TontineMobile.WCF
     /// </summary>
     public partial class TontinewebClasse : ITontinewebClasse
     {
-        /// <summary>
-        /// Déclaration de varibale globale de type TontineMobile.WSBLL.clsTontinewebWSBLL.
-        /// </summary>
-        private TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL;
-
-        /// <summary>
-        /// Obtient ou définit clsDonnee.
-        /// </summary>
-        public TontineMobile.WSTOOLS.clsDonnee clsDonnee { get; set; }
-
         public clsResultat pvgAjouterComptabilisation(clsObjetversement clsObjetversement,string DATEJOURNEE, string AG_CODEAGENCE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             /// Déclaration des variables.
@@ -415,7 +405,7 @@ namespace TontineMobile.WCF
             List<clsCinetpay> clsCinetpays = new List<clsCinetpay>();
             try
             {
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/auth/login?lang=fr");
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["URLCINETPAY"] + "auth/login?lang=fr");
                 StringBuilder param = new StringBuilder();
                 param.Append("apikey=" + HttpUtility.UrlEncode(clsCinetpaytoken.Apikey) + "&");
                 param.Append("password=" + HttpUtility.UrlEncode(clsCinetpaytoken.Password) + "&");
@@ -430,6 +420,7 @@ namespace TontineMobile.WCF
 
                 var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 var result = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
+                httpResponse.Close();
                 clsCinetpay = JsonConvert.DeserializeObject<clsCinetpay>(result);
                 clsCinetpays.Add(clsCinetpay);
             }
@@ -450,7 +441,7 @@ namespace TontineMobile.WCF
             try
             {
                 string token = clsDataTokens.token;
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/transfer/contact?token=" + token + "&lang=fr");
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["URLCINETPAY"] + "transfer/contact?token=" + token + "&lang=fr");
                 StringBuilder param = new StringBuilder();
                 string contactData = JsonConvert.SerializeObject(listclsCinetpayContact);
                 param.Append("data=" + HttpUtility.UrlEncode(contactData));
@@ -465,6 +456,7 @@ namespace TontineMobile.WCF
 
                 var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 var result = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
+                httpResponse.Close();
                 string corectedData = result;
                 corectedData = corectedData.Replace("[[", "[");
                 corectedData = corectedData.Replace("]]", "]");
@@ -488,7 +480,7 @@ namespace TontineMobile.WCF
             try
             {
                 string token = clsDataTokens.token;
-                var httpWebRequest = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/transfer/money/send/contact?token=" + token + "&lang=fr");
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["URLCINETPAY"] + "transfer/money/send/contact?token=" + token + "&lang=fr");
                 StringBuilder param = new StringBuilder();
                 string contactData = JsonConvert.SerializeObject(ListclsCinetpayMoneyContac);
                 param.Append("data=" + HttpUtility.UrlEncode(contactData));
@@ -502,6 +494,7 @@ namespace TontineMobile.WCF
                 }
                 var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 var result = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
+                httpResponse.Close();
                 string corectedData = result;
                 corectedData = corectedData.Replace("[[", "[");
                 corectedData = corectedData.Replace("]]", "]");
@@ -514,6 +507,26 @@ namespace TontineMobile.WCF
             }
             return clsDataContacts;
 
+        }
+        private clsSoldecompteTransfertCinetpay pvgSOLDE_COMPTE_TRANSFERT_CINET_PAY(string token)
+        {
+            // Déclarations des variables.
+            clsSoldecompteTransfertCinetpay clsSoldecompteTransfertCinetpay = null;
+            try
+            {
+                var httpWebRequest = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["URLCINETPAY"] + "transfer/check/balance?token=" + token + "&lang=fr");
+                httpWebRequest.Method = "GET";
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                var result = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
+                httpResponse.Close();
+                clsSoldecompteTransfertCinetpay = JsonConvert.DeserializeObject<clsSoldecompteTransfertCinetpay>(result);
+            }
+            catch (Exception ex)
+            {
+                string ERREUR = ex.Message;
+            }
+            return clsSoldecompteTransfertCinetpay;
         }
         #endregion
 

@@ -21,6 +21,9 @@ namespace TontineMobile.Tests
         static clsBaseTest()
         {
             CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("fr-FR");
+            //Sous Mono, le premier HttpUtility.UrlEncode lit la configuration web, qui remplace alors celle des tests (hote sans
+            //assembly d'entree) par machine.config : l'encodeur est donne d'avance, comme le ferait la configuration
+            System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TontineMobileTests.db"));
         }
 

@@ -129,7 +129,7 @@ namespace TontineMobile.WCF
         clsResultats.Add(clsResultat);
         return clsResultats[0];
       }
-      else if (!TontineMobile.WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
+      else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
       {
         clsResultatOperation1 clsResultat = new clsResultatOperation1();
         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();

@@ -12,9 +12,7 @@ using TontineMobile.WSBLL;
 
 using System.Data.SqlClient;
 using System.Data;
-using System.Web.Http;
 using System.Net.Http;
-using System.Web.Http.Description;
 using Newtonsoft.Json;
 using System.Configuration;
 
@@ -31,8 +29,6 @@ namespace TontineMobile.WCF
     {
         #region Declaration Variables
 
-        public clsDonnee clsDonnee { get; set; }
-        clsTontinewebWSBLL clsTontinewebWSBLL;
 
         #endregion
 

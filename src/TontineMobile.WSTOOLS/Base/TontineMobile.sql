@@ -31,7 +31,10 @@ CREATE TABLE AGENCE (
     AG_TELEPHONE TEXT,
     AG_EMAIL TEXT,
     AG_EMAILMOTDEPASSE TEXT,
-    AG_ENVOISMS TEXT NOT NULL DEFAULT 'O'
+    AG_ENVOISMS TEXT NOT NULL DEFAULT 'O',
+    AG_CINETAPIKEY TEXT,
+    AG_CINETAPIPWD TEXT,
+    AG_CINETURLNOTIFICATIONTONTINE TEXT
 );
 
 -- Operateurs (agents) de l'agence (OP_CAISSIER : O caissier; OP_JOURNEEOUVERTE : O journee de l'operateur ouverte)
@@ -144,6 +147,7 @@ CREATE TABLE MOUVEMENTCOMPTABLE (
     CO_CODECOMPTE TEXT,
     CL_IDCLIENT TEXT,
     MB_IDTIERS TEXT,
+    PL_CODENUMCOMPTE TEXT,
     CT_IDCARTE TEXT,
     OP_CODEOPERATEUR TEXT,
     TO_CODETYPEOPERATION TEXT,
@@ -330,6 +334,20 @@ CREATE TABLE MOBILEDETAILOPERATIONTONTINE (
     DT_DATESAISIE TEXT NOT NULL,
     DT_DATEVALIDATION TEXT,
     DT_STATUT TEXT NOT NULL DEFAULT 'N'
+);
+
+-- Billetage (coupures) des mouvements de caisse d'une piece
+CREATE TABLE BILLETAGE (
+    BI_IDBILLETAGE INTEGER PRIMARY KEY AUTOINCREMENT,
+    AG_CODEAGENCE TEXT NOT NULL,
+    MC_NUMPIECE TEXT NOT NULL,
+    MC_NUMSEQUENCE TEXT,
+    MC_DATEPIECE TEXT,
+    CB_CODECOUPURE TEXT NOT NULL,
+    PL_CODENUMCOMPTE TEXT,
+    BI_QUANTITEENTREE INTEGER NOT NULL DEFAULT 0,
+    BI_QUANTITESORTIE INTEGER NOT NULL DEFAULT 0,
+    TYPEOPERATION TEXT
 );
 
 -- Images (photos 01, signatures 02) enregistrees sous leur nom
@@ -722,4 +740,6 @@ INSERT INTO MOBILEMESSAGE (MS_CODEMESSAGE, LG_CODELANGUE, MS_LIBELLE) VALUES
 ('WSB0026', 'FR', 'Aucune souscription mobile pour ce numéro de téléphone dans cette agence.'),
 ('WSB0026', 'EN', 'No mobile subscription for this phone number in this branch.'),
 ('WSB0027', 'FR', 'La transaction est introuvable.'),
-('WSB0027', 'EN', 'The transaction was not found.');
+('WSB0027', 'EN', 'The transaction was not found.'),
+('WSB0028', 'FR', 'Aucune image de ce nom.'),
+('WSB0028', 'EN', 'No image by that name.');
