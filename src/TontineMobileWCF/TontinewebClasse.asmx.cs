@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
-using System.Web.Mvc;
 using TontineMobile.BOJ;
 using TontineMobile.WSBLL;
 using TontineMobile.WSTOOLS;
@@ -11,22 +10,8 @@ using System.ServiceModel;
 
 namespace TontineMobile.WCF
 {
-    public class TontinewebClasse : ITontinewebClasse
+    public partial class TontinewebClasse : ITontinewebClasse
     {
-        //-----------------------------------private variable 
-        #region Attribut_de_classe
-
-        /// <summary>
-        /// initialisation du modèle d'appel
-        /// </summary>
-        private TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL;
-
-        /// <summary>
-        /// Initialisation de l'instance de clsDonnee
-        /// </summary>
-        public TontineMobile.WSTOOLS.clsDonnee clsDonnee { get; set; }
-
-        #endregion
 
         //-------------------------------Méthode pour les transactions Tontines-----------------
         /// <summary>

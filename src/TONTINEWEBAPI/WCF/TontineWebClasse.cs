@@ -8,10 +8,8 @@ using WEB.WSTOOLS;
 
 namespace TontineMobile.WCF
 {
-    public class TontinewebClasse : ITontinewebClasse
+    public partial class TontinewebClasse : ITontinewebClasse
     {
-        clsTontinewebWSBLL clsTontinewebWSBLL;
-        public clsDonnee clsDonnee { get; set; }
 
         public List<clsTontineCarte> pvgSituationportefeuilleclient(string DATEJOURNEE, string AG_CODEAGENCE,
                                                                       string CL_CODECLIENT, string CT_CODECARTE, string CM_IDCOMMERCIAL,
@@ -56,7 +54,7 @@ namespace TontineMobile.WCF
                 ListeTontine.Add(Tontine);
                 return ListeTontine;
             }
-            else if (!clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
+            else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
@@ -301,7 +299,7 @@ namespace TontineMobile.WCF
                 ListeClient.Add(client);
                 return ListeClient;
             }
-            else if (!clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE1))
+            else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE1))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
@@ -313,7 +311,7 @@ namespace TontineMobile.WCF
                 ListeClient.Add(client);
                 return ListeClient;
             }
-            else if (!clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE2))
+            else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE2))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 

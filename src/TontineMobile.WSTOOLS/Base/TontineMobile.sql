@@ -205,7 +205,7 @@ CREATE TABLE SEXE (SX_CODESEXE TEXT PRIMARY KEY, SX_LIBELLE TEXT NOT NULL);
 
 -- Points de vente, guichets (OP_CODEOPERATEUR : operateur affecte, vide : guichet ouvert a tous) et commerciaux des agences
 -- OP_CODEOPERATEUR du point de vente : son operateur gestionnaire
-CREATE TABLE POINTVENTE (PV_CODEPOINTVENTE TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, PV_RAISONSOCIAL TEXT NOT NULL, OP_CODEOPERATEUR TEXT);
+CREATE TABLE POINTVENTE (PV_CODEPOINTVENTE TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, PV_RAISONSOCIAL TEXT NOT NULL, OP_CODEOPERATEUR TEXT, PV_ADRESSEGEOGRAPHIQUE TEXT);
 CREATE TABLE GUICHET (GU_CODEGUICHET TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, GU_LIBELLE TEXT NOT NULL, OP_CODEOPERATEUR TEXT);
 CREATE TABLE MICCOMMERCIAL (CM_IDCOMMERCIAL TEXT PRIMARY KEY, AG_CODEAGENCE TEXT NOT NULL, CM_NOMPRENOM TEXT NOT NULL, CM_TELEPHONE TEXT);
 
@@ -434,6 +434,8 @@ INSERT INTO SMSMODELE (SM_CODEMODELE, LG_CODELANGUE, SM_OBJET, SM_LIBELLE) VALUE
 ('CREATIONCLIENT', 'EN', 'Welcome', 'Welcome {0}. Your saver code is {1} and your account {2}.'),
 ('VERSEMENT', 'FR', 'Versement tontine', 'Versement de {0} sur votre carte {1} le {2}. Nouveau solde : {3}. Pièce n° {4}.'),
 ('VERSEMENT', 'EN', 'Tontine deposit', 'Deposit of {0} to your card {1} on {2}. New balance: {3}. Voucher no. {4}.'),
+('REEDITION', 'FR', 'Reçu', 'Reçu n° {0} du {1} : {2} de {3} sur le compte {4}.'),
+('REEDITION', 'EN', 'Receipt', 'Receipt no. {0} of {1}: {2} of {3} on account {4}.'),
 ('SMS15', 'FR', 'Dépôt', 'Dépôt de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),
 ('SMS15', 'EN', 'Deposit', 'Deposit of {0} to your account {1} on {2}. Voucher no. {3}.'),
 ('SMS16', 'FR', 'Retrait', 'Retrait de {0} sur votre compte {1} le {2}. Pièce n° {3}.'),

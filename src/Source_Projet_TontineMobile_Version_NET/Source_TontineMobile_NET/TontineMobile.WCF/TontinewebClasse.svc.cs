@@ -19,19 +19,8 @@ namespace TontineMobile.WCF
     /// <summary>
     /// Source Code  pour ITontinewebClasse. 
     /// </summary>
-    public class TontinewebClasse : ITontinewebClasse
+    public partial class TontinewebClasse : ITontinewebClasse
     {
-        #region - Constructors -
-        //variable globale
-        clsTontinewebWSBLL clsTontinewebWSBLL;
-        #endregion - Constructors -
-
-
-        #region - Properties -
-
-        public clsDonnee clsDonnee { get; set; }
-
-        #endregion - Properties -
 
 
 

@@ -23,17 +23,6 @@ namespace TontineMobile.WCF
 {
     public partial class TontinewebClasse : ITontinewebClasse
     {
-        #region Connexion base de donnée
-       
-        public clsDonnee clsDonnee { get; set; }
-        #endregion
-
-        #region variable
-
-        private clsTontinewebWSBLL clsTontinewebWSBLL;
-
-        #endregion
-
 
         /// <summary>
         /// Procedure pour réedition 
