@@ -37,9 +37,7 @@ namespace TontineMobile.WSBLL
                     new object[] { "@AG_CODEAGENCE", "@EJ_IDEPARGNANTJOURNALIER" }, new object[] { AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER })) == 0)
                 return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0018") };
 
-            string CT_CODECARTE = Convert.ToInt64(clsDonnee.pvgExecuterRequeteScalaire(
-                "SELECT IFNULL(MAX(CAST(CT_CODECARTE AS INTEGER)), 0) + 1 FROM TONTINECARTE WHERE AG_CODEAGENCE = @AG_CODEAGENCE",
-                new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE })).ToString("00000000");
+            string CT_CODECARTE = pvpCodeSuivant(clsDonnee, "TONTINECARTE", "CT_CODECARTE", AG_CODEAGENCE).ToString("00000000");
             clsDonnee.pvgExecuterRequete(
                 "INSERT INTO TONTINECARTE (CT_IDCARTE, AG_CODEAGENCE, CT_CODECARTE, EJ_IDEPARGNANTJOURNALIER, CM_IDCOMMERCIAL, OP_CODEOPERATEUR, MI_VALEUR, TY_CODETYPECARTE, CT_IDCARTECARNET, CT_DUREE, " +
                 "PE_CODEPERIODICITE, TC_CODECARTETYPECARNET, CT_DATECREATION) VALUES (@CT_IDCARTE, @AG_CODEAGENCE, @CT_CODECARTE, @EJ_IDEPARGNANTJOURNALIER, @CM_IDCOMMERCIAL, @OP_CODEOPERATEUR, @MI_VALEUR, " +

@@ -33,13 +33,10 @@ namespace TontineMobile.WSBLL
             string DATEJOURNEE, string EJ_DATENAISSANCE, string EJ_LIEUNAISSANCE, string EJ_TELEPHONE, string EJ_FAX, string EJ_EMAIL, string EJ_SITEWEB, string EJ_NUMPIECE, string EJ_DATEEXPIRATIONPIECE,
             string EJ_REGIMEMATRIMONIALE, string EJ_NBENFANT, string CM_IDCOMMERCIAL, string MI_VALEUR, string EJ_LONGITUDELATIITUDE, string TYPEOPERATION)
         {
-            string EJ_CODEEPARGNANTJOURNALIER = Convert.ToInt64(clsDonnee.pvgExecuterRequeteScalaire(
-                "SELECT IFNULL(MAX(CAST(EJ_CODEEPARGNANTJOURNALIER AS INTEGER)), 0) + 1 FROM EPARGNANTJOURNALIER WHERE AG_CODEAGENCE = @AG_CODEAGENCE",
-                new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE })).ToString("00000000");
+            string EJ_CODEEPARGNANTJOURNALIER = pvpCodeSuivant(clsDonnee, "EPARGNANTJOURNALIER", "EJ_CODEEPARGNANTJOURNALIER", AG_CODEAGENCE).ToString("00000000");
             string EJ_IDEPARGNANTJOURNALIER = AG_CODEAGENCE + EJ_CODEEPARGNANTJOURNALIER;
             string CO_CODECOMPTE = "251" + EJ_IDEPARGNANTJOURNALIER;
-            string PV_CODEPOINTVENTE = Convert.ToString(clsDonnee.pvgExecuterRequeteScalaire("SELECT PV_CODEPOINTVENTE FROM OPERATEUR WHERE OP_CODEOPERATEUR = @OP_CODEOPERATEUR",
-                new object[] { "@OP_CODEOPERATEUR" }, new object[] { OP_CODEOPERATEUR }));
+            string PV_CODEPOINTVENTE = pvpPointVenteOperateur(clsDonnee, OP_CODEOPERATEUR);
 
             clsDonnee.pvgExecuterRequete(
                 "INSERT INTO EPARGNANTJOURNALIER (EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, PV_CODEPOINTVENTE, OP_CODEOPERATEUR, CM_IDCOMMERCIAL, CO_CODECOMPTE, CO_CODECOMMUNE, " +
@@ -65,14 +62,11 @@ namespace TontineMobile.WSBLL
             clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublie = new clsMiccomptewebmotpasseoublie
             {
                 AG_CODEAGENCE = AG_CODEAGENCE, PV_CODEPOINTVENTE = PV_CODEPOINTVENTE, CO_CODECOMPTE = CO_CODECOMPTE, OB_NOMOBJET = "", OP_CODEOPERATEUR = OP_CODEOPERATEUR,
-                CL_IDCLIENT = EJ_IDEPARGNANTJOURNALIER, RP_DATE = DATEJOURNEE, SL_LIBELLE1 = EJ_CODEEPARGNANTJOURNALIER, SL_LIBELLE2 = CO_CODECOMPTE, AG_EMAIL = "", AG_EMAILMOTDEPASSE = ""
+                CL_IDCLIENT = EJ_IDEPARGNANTJOURNALIER, RP_DATE = DATEJOURNEE, SL_LIBELLE1 = EJ_CODEEPARGNANTJOURNALIER, SL_LIBELLE2 = CO_CODECOMPTE
             };
-            DataTable vlpAgence = pvgChargerDansDataSetAgence(clsDonnee, new clsObjetEnvoi { OE_PARAM = new string[] { AG_CODEAGENCE } }).Tables[0];
-            if (vlpAgence.Rows.Count > 0)
-            {
-                clsMiccomptewebmotpasseoublie.AG_EMAIL = vlpAgence.Rows[0]["AG_EMAIL"].ToString();
-                clsMiccomptewebmotpasseoublie.AG_EMAILMOTDEPASSE = vlpAgence.Rows[0]["AG_EMAILMOTDEPASSE"].ToString();
-            }
+            string[] vlpMessagerie = pvpMessagerieAgence(clsDonnee, AG_CODEAGENCE);
+            clsMiccomptewebmotpasseoublie.AG_EMAIL = vlpMessagerie[0];
+            clsMiccomptewebmotpasseoublie.AG_EMAILMOTDEPASSE = vlpMessagerie[1];
             string[] vlpTexte = pvpTexteModeleSms(clsDonnee, LG_CODELANGUE, "CREATIONCLIENT", (EJ_NOMEPARGNANTJOURNALIER + " " + EJ_PRENOMEPARGNANTJOURNALIER).Trim(), EJ_CODEEPARGNANTJOURNALIER, CO_CODECOMPTE);
             clsMiccomptewebmotpasseoublie.SL_MESSAGECLIENT = vlpTexte[0];
             clsMiccomptewebmotpasseoublie.SL_MESSAGEOBJET = vlpTexte[1];

@@ -13,13 +13,39 @@ namespace TontineMobile.WSBLL
     {
         #region Outils
         //------------------------------------------------------------------------------
+        //Code suivant de l'agence dans la colonne (numerique) de la table
+        //------------------------------------------------------------------------------
+        private long pvpCodeSuivant(clsDonnee clsDonnee, string vppTable, string vppColonne, string AG_CODEAGENCE)
+        {
+            return Convert.ToInt64(clsDonnee.pvgExecuterRequeteScalaire(
+                "SELECT IFNULL(MAX(CAST(" + vppColonne + " AS INTEGER)), 0) + 1 FROM " + vppTable + " WHERE AG_CODEAGENCE = @AG_CODEAGENCE",
+                new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE }));
+        }
+
+        //------------------------------------------------------------------------------
         //Numero de piece suivant de l'agence
         //------------------------------------------------------------------------------
         private string pvpNumeroPiece(clsDonnee clsDonnee, string AG_CODEAGENCE)
         {
-            return Convert.ToString(clsDonnee.pvgExecuterRequeteScalaire(
-                "SELECT IFNULL(MAX(CAST(MC_NUMPIECE AS INTEGER)), 0) + 1 FROM MOUVEMENTCOMPTABLE WHERE AG_CODEAGENCE = @AG_CODEAGENCE",
-                new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE }));
+            return pvpCodeSuivant(clsDonnee, "MOUVEMENTCOMPTABLE", "MC_NUMPIECE", AG_CODEAGENCE).ToString();
+        }
+
+        //------------------------------------------------------------------------------
+        //Point de vente de l'operateur ("" sans operateur connu)
+        //------------------------------------------------------------------------------
+        private string pvpPointVenteOperateur(clsDonnee clsDonnee, string OP_CODEOPERATEUR)
+        {
+            return Convert.ToString(clsDonnee.pvgExecuterRequeteScalaire("SELECT PV_CODEPOINTVENTE FROM OPERATEUR WHERE OP_CODEOPERATEUR = @OP_CODEOPERATEUR",
+                new object[] { "@OP_CODEOPERATEUR" }, new object[] { OP_CODEOPERATEUR }));
+        }
+
+        //------------------------------------------------------------------------------
+        //Messagerie de l'agence : { AG_EMAIL, AG_EMAILMOTDEPASSE } ("" sans agence connue)
+        //------------------------------------------------------------------------------
+        private string[] pvpMessagerieAgence(clsDonnee clsDonnee, string AG_CODEAGENCE)
+        {
+            DataTable vlpAgence = pvgChargerDansDataSetAgence(clsDonnee, new clsObjetEnvoi { OE_PARAM = new string[] { AG_CODEAGENCE } }).Tables[0];
+            return vlpAgence.Rows.Count == 0 ? new string[] { "", "" } : new string[] { vlpAgence.Rows[0]["AG_EMAIL"].ToString(), vlpAgence.Rows[0]["AG_EMAILMOTDEPASSE"].ToString() };
         }
 
         //------------------------------------------------------------------------------
@@ -40,14 +66,16 @@ namespace TontineMobile.WSBLL
                 vlpValeurParametre);
         }
 
+        private const string pvpColonnesMouvement = "SELECT AG_CODEAGENCE, MC_NUMPIECE, MC_NUMSEQUENCE, MC_DATEPIECE, PV_CODEPOINTVENTE, CO_CODECOMPTE, CL_IDCLIENT, CT_IDCARTE, OP_CODEOPERATEUR, " +
+            "TO_CODETYPEOPERATION, MC_LIBELLE, MC_REFERENCEPIECE, MC_NOMTIERS, MC_SENS, MC_MONTANT FROM MOUVEMENTCOMPTABLE ";
+
         //------------------------------------------------------------------------------
         //Lignes de la piece de l'agence (recu)
         //------------------------------------------------------------------------------
         private List<clsReedition> pvpReedition(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string MC_NUMPIECE)
         {
             return pvpListe<clsReedition>(clsDonnee, LG_CODELANGUE,
-                "SELECT AG_CODEAGENCE, MC_NUMPIECE, MC_NUMSEQUENCE, MC_DATEPIECE, PV_CODEPOINTVENTE, CO_CODECOMPTE, CL_IDCLIENT, CT_IDCARTE, OP_CODEOPERATEUR, TO_CODETYPEOPERATION, MC_LIBELLE, " +
-                "MC_REFERENCEPIECE, MC_NOMTIERS, MC_SENS, MC_MONTANT FROM MOUVEMENTCOMPTABLE WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND MC_NUMPIECE = @MC_NUMPIECE ORDER BY MC_NUMSEQUENCE",
+                pvpColonnesMouvement + "WHERE AG_CODEAGENCE = @AG_CODEAGENCE AND MC_NUMPIECE = @MC_NUMPIECE ORDER BY MC_NUMSEQUENCE",
                 new object[] { "@AG_CODEAGENCE", "@MC_NUMPIECE" }, new object[] { AG_CODEAGENCE, MC_NUMPIECE });
         }
         #endregion
@@ -84,8 +112,7 @@ namespace TontineMobile.WSBLL
             string TE_SENS = vlpType.Rows[0]["TE_SENS"].ToString();
             clsMiccomptewebmotpasseoublie.AG_CODEAGENCE = AG_CODEAGENCE;
             clsMiccomptewebmotpasseoublie.OP_CODEOPERATEUR = OP_CODEOPERATEUR;
-            clsMiccomptewebmotpasseoublie.PV_CODEPOINTVENTE = Convert.ToString(clsDonnee.pvgExecuterRequeteScalaire("SELECT PV_CODEPOINTVENTE FROM OPERATEUR WHERE OP_CODEOPERATEUR = @OP_CODEOPERATEUR",
-                new object[] { "@OP_CODEOPERATEUR" }, new object[] { OP_CODEOPERATEUR }));
+            clsMiccomptewebmotpasseoublie.PV_CODEPOINTVENTE = pvpPointVenteOperateur(clsDonnee, OP_CODEOPERATEUR);
             clsMiccomptewebmotpasseoublie.OB_NOMOBJET = "";
             clsMiccomptewebmotpasseoublie.MC_NUMPIECE = pvpNumeroPiece(clsDonnee, AG_CODEAGENCE);
             clsMiccomptewebmotpasseoublie.MC_DATEPIECE = MC_DATEPIECE.ToString("dd/MM/yyyy");

@@ -25,9 +25,6 @@ namespace TontineMobile.WSBLL
             return vlpComptes;
         }
 
-        private const string pvpColonnesMouvement = "SELECT AG_CODEAGENCE, MC_NUMPIECE, MC_NUMSEQUENCE, MC_DATEPIECE, CO_CODECOMPTE, CL_IDCLIENT, CT_IDCARTE, OP_CODEOPERATEUR, TO_CODETYPEOPERATION, " +
-            "MC_LIBELLE, MC_REFERENCEPIECE, MC_NOMTIERS, MC_SENS, MC_MONTANT FROM MOUVEMENTCOMPTABLE ";
-
         //------------------------------------------------------------------------------
         //Releve du compte (de la carte CT_IDCARTE si elle est donnee) entre deux dates, au plus MC_NBRELIGNE lignes
         //------------------------------------------------------------------------------

@@ -67,7 +67,7 @@ namespace TontineMobile.WSBLL
             {
                 AG_CODEAGENCE = AG_CODEAGENCE, PV_CODEPOINTVENTE = vlpCarte["PV_CODEPOINTVENTE"].ToString(), CO_CODECOMPTE = vlpCarte["CO_CODECOMPTE"].ToString(), OB_NOMOBJET = "",
                 CL_IDCLIENT = vlpCarte["EJ_IDEPARGNANTJOURNALIER"].ToString(), CL_TELEPHONE = string.IsNullOrEmpty(SM_TELEPHONE) ? vlpCarte["EJ_TELEPHONE"].ToString() : SM_TELEPHONE,
-                EJ_EMAIL = vlpCarte["EJ_EMAIL"].ToString(), AG_EMAIL = "", AG_EMAILMOTDEPASSE = "", MC_DATEPIECE = MC_DATEPIECE.ToString("dd/MM/yyyy"), NUMEROBORDEREAU = pvpNumeroPiece(clsDonnee, AG_CODEAGENCE), ENVOISMS = "1"
+                EJ_EMAIL = vlpCarte["EJ_EMAIL"].ToString(), MC_DATEPIECE = MC_DATEPIECE.ToString("dd/MM/yyyy"), NUMEROBORDEREAU = pvpNumeroPiece(clsDonnee, AG_CODEAGENCE), ENVOISMS = "1"
             };
             object[] vlpPiece = { AG_CODEAGENCE, clsResultatOperation1.NUMEROBORDEREAU, MC_DATEPIECE.ToString("yyyy-MM-dd"), clsResultatOperation1.PV_CODEPOINTVENTE, TE_CODESMSTYPEOPERATION,
                 "Versement tontine carte " + CT_CODECARTE, string.IsNullOrEmpty(ST_STICKERCODE1) ? "" : ST_STICKERCODE1 + "/" + ST_STICKERCODE2, MC_NOMTIERS, PI_CODEPIECE, MC_NUMPIECETIERS };
@@ -76,12 +76,9 @@ namespace TontineMobile.WSBLL
             clsDonnee.pvgExecuterRequete("UPDATE TONTINECARTE SET CT_SOLDE = @CT_SOLDE WHERE CT_IDCARTE = @CT_IDCARTE",
                 new object[] { "@CT_SOLDE", "@CT_IDCARTE" }, new object[] { CT_SOLDE, vlpCarte["CT_IDCARTE"] });
 
-            DataTable vlpAgence = pvgChargerDansDataSetAgence(clsDonnee, new clsObjetEnvoi { OE_PARAM = new string[] { AG_CODEAGENCE } }).Tables[0];
-            if (vlpAgence.Rows.Count > 0)
-            {
-                clsResultatOperation1.AG_EMAIL = vlpAgence.Rows[0]["AG_EMAIL"].ToString();
-                clsResultatOperation1.AG_EMAILMOTDEPASSE = vlpAgence.Rows[0]["AG_EMAILMOTDEPASSE"].ToString();
-            }
+            string[] vlpMessagerie = pvpMessagerieAgence(clsDonnee, AG_CODEAGENCE);
+            clsResultatOperation1.AG_EMAIL = vlpMessagerie[0];
+            clsResultatOperation1.AG_EMAILMOTDEPASSE = vlpMessagerie[1];
             clsResultatOperation1.SL_LIBELLE2 = clsResultatOperation1.NUMEROBORDEREAU;
             string[] vlpTexte = pvpTexteModeleSms(clsDonnee, LG_CODELANGUE, "VERSEMENT", MONTANT, CT_CODECARTE, clsResultatOperation1.MC_DATEPIECE, CT_SOLDE.ToString(CultureInfo.InvariantCulture), clsResultatOperation1.NUMEROBORDEREAU);
             clsResultatOperation1.SL_MESSAGECLIENT = vlpTexte[0];
