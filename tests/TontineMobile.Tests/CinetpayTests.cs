@@ -74,8 +74,7 @@ namespace TontineMobile.Tests
         {
             pvgExecuter("INSERT INTO JOURNEETRAVAIL (AG_CODEAGENCE, JT_DATEJOURNEETRAVAIL, JT_STATUT) VALUES ('A61', '2026-12-10', 'O')");
             pvgExecuter("INSERT INTO AGENCE (AG_CODEAGENCE, AG_CINETAPIKEY, AG_CINETAPIPWD) VALUES ('A61', @P0, @P1)", clsRemplacantCinetpay.APIKEY, clsRemplacantCinetpay.PASSWORD);
-            pvgCreerCompteWeb("collecteur61", "mdp", "04", "A61", "OP61", "");
-            string SL_CLESESSION = new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", "collecteur61", "mdp", "04")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("collecteur61", "04", "A61", "OP61", "");
             Assert.Equal("WSB0004", new TontinewebClasse().pvgVersementTontineMobile("10/12/2026", "A61", "16", "1", "00000001", "01", "", "", "", "KOFFI", "", "", "500", "0707000061", "OP61",
                 "collecteur61", "mdp", SL_CLESESSION, VERSIONAPK, "", "01", "FR", "AA").SL_CODEMESSAGE);
             clsAgence clsAgence = new clsParametreWSBLL().pvgTableLabelAgenceCrypter(new clsDonnee(), new clsObjetEnvoi { OE_PARAM = new[] { "A61" } });

@@ -90,8 +90,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgSelectCarteCarnetClient_sans_licence_repond_le_refus()
         {
-            pvgCreerCompteWeb("clientcartes", "mdp", "01", "A13", "", "CLC");
-            string SL_CLESESSION = new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", "clientcartes", "mdp", "01")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("clientcartes", "01", "A13", "", "CLC");
             List<clsTontineCarte> vlpCartes = new TontinewebClasse().pvgSelectCarteCarnetClient("10/12/2026", "A13", "1", "11", "clientcartes", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA:BB", "OP1", "", "01");
             Assert.Equal("WSB0004", Assert.Single(vlpCartes).SL_CODEMESSAGE);
         }

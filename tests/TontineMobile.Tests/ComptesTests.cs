@@ -137,8 +137,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgSMSTraitement_refuse_une_journee_non_ouverte_puis_la_licence()
         {
-            pvgCreerCompteWeb("caissier", "mdp", "04", "A09", "OP9", "");
-            string SL_CLESESSION = new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", "caissier", "mdp", "04")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("caissier", "04", "A09", "OP9", "");
             pvgExecuter("INSERT INTO JOURNEETRAVAIL (AG_CODEAGENCE, JT_DATEJOURNEETRAVAIL, JT_STATUT) VALUES ('A09', '2026-12-10', 'O'), ('A09', '2026-12-09', 'F')");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
 

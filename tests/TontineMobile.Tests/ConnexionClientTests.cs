@@ -74,8 +74,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgUserLoginDeconnection_ferme_la_session_ouverte_a_la_connexion()
         {
-            pvgCreerCompteWeb("deconnexion", "mdp", "04", "A01", "OP9", "");
-            string SL_CLESESSION = new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", "deconnexion", "mdp", "04")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("deconnexion", "04", "A01", "OP9", "");
 
             clsMiccomptewebUserLogin clsMiccomptewebUserLogin = new TontinewebClasse().pvgUserLoginDeconnection("10/12/2026", "deconnexion", "mdp", "04", "FR", "AA:BB");
             Assert.Equal("TRUE", clsMiccomptewebUserLogin.SL_RESULTAT);

@@ -55,8 +55,7 @@ namespace TontineMobile.Tests
             clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
             Assert.Equal("500", Assert.Single(clsTontinewebWSBLL.pvgUserAcompteList(new clsDonnee(), "CL54", "", "01", "FR")).MC_MONTANT);
             Assert.Equal(new[] { "1", "2" }, clsTontinewebWSBLL.pvgUserAcompteList(new clsDonnee(), "CL54", "MB54", "04", "FR").ConvertAll(a => a.MC_NUMPIECE));
-            pvgCreerCompteWeb("client54", "mdp", "02", "A54", "", "CL54");
-            string SL_CLESESSION = clsTontinewebWSBLL.pvgChargerAPartirDataSet(new clsDonnee(), "FR", "client54", "mdp", "02")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("client54", "02", "A54", "", "CL54");
             Assert.Equal("WSB0004", new TontinewebClasse().pvgUserAcompteList("", "CL54", "", "01", "client54", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
         }
 

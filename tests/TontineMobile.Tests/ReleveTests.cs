@@ -44,8 +44,7 @@ namespace TontineMobile.Tests
         [Fact]
         public void pvgUserTransactionClient_refuse_un_nombre_de_lignes_avec_une_lettre_puis_la_licence()
         {
-            pvgCreerCompteWeb("client70", "mdp", "02", "A70", "", "A7000000001");
-            string SL_CLESESSION = clsTontinewebWSBLL.pvgChargerAPartirDataSet(new clsDonnee(), "FR", "client70", "mdp", "02")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("client70", "02", "A70", "", "A7000000001");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             Assert.Equal("MSB0007", TontinewebClasse.pvgUserTransactionClient("", "A70", "1", "", "A7000000001", "", "10/12/2026", "11/12/2026", "1O", "A7000000001", "client70", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
             Assert.Equal("WSB0004", TontinewebClasse.pvgUserTransactionClient("", "A70", "1", "", "A7000000001", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "client70", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);

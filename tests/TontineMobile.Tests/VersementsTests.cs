@@ -46,8 +46,7 @@ namespace TontineMobile.Tests
         public void pvgVersementTontine_refuse_un_montant_non_numerique_une_journee_fermee_puis_la_licence_et_de_meme_en_differe()
         {
             pvpCarte("A41");
-            pvgCreerCompteWeb("collecteur41", "mdp", "04", "A41", "OP1", "");
-            string SL_CLESESSION = new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", "collecteur41", "mdp", "04")[0].SL_CLESESSION;
+            string SL_CLESESSION = pvgOuvrirSession("collecteur41", "04", "A41", "OP1", "");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             Assert.Equal("MSB0060", TontinewebClasse.pvgVersementTontine("10/12/2026", "A41", "15", "1", "00000001", "", "", "", "KOFFI", "", "", "5OO", "", "OP1", "collecteur41", "mdp", SL_CLESESSION, VERSIONAPK, "", "01", "03", "FR", "AA").SL_CODEMESSAGE);
             Assert.Equal("GNE0076", TontinewebClasse.pvgVersementTontine("11/12/2026", "A41", "15", "1", "00000001", "", "", "", "KOFFI", "", "", "500", "", "OP1", "collecteur41", "mdp", SL_CLESESSION, VERSIONAPK, "", "01", "03", "FR", "AA").SL_CODEMESSAGE);

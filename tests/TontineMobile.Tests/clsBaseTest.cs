@@ -56,11 +56,17 @@ namespace TontineMobile.Tests
                 SL_LOGIN, SL_MOTPASSE, CW_TYPEOPERATEUR, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT);
         }
 
-        //Session d'un operateur ouverte comme a la connexion; rend la cle
+        //Compte web (mot de passe "mdp") et sa session ouverte comme a la connexion; rend la cle
+        protected static string pvgOuvrirSession(string SL_LOGIN, string CW_TYPEOPERATEUR, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string CL_IDCLIENT)
+        {
+            pvgCreerCompteWeb(SL_LOGIN, "mdp", CW_TYPEOPERATEUR, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT);
+            return new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", SL_LOGIN, "mdp", CW_TYPEOPERATEUR)[0].SL_CLESESSION;
+        }
+
+        //Session d'un operateur de l'agence A01
         protected static string pvgSessionOperateur(string SL_LOGIN)
         {
-            pvgCreerCompteWeb(SL_LOGIN, "mdp", "04", "A01", "OP1", "");
-            return new clsTontinewebWSBLL().pvgChargerAPartirDataSet(new clsDonnee(), "FR", SL_LOGIN, "mdp", "04")[0].SL_CLESESSION;
+            return pvgOuvrirSession(SL_LOGIN, "04", "A01", "OP1", "");
         }
     }
 }
