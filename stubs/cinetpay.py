@@ -46,8 +46,8 @@ class Gestionnaire(BaseHTTPRequestHandler):
         if requete.get("token") not in ETAT["jetons"]:
             return self._refus(401, "INVALID_TOKEN")
         with VERROU:
-            solde = ETAT["solde"]
-        self._repondre(200, {"code": 0, "message": "OPERATION_SUCCES", "data": {"amount": str(solde), "inUsing": "0", "available": str(solde)}})
+            solde = "%d" % ETAT["solde"]
+        self._repondre(200, {"code": 0, "message": "OPERATION_SUCCES", "data": {"amount": solde, "inUsing": "0", "available": solde}})
 
     def do_POST(self):
         chemin, requete = self._requete()

@@ -248,15 +248,16 @@ namespace TontineMobile.WSBLL
         }
 
         //------------------------------------------------------------------------------
-        //Numeros mobiles souscrits (banque mobile) par le client pour ses comptes et cartes, filtres par compte, carte et
-        //telephone quand ils sont donnes (le type d'operation dit lesquels le sont)
+        //Numeros mobiles souscrits (banque mobile) par le client pour ses comptes et cartes, filtres par compte, carte (celle
+        //de l'epargnant qui la detient, rendue sur chaque ligne) et telephone quand ils sont donnes (le type d'operation dit lesquels le sont)
         //------------------------------------------------------------------------------
         public List<clsNumeroMobileMappe> pvgCompteMobileMappe(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string CT_CODECARTE, string SO_TELEPHONE, string TYPEOPERATION)
         {
             return pvpListe<clsNumeroMobileMappe>(clsDonnee, LG_CODELANGUE,
-                "SELECT SO_CODESOUSCRIPTION, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, CO_CODECOMPTE, CT_CODECARTE, SO_TELEPHONE, SO_STATUT FROM SOUSCRIPTION WHERE SO_TYPESOUSCRIPTION = 'MOBILE' " +
-                "AND AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @CL_IDCLIENT AND (IFNULL(@CO_CODECOMPTE, '') = '' OR CO_CODECOMPTE = @CO_CODECOMPTE) " +
-                "AND (IFNULL(@CT_CODECARTE, '') = '' OR CT_CODECARTE = @CT_CODECARTE) AND (IFNULL(@SO_TELEPHONE, '') = '' OR SO_TELEPHONE = @SO_TELEPHONE) ORDER BY SO_CODESOUSCRIPTION",
+                "SELECT SO_CODESOUSCRIPTION, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, CO_CODECOMPTE, IFNULL(NULLIF(@CT_CODECARTE, ''), CT_CODECARTE) AS CT_CODECARTE, SO_TELEPHONE, SO_STATUT FROM SOUSCRIPTION S " +
+                "WHERE SO_TYPESOUSCRIPTION = 'MOBILE' AND AG_CODEAGENCE = @AG_CODEAGENCE AND EJ_IDEPARGNANTJOURNALIER = @CL_IDCLIENT AND (IFNULL(@CO_CODECOMPTE, '') = '' OR CO_CODECOMPTE = @CO_CODECOMPTE) " +
+                "AND (IFNULL(@CT_CODECARTE, '') = '' OR EXISTS (SELECT 1 FROM TONTINECARTE C WHERE C.AG_CODEAGENCE = S.AG_CODEAGENCE AND C.CT_CODECARTE = @CT_CODECARTE AND C.EJ_IDEPARGNANTJOURNALIER = S.EJ_IDEPARGNANTJOURNALIER)) " +
+                "AND (IFNULL(@SO_TELEPHONE, '') = '' OR SO_TELEPHONE = @SO_TELEPHONE) ORDER BY SO_CODESOUSCRIPTION",
                 new object[] { "@AG_CODEAGENCE", "@CL_IDCLIENT", "@CO_CODECOMPTE", "@CT_CODECARTE", "@SO_TELEPHONE" }, new object[] { AG_CODEAGENCE, CL_IDCLIENT, CO_CODECOMPTE, CT_CODECARTE, SO_TELEPHONE });
         }
         #endregion

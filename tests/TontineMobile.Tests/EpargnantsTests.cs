@@ -23,9 +23,9 @@ namespace TontineMobile.Tests
                 EJ_TELEPHONE, "", "", "", "CNI1", "", "Néant", "0", "CM1", "500", "", "01", "agent20", "mdp", "cle", VERSIONAPK, "FR", "AA:20");
         }
 
-        private static List<clsMiccomptewebmotpasseoublie> pvpCreerApresLicence(clsDonnee clsDonnee, string EJ_NOMEPARGNANTJOURNALIER)
+        private static List<clsMiccomptewebmotpasseoublie> pvpCreerApresLicence(clsDonnee clsDonnee, string AG_CODEAGENCE, string EJ_NOMEPARGNANTJOURNALIER)
         {
-            return new clsTontinewebWSBLL().pvgCreationClientTontine(clsDonnee, "FR", "A21", "OP21", "0101", "ABOBO", "CI", "01", "01", "01", "", EJ_NOMEPARGNANTJOURNALIER, "AWA", "10/12/2026",
+            return new clsTontinewebWSBLL().pvgCreationClientTontine(clsDonnee, "FR", AG_CODEAGENCE, "OP21", "0101", "ABOBO", "CI", "01", "01", "01", "", EJ_NOMEPARGNANTJOURNALIER, "AWA", "10/12/2026",
                 "01/01/1990", "ABIDJAN", "0707212121", "", "awa@exemple.ci", "", "CNI1", "", "NEANT", "2", "CM1", "500", "", "01");
         }
 
@@ -35,8 +35,8 @@ namespace TontineMobile.Tests
             pvgExecuter("INSERT INTO OPERATEUR (OP_CODEOPERATEUR, AG_CODEAGENCE, PV_CODEPOINTVENTE) VALUES ('OP21', 'A21', 'PV21')");
             pvgExecuter("INSERT INTO AGENCE (AG_CODEAGENCE, AG_EMAIL, AG_EMAILMOTDEPASSE) VALUES ('A21', 'agence@exemple.ci', 'secret')");
             clsDonnee clsDonnee = new clsDonnee();
-            clsMiccomptewebmotpasseoublie vlpPremier = pvpCreerApresLicence(clsDonnee, "KOFFI")[0];
-            clsMiccomptewebmotpasseoublie vlpSecond = pvpCreerApresLicence(clsDonnee, "YAO")[0];
+            clsMiccomptewebmotpasseoublie vlpPremier = pvpCreerApresLicence(clsDonnee, "A21", "KOFFI")[0];
+            clsMiccomptewebmotpasseoublie vlpSecond = pvpCreerApresLicence(clsDonnee, "A21", "YAO")[0];
             Assert.Equal("TRUE", vlpSecond.SL_RESULTAT);
             Assert.Equal("A2100000002", vlpSecond.CL_IDCLIENT);
             Assert.Equal("PV21", vlpSecond.PV_CODEPOINTVENTE);
@@ -49,6 +49,13 @@ namespace TontineMobile.Tests
             Assert.Equal("TRUE", new clsSmsoutWSBLL().pvgTraitementSms(clsDonnee, "A21", vlpSecond.PV_CODEPOINTVENTE, vlpSecond.CO_CODECOMPTE, vlpSecond.OB_NOMOBJET, "0707212121", "OP21", DateTime.Parse(vlpSecond.RP_DATE),
                 "", vlpSecond.CL_IDCLIENT, "", vlpSecond.SL_MESSAGECLIENT, "0008", "0", "01/01/1900", "0", "0", "N", "0", vlpSecond.SL_LIBELLE1, vlpSecond.SL_LIBELLE2).SL_RESULTAT);
             Assert.Equal("A2100000002", pvgLire("SELECT CL_IDCLIENT FROM SMSOUT WHERE TE_CODESMSTYPEOPERATION = '0008'").Rows[0][0]);
+        }
+
+        [Fact]
+        public void pvgCreationClientTontine_prend_un_code_que_les_clients_de_l_agence_n_ont_pas()
+        {
+            pvgExecuter("INSERT INTO MICCLIENT (CL_IDCLIENT, AG_CODEAGENCE, CL_CODECLIENT, CL_NOMCLIENT) VALUES ('CLI23', 'A23', '00000001', 'KONE')");
+            Assert.Equal("A2300000002", pvpCreerApresLicence(new clsDonnee(), "A23", "KOFFI")[0].CL_IDCLIENT);
         }
 
         [Fact]

@@ -145,14 +145,22 @@ namespace TontineMobile.Tests
         }
 
         [Fact]
-        public void pvgCompteMobileMappe_apres_la_licence_rend_les_numeros_souscrits_pour_le_compte_ou_la_carte()
+        public void pvgCompteMobileMappe_apres_la_licence_rend_les_numeros_souscrits_de_l_epargnant_qui_detient_la_carte()
         {
-            pvgExecuter("INSERT INTO SOUSCRIPTION (SO_CODESOUSCRIPTION, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, SO_TYPESOUSCRIPTION, CO_CODECOMPTE, CT_CODECARTE, SO_TELEPHONE, SO_DATESOUSCRIPTION) VALUES " +
-                "('M1', 'A47', 'EJ47', 'MOBILE', 'C47', '00000001', '0101', '2026-12-10'), ('M2', 'A47', 'EJ47', 'MOBILE', 'C47', '00000002', '0202', '2026-12-10'), ('M3', 'A47', 'EJ47', 'DAV', 'C47', '00000001', '0303', '2026-12-10')");
+            //Carte 00000002 de YAO creee comme par le service, numeros souscrits a la banque mobile par KOFFI et par YAO
+            pvpCarte("A47");
+            clsDonnee clsDonnee = new clsDonnee();
             clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-            Assert.Equal(new[] { "0101", "0202" }, clsTontinewebWSBLL.pvgCompteMobileMappe(new clsDonnee(), "FR", "A47", "C47", "EJ47", "", "", "01").ConvertAll(m => m.SO_TELEPHONE));
-            Assert.Equal("M2", Assert.Single(clsTontinewebWSBLL.pvgCompteMobileMappe(new clsDonnee(), "FR", "A47", "", "EJ47", "00000002", "", "02")).SO_CODESOUSCRIPTION);
-            Assert.Equal("WSB0001", clsTontinewebWSBLL.pvgCompteMobileMappe(new clsDonnee(), "FR", "A47", "", "EJ47", "", "0909", "06")[0].SL_CODEMESSAGE);
+            clsTontinewebWSBLL.pvgCreationCarteTontine(clsDonnee, "FR", "A47", "OP1", "A4700000002", "10/12/2026", "CM1", "500", "01", "CC1", "31", "01", "01", "01");
+            foreach (string[] vlpNumero in new[] { new[] { "A4700000001", "0101" }, new[] { "A4700000002", "0202" }, new[] { "A4700000002", "0203" } })
+                clsTontinewebWSBLL.pvgSouscriptionMobileBanking(clsDonnee, "FR", "A47", "", "", "CI", vlpNumero[1], "10/12/2026", "", "", vlpNumero[0], "01");
+            Assert.Equal(new[] { "0202|00000002", "0203|00000002" }, clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "251A4700000002", "A4700000002", "00000002", "", "01")
+                .ConvertAll(m => m.SO_TELEPHONE + "|" + m.CT_CODECARTE));
+            Assert.Equal("0101", Assert.Single(clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "", "A4700000001", "00000001", "", "02")).SO_TELEPHONE);
+            //La carte d'un autre epargnant, un autre compte, un numero non souscrit
+            Assert.Equal("WSB0001", clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "", "A4700000002", "00000001", "", "03")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0001", clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "251A4700000001", "A4700000002", "00000002", "", "01")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0001", clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "", "A4700000002", "", "0909", "06")[0].SL_CODEMESSAGE);
         }
     }
 }
