@@ -25,7 +25,7 @@ namespace TontineMobile.WSBLL
 
         #region Creation d'un epargnant
         //------------------------------------------------------------------------------
-        //Nouvel epargnant de l'agence (code suivant sur 8 chiffres, identifiant agence + code), client de meme identifiant
+        //Nouvel epargnant de l'agence (code client suivant sur 8 chiffres, identifiant agence + code), client de meme identifiant
         //et son compte d'epargne; message de bienvenue (SMS et e-mail) et messagerie de l'agence
         //------------------------------------------------------------------------------
         public List<clsMiccomptewebmotpasseoublie> pvgCreationClientTontine(clsDonnee clsDonnee, string LG_CODELANGUE, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string CO_CODECOMMUNE, string EJ_ADRESSEGEOGRAPHIQUE,
@@ -33,7 +33,7 @@ namespace TontineMobile.WSBLL
             string DATEJOURNEE, string EJ_DATENAISSANCE, string EJ_LIEUNAISSANCE, string EJ_TELEPHONE, string EJ_FAX, string EJ_EMAIL, string EJ_SITEWEB, string EJ_NUMPIECE, string EJ_DATEEXPIRATIONPIECE,
             string EJ_REGIMEMATRIMONIALE, string EJ_NBENFANT, string CM_IDCOMMERCIAL, string MI_VALEUR, string EJ_LONGITUDELATIITUDE, string TYPEOPERATION)
         {
-            string EJ_CODEEPARGNANTJOURNALIER = Math.Max(pvpCodeSuivant(clsDonnee, "EPARGNANTJOURNALIER", "EJ_CODEEPARGNANTJOURNALIER", AG_CODEAGENCE), pvpCodeSuivant(clsDonnee, "MICCLIENT", "CL_CODECLIENT", AG_CODEAGENCE)).ToString("00000000");
+            string EJ_CODEEPARGNANTJOURNALIER = pvpCodeSuivant(clsDonnee, "MICCLIENT", "CL_CODECLIENT", AG_CODEAGENCE).ToString("00000000");
             string EJ_IDEPARGNANTJOURNALIER = AG_CODEAGENCE + EJ_CODEEPARGNANTJOURNALIER;
             string CO_CODECOMPTE = "251" + EJ_IDEPARGNANTJOURNALIER;
             string PV_CODEPOINTVENTE = pvpPointVenteOperateur(clsDonnee, OP_CODEOPERATEUR);
