@@ -347,7 +347,7 @@ namespace TontineMobile.WCF
                             clsMiccomptewebmotpasseoublie ClasseMiccomptewebmotpasseoublieRetour = new clsMiccomptewebmotpasseoublie();
                             ClasseMiccomptewebmotpasseoublieRetour.SL_RESULTAT = "FALSE";
                             ClasseMiccomptewebmotpasseoublieRetour.SL_MESSAGE = Exp.Message;
-                            ListeClasseretour.Add(ClasseMiccomptewebmotpasseoublieRetour);
+                            ListeClasseretour.Insert(0, ClasseMiccomptewebmotpasseoublieRetour);
 
                             ClasseObjetretour.SetValueMessage(false, Exp.Message);
                         }

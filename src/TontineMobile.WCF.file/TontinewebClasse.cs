@@ -506,7 +506,8 @@ namespace TontineMobile.WCF
                     string EJ_IDEPARGNANTJOURNALIER = "";
                     string EJ_TELEPHONE = "";
                     string EJ_EMAIL = "";
-                    EJ_CODEEPARGNANTJOURNALIER = string.Format("{0:00000000}", double.Parse(EJ_CODEEPARGNANTJOURNALIER));
+                    if (clsChaineCaractere.ClasseChaineCaractere.isDigit(EJ_CODEEPARGNANTJOURNALIER))
+                        EJ_CODEEPARGNANTJOURNALIER = string.Format("{0:00000000}", double.Parse(EJ_CODEEPARGNANTJOURNALIER));
                     DataSet DJ_EPARGNANTJOURNALIER1 = new DataSet();
                     clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER };
                     DJ_EPARGNANTJOURNALIER1 = clsTontinewebWSBLL.pvgChargerDansDataSetEPARGNANTJOURNALIER(clsDonnee, clsObjetEnvoi);

@@ -135,6 +135,14 @@ namespace TontineMobile.WCF
                 {
                     clsDonnee.pvgDemarrerTransaction();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                    clsMiccomptewebResultatA = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                    if (clsMiccomptewebResultatA[0].SL_RESULTAT == "FALSE")
+                    {
+                        clsMiccomptewebResultat.SL_CODEMESSAGE = clsMiccomptewebResultatA[0].SL_CODEMESSAGE;
+                        clsMiccomptewebResultat.SL_RESULTAT = clsMiccomptewebResultatA[0].SL_RESULTAT;
+                        clsMiccomptewebResultat.SL_MESSAGE = clsMiccomptewebResultatA[0].SL_MESSAGE;
+                        return clsMiccomptewebResultat;
+                    }
                     clsMiccomptewebResultatA = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                     if (clsMiccomptewebResultatA[0].SL_RESULTAT == "FALSE")
                     {
@@ -221,6 +229,8 @@ namespace TontineMobile.WCF
                                     VR_NUMEROBORDEREAUTONTINE = clsDetailEpargne[0].NUMEROBORDEREAU;
                                     clsMiccomptewebResultatTON = clsTontinewebWSBLL.pvgVirementTontine(clsDonnee, AG_CODEAGENCE, VR_NUMEROTRANSACTION, CO_CODECOMPTE, VR_MONTANTTRANSACTION, EJ_CODEEPARGNANTJOURNALIER, CT_TYPECARTE, CT_CODECARTE,
                                     VR_DATERETRAIT, VR_DATEECRITURE, VR_NUMEROBORDEREAUSIG, VR_NUMEROBORDEREAUTONTINE, TYPEOPERATION);
+                                    if (clsMiccomptewebResultatTON.SL_RESULTAT == "FALSE")
+                                        clsMiccomptewebResultat = clsMiccomptewebResultatTON;
                                 }
                                 else
                                 {
@@ -237,7 +247,11 @@ namespace TontineMobile.WCF
                                     }
                                 }
                             }
+                            else
+                                clsMiccomptewebResultat = clsMiccomptewebResultatECR;
                         }
+                        else
+                            clsMiccomptewebResultat = clsMiccomptewebResultatRET;
                     }
                    
                 }

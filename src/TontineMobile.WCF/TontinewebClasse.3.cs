@@ -221,10 +221,20 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
+                    vlisclsTypeschemacomptable.Clear();
+                    vloclsTypeschemacomptable = new clsTypeschemacomptable();
+                    vloclsTypeschemacomptable.SL_RESULTAT = "FALSE";
+                    vloclsTypeschemacomptable.SL_MESSAGE = ex.Message;
+                    vlisclsTypeschemacomptable.Add(vloclsTypeschemacomptable);
                 }
                 catch (Exception ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
+                    vlisclsTypeschemacomptable.Clear();
+                    vloclsTypeschemacomptable = new clsTypeschemacomptable();
+                    vloclsTypeschemacomptable.SL_RESULTAT = "FALSE";
+                    vloclsTypeschemacomptable.SL_MESSAGE = ex.Message;
+                    vlisclsTypeschemacomptable.Add(vloclsTypeschemacomptable);
                 }
                 finally
                 {
@@ -444,10 +454,20 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
+                    vlisClsOperateur.Clear();
+                    vloclsOperateur = new clsOperateur();
+                    vloclsOperateur.SL_RESULTAT = "FALSE";
+                    vloclsOperateur.SL_MESSAGE = ex.Message;
+                    vlisClsOperateur.Add(vloclsOperateur);
                 }
                 catch (Exception ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
+                    vlisClsOperateur.Clear();
+                    vloclsOperateur = new clsOperateur();
+                    vloclsOperateur.SL_RESULTAT = "FALSE";
+                    vloclsOperateur.SL_MESSAGE = ex.Message;
+                    vlisClsOperateur.Add(vloclsOperateur);
                 }
                 finally
                 {
@@ -684,10 +704,20 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
+                    vlisClsLiaison.Clear();
+                    vloClsLiaison = new clsSchemacomptable();
+                    vloClsLiaison.SL_RESULTAT = "FALSE";
+                    vloClsLiaison.SL_MESSAGE = ex.Message;
+                    vlisClsLiaison.Add(vloClsLiaison);
                 }
                 catch (Exception ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
+                    vlisClsLiaison.Clear();
+                    vloClsLiaison = new clsSchemacomptable();
+                    vloClsLiaison.SL_RESULTAT = "FALSE";
+                    vloClsLiaison.SL_MESSAGE = ex.Message;
+                    vlisClsLiaison.Add(vloClsLiaison);
                 }
                 finally
                 {

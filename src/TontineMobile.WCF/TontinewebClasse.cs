@@ -430,17 +430,18 @@ namespace TontineMobile.WCF
                             clsResultatOperation1 ca = new clsResultatOperation1();
                             ca.SL_RESULTAT = "FALSE";
                             ca.SL_MESSAGE = ex.Message;
-                            Resultat.Add(ca);
+                            Resultat.Insert(0, ca);
                         }
                     catch (Exception ex)
                     {
                         clsResultatOperation1 ca = new clsResultatOperation1();
                         ca.SL_RESULTAT = "FALSE";
                         ca.SL_MESSAGE = ex.Message;
-                        Resultat.Add(ca);
+                        Resultat.Insert(0, ca);
                     }
                     finally
                     {
+                        if (Resultat[0].SL_RESULTAT == "FALSE") Retour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!Retour.OR_BOOLEEN);
                     }
 
@@ -460,11 +461,13 @@ namespace TontineMobile.WCF
             {
                 clsDonnee = new clsDonnee();
 
-                Resultat = pvgVersementTontine(xxx.DATEJOURNEE, xxx.AG_CODEAGENCE, xxx.TE_CODESMSTYPEOPERATION,
+                clsResultatOperation1 ResultatVersement = pvgVersementTontine(xxx.DATEJOURNEE, xxx.AG_CODEAGENCE, xxx.TE_CODESMSTYPEOPERATION,
                 xxx.EJ_CODEEPARGNANTJOURNALIER, xxx.CT_CODECARTE, xxx.STICKER, xxx.ST_STICKERCODE1, xxx.ST_STICKERCODE2,
                 xxx.MC_NOMTIERS, xxx.PI_CODEPIECE, xxx.MC_NUMPIECETIERS, xxx.MONTANT, xxx.SM_TELEPHONE,
                 xxx.OP_CODEOPERATEUR, xxx.SL_LOGIN, xxx.SL_MOTDEPASSE, xxx.SL_CLESESSION, xxx.SL_VERSIONAPK, xxx.SIGNATURE, xxx.TYPEOPERATION,
                 xxx.TYPEOPERATEUR, xxx.LG_CODELANGUE, xxx.OS_MACADRESSE);
+                //Le premier echec du lot reste la reponse
+                if (Resultat.SL_RESULTAT != "FALSE") Resultat = ResultatVersement;
 
             }
 

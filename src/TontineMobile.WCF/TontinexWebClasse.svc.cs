@@ -290,8 +290,17 @@ namespace TontineMobile.WCF
             {
                 clsDonnee.pvgDemarrerTransaction();
 
-                #region validation de la licence
                 clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                LstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                if (LstclsMiccomptewebResultat[0].SL_RESULTAT == "FALSE")
+                {
+                    lclsMiccomptewebResultat.SL_CODEMESSAGE = LstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                    lclsMiccomptewebResultat.SL_RESULTAT = LstclsMiccomptewebResultat[0].SL_RESULTAT;
+                    lclsMiccomptewebResultat.SL_MESSAGE = LstclsMiccomptewebResultat[0].SL_MESSAGE;
+                    return lclsMiccomptewebResultat;
+                }
+
+                #region validation de la licence
                 LstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                 if (LstclsMiccomptewebResultat[0].SL_RESULTAT == "FALSE")
                 {
@@ -366,10 +375,18 @@ namespace TontineMobile.WCF
                             lclsMiccomptewebResultat3 = clsTontinewebWSBLL.pvgVirementDAV(clsDonnee, AG_CODEAGENCE, VR_NUMEROTRANSACTION, VR_IDCOMPTESIG,
                             VR_NUMCOMPTESIG, ID_CLIENTSIG, VR_MONTANTTRANSACTION, EJ_CODEEPARGNANTJOURNALIER, dt1, CT_CODECARTE,
                             dt2, dt3, VR_NUMEROBORDEREAUSIG, VR_NUMEROBORDEREAUTONTINE, TYPEOPERATION);
+                            if (lclsMiccomptewebResultat3.SL_RESULTAT == "FALSE") lclsMiccomptewebResultat = lclsMiccomptewebResultat3;
+                        }
+                        else
+                        {
+                            lclsMiccomptewebResultat.SL_RESULTAT = lclsResultatOperation1[0].SL_RESULTAT;
+                            lclsMiccomptewebResultat.SL_MESSAGE = lclsResultatOperation1[0].SL_MESSAGE;
                         }
                         #endregion
                     }
+                    else lclsMiccomptewebResultat = lclsMiccomptewebResultat2;
                     }
+                    else lclsMiccomptewebResultat = lclsMiccomptewebResultat1;
                 }
             }
             catch (SqlException ex)

@@ -88,6 +88,15 @@ namespace TontineMobile.WCF
 					clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 					clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 					clsDonnee.pvgDemarrerTransaction();
+					olsResultatOUT = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+					if (olsResultatOUT[0].SL_RESULTAT == "FALSE")
+					{
+						BOJ.clsMiccomptewebUserLogin clsUserlogineenr1 = new BOJ.clsMiccomptewebUserLogin();
+						clsUserlogineenr1.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
+						clsUserlogineenr1.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
+						clsUserlogineenr1.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
+						return clsUserlogineenr1;
+					}
 				
 					lstclsUserlogin = clsTontinewebWSBLL.pvgUploadSignature(clsDonnee,SIGNATURE,NOMSIGNATURE, LG_CODELANGUE);
 
@@ -435,6 +444,14 @@ namespace TontineMobile.WCF
 					clsDonnee.pvgDemarrerTransaction();
 					WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL = new WSBLL.clsTontinewebWSBLL();
 					olsResultatOUT = clsMicrocreditwebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+					if (olsResultatOUT[0].SL_RESULTAT == "FALSE")
+					{
+						clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
+						clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
+						clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
+						lstclsUserlogin.Add(clsBilletageenr);
+						return lstclsUserlogin;
+					}
 					clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET };
 					DataSet Ods_Tableau = new DataSet();
 
@@ -468,10 +485,18 @@ namespace TontineMobile.WCF
 				catch (SqlException ex)
 				{
 					clsObjetRetour.SetValueMessage(false, ex.Message);
+					clsBilletageenr = new BOJ.clsTypeoperation();
+					clsBilletageenr.SL_RESULTAT = "FALSE";
+					clsBilletageenr.SL_MESSAGE = ex.Message;
+					lstclsUserlogin = new List<BOJ.clsTypeoperation> { clsBilletageenr };
 				}
 				catch (Exception ex)
 				{
 					clsObjetRetour.SetValueMessage(false, ex.Message);
+					clsBilletageenr = new BOJ.clsTypeoperation();
+					clsBilletageenr.SL_RESULTAT = "FALSE";
+					clsBilletageenr.SL_MESSAGE = ex.Message;
+					lstclsUserlogin = new List<BOJ.clsTypeoperation> { clsBilletageenr };
 				}
 				finally
 				{

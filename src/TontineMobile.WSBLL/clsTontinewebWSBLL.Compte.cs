@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Security.Cryptography;
 using TontineMobile.BOJ;
 using TontineMobile.WSTOOLS;
@@ -62,7 +63,7 @@ namespace TontineMobile.WSBLL
             clsMiccomptewebmotpasseoublie.PV_CODEPOINTVENTE = "";
             clsMiccomptewebmotpasseoublie.CO_CODECOMPTE = "";
             clsMiccomptewebmotpasseoublie.OB_NOMOBJET = "";
-            clsMiccomptewebmotpasseoublie.RP_DATE = vlpMaintenant.ToString("dd/MM/yyyy");
+            clsMiccomptewebmotpasseoublie.RP_DATE = vlpMaintenant.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             clsMiccomptewebmotpasseoublie.RP_HEURE = vlpMaintenant.ToString("HH:mm");
             clsMiccomptewebmotpasseoublie.SL_LIBELLE1 = vlpTable.Rows[0]["SL_LOGIN"].ToString();
             clsMiccomptewebmotpasseoublie.SL_LIBELLE2 = RP_CODEVALIDATION;
@@ -85,7 +86,7 @@ namespace TontineMobile.WSBLL
             DataTable vlpTable = clsDonnee.pvgExecuterRequeteDataSet(
                 "SELECT R.RP_IDREINITIALISATION, W.CW_IDCOMPTEWEB, W.SL_LOGIN FROM REINITIALISATIONMOTPASSE R INNER JOIN MICCOMPTEWEB W ON W.CW_IDCOMPTEWEB = R.CW_IDCOMPTEWEB " +
                 "WHERE R.RP_CODEVALIDATION = @RP_CODEVALIDATION AND R.RP_DATE = @RP_DATE AND R.RP_HEURE = @RP_HEURE AND R.RP_STATUT = 'N'",
-                new object[] { "@RP_CODEVALIDATION", "@RP_DATE", "@RP_HEURE" }, new object[] { RP_CODEVALIDATION, DateTime.Parse(RP_DATE).ToString("yyyy-MM-dd"), RP_HEURE }).Tables[0];
+                new object[] { "@RP_CODEVALIDATION", "@RP_DATE", "@RP_HEURE" }, new object[] { RP_CODEVALIDATION, DateTime.ParseExact(RP_DATE, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyy-MM-dd"), RP_HEURE }).Tables[0];
             if (vlpTable.Rows.Count == 0)
                 return new List<clsMiccomptewebUserNewPassword> { pvpErreur<clsMiccomptewebUserNewPassword>(clsDonnee, LG_CODELANGUE, "WSB0012") };
 

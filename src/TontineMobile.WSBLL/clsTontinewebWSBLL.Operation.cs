@@ -13,7 +13,7 @@ namespace TontineMobile.WSBLL
     {
         #region Outils
         //------------------------------------------------------------------------------
-        //Code suivant de l'agence dans la colonne (numerique) de la table
+        //Code suivant de l'agence dans la colonne (ou sa partie numerique) de la table
         //------------------------------------------------------------------------------
         private long pvpCodeSuivant(clsDonnee clsDonnee, string vppTable, string vppColonne, string AG_CODEAGENCE)
         {

@@ -150,7 +150,7 @@ namespace TontineMobile.WSBLL
                     pvpAjouterMouvement(clsDonnee, vlpPiece, 1, CO_CODECOMPTE, "", "", "", "D", VR_MONTANT);
                     pvpAjouterMouvement(clsDonnee, vlpPiece, 2, "", "", "", "", "C", VR_MONTANT);
                 }
-                clsDonnee.pvgExecuterRequete("UPDATE VIREMENT SET VR_STATUT = @VR_STATUT, " + vlpColonnes + " WHERE VR_NUMEROTRANSACTION = @VR_NUMEROTRANSACTION", vlpNomParametre, vlpValeurParametre);
+                clsDonnee.pvgExecuterRequete("UPDATE VIREMENT SET VR_STATUT = @VR_STATUT, " + vlpColonnes + " WHERE VR_NUMEROTRANSACTION = @VR_NUMEROTRANSACTION AND AG_CODEAGENCE = @AG_CODEAGENCE", vlpNomParametre, vlpValeurParametre);
             }
             clsMiccomptewebResultat clsMiccomptewebResultat = pvpMessage<clsMiccomptewebResultat>(clsDonnee, "", "WSB0010", "TRUE");
             clsMiccomptewebResultat.SL_NUMEROTRANSACTION = VR_NUMEROTRANSACTION;
@@ -233,8 +233,7 @@ namespace TontineMobile.WSBLL
             if (vlpEpargnant.Rows.Count == 0)
                 return new List<clsResultat> { pvpErreur<clsResultat>(clsDonnee, LG_CODELANGUE, "WSB0018") };
             if (string.IsNullOrEmpty(SO_CODESOUSCRIPTION))
-                SO_CODESOUSCRIPTION = AG_CODEAGENCE + Convert.ToInt64(clsDonnee.pvgExecuterRequeteScalaire("SELECT COUNT(*) + 1 FROM SOUSCRIPTION WHERE AG_CODEAGENCE = @AG_CODEAGENCE",
-                    new object[] { "@AG_CODEAGENCE" }, new object[] { AG_CODEAGENCE })).ToString("00000000");
+                SO_CODESOUSCRIPTION = AG_CODEAGENCE + pvpCodeSuivant(clsDonnee, "SOUSCRIPTION", "SUBSTR(SO_CODESOUSCRIPTION, LENGTH(AG_CODEAGENCE) + 1)", AG_CODEAGENCE).ToString("00000000");
             List<object> vlpNoms = new List<object> { "@SO_CODESOUSCRIPTION", "@AG_CODEAGENCE", "@EJ_IDEPARGNANTJOURNALIER", "@SO_TYPESOUSCRIPTION", "@CO_CODECOMPTE", "@SO_DATESOUSCRIPTION" };
             List<object> vlpValeurs = new List<object> { SO_CODESOUSCRIPTION, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, SO_TYPESOUSCRIPTION, vlpEpargnant.Rows[0]["CO_CODECOMPTE"], pvpDateIso(DATEJOURNEE) };
             vlpNoms.AddRange(vppNomColonne);

@@ -92,15 +92,15 @@ namespace TontineMobile.WSBLL
 
         #region Controles : cle de session et licence
         //------------------------------------------------------------------------------
-        //Version de l'APK; avec un login, la session ouverte a la connexion
-        //TYPEOPERATION "01" : compte client, "03" : compte operateur, "02" : version seule
+        //Version de l'APK, puis la session ouverte a la connexion
+        //TYPEOPERATION "01" : compte client, "03" : compte operateur, "02" : version seule sans login
         //------------------------------------------------------------------------------
         public List<clsMiccomptewebResultat> pvgValidationdelaCledeSession(clsDonnee clsDonnee, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string TYPEOPERATION)
         {
             object PP_VALEUR = clsDonnee.pvgExecuterRequeteScalaire("SELECT PP_VALEUR FROM PARAMETRE WHERE PP_CODEPARAMETRE = 'VERSIONAPK'", null, null);
             if (PP_VALEUR == null || PP_VALEUR.ToString() != SL_VERSIONAPK)
                 return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0002") };
-            if (!string.IsNullOrEmpty(SL_LOGIN))
+            if (TYPEOPERATION != "02" || !string.IsNullOrEmpty(SL_LOGIN))
             {
                 object vlpNombre = clsDonnee.pvgExecuterRequeteScalaire(
                     "SELECT COUNT(*) FROM MICCOMPTEWEB WHERE SL_LOGIN = @SL_LOGIN AND SL_MOTPASSE = @SL_MOTPASSE AND SL_CLESESSION = @SL_CLESESSION AND CW_CONNECTE = 'O' " +
@@ -110,6 +110,18 @@ namespace TontineMobile.WSBLL
                 if (Convert.ToInt32(vlpNombre) == 0)
                     return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0003") };
             }
+            return new List<clsMiccomptewebResultat> { pvpMessage<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0010", "TRUE") };
+        }
+
+        //------------------------------------------------------------------------------
+        //Login et mot de passe d'un compte web, pour les operations sans cle de session
+        //------------------------------------------------------------------------------
+        public List<clsMiccomptewebResultat> pvgValidationduLogin(clsDonnee clsDonnee, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTPASSE)
+        {
+            object vlpNombre = clsDonnee.pvgExecuterRequeteScalaire("SELECT COUNT(*) FROM MICCOMPTEWEB WHERE SL_LOGIN = @SL_LOGIN AND SL_MOTPASSE = @SL_MOTPASSE",
+                new object[] { "@SL_LOGIN", "@SL_MOTPASSE" }, new object[] { SL_LOGIN, SL_MOTPASSE });
+            if (Convert.ToInt32(vlpNombre) == 0)
+                return new List<clsMiccomptewebResultat> { pvpErreur<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0006") };
             return new List<clsMiccomptewebResultat> { pvpMessage<clsMiccomptewebResultat>(clsDonnee, LG_CODELANGUE, "WSB0010", "TRUE") };
         }
 
@@ -246,7 +258,7 @@ namespace TontineMobile.WSBLL
         public List<clsCommune> pvgChargerDansDataSetPourComboCommune(clsDonnee clsDonnee, string LG_CODELANGUE, string VL_CODEVILLE)
         {
             return pvpListe<clsCommune>(clsDonnee, LG_CODELANGUE,
-                "SELECT CO_CODECOMMUNE, VL_CODEVILLE, CO_LIBELLE FROM COMMUNE WHERE @VL_CODEVILLE = '' OR VL_CODEVILLE = @VL_CODEVILLE ORDER BY CO_LIBELLE",
+                "SELECT CO_CODECOMMUNE, VL_CODEVILLE, CO_LIBELLE FROM COMMUNE WHERE IFNULL(@VL_CODEVILLE, '') = '' OR VL_CODEVILLE = @VL_CODEVILLE ORDER BY CO_LIBELLE",
                 new object[] { "@VL_CODEVILLE" }, new object[] { VL_CODEVILLE });
         }
 

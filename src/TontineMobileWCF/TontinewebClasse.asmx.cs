@@ -329,6 +329,7 @@ namespace TontineMobile.WCF
                 finally
                 {
                     //Validation des transaction
+                    if (ListetransactionTontine[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
                     clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
 
 
@@ -661,6 +662,7 @@ namespace TontineMobile.WCF
                 finally
                 {
                     //Validation des transaction
+                    if (ListetransactionTontine[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
                     clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
 
 

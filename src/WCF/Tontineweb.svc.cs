@@ -107,7 +107,8 @@ namespace TontineMobile.WCF
             {
 
 
-                CL_CODECLIENT = string.Format("{0:00000000}", double.Parse(CL_CODECLIENT));
+                if (TontineMobile.WSTOOLS.clsChaineCaractere.ClasseChaineCaractere.isDigit(CL_CODECLIENT))
+                    CL_CODECLIENT = string.Format("{0:00000000}", double.Parse(CL_CODECLIENT));
 
                 if (string.IsNullOrEmpty(MC_DATEPIECE1))
                 {
@@ -240,7 +241,10 @@ namespace TontineMobile.WCF
                     {
                         TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                        lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0278", "01");
+                        //Sans session valide, le refus de la session plutot que l'absence de compte
+                        lstMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                        if (lstMiccomptewebResultat[0].SL_RESULTAT == "TRUE")
+                            lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0278", "01");
                         clsTontinewebUserTransaction.SL_CODEMESSAGE = lstMiccomptewebResultat[0].SL_CODEMESSAGE;
                         clsTontinewebUserTransaction.SL_RESULTAT = lstMiccomptewebResultat[0].SL_RESULTAT;
                         clsTontinewebUserTransaction.SL_MESSAGE = lstMiccomptewebResultat[0].SL_MESSAGE;
@@ -296,6 +300,7 @@ namespace TontineMobile.WCF
                         }
                         finally
                         {
+                            if (lst_clsTontinewebUserTransaction[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
                             clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                         }
                         return lst_clsTontinewebUserTransaction;

@@ -177,9 +177,20 @@ namespace TontineMobile.WCF
                     try
                     {
                         clsDonnee.pvgDemarrerTransaction();
+                        SL_RESULTAT = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+                        if (SL_RESULTAT[0].SL_RESULTAT == "FALSE")
+                        {
+                            clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                            Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                            Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                            Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                            SL_Result.Add(Result);
+                            return SL_Result[0];
+                        }
                         foreach (var i in EJ_IDEPARGNANTJOURNALIER)
                         {
                             SL_Result = clsTontinewebWSBLL.pvgTransfertPortefeuilleClientTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, CM_IDCOMMERCIALINITIAL, CM_IDCOMMERCIALFINAL, i, OP_CODEOPERATEUR, DATEJOURNEE, TYPEOPERATION);
+                            if (SL_Result[0].SL_RESULTAT == "FALSE") break;
                         }
                     }
                     catch (System.Data.SqlClient.SqlException ex)
@@ -187,7 +198,7 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
                         SL_TEMPO.SL_RESULTAT = "FALSE";
                         SL_TEMPO.SL_MESSAGE = ex.Message;
-                        SL_Result.Add(SL_TEMPO);
+                        SL_Result.Insert(0, SL_TEMPO);
                         GE_Transaction = true;
                     }
                     catch (Exception ex)
@@ -195,11 +206,12 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
                         SL_TEMPO.SL_RESULTAT = "FALSE";
                         SL_TEMPO.SL_MESSAGE = ex.Message;
-                        SL_Result.Add(SL_TEMPO);
+                        SL_Result.Insert(0, SL_TEMPO);
                         GE_Transaction = true;
                     }
                     finally
                     {
+                        if (SL_Result.Exists(r => r.SL_RESULTAT == "FALSE")) Api_retour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!Api_retour.OR_BOOLEEN);
                     }
                     return SL_Result[0];
@@ -354,6 +366,16 @@ namespace TontineMobile.WCF
                     try
                     {
                         clsDonnee.pvgDemarrerTransaction();
+                        SL_RESULTAT = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+                        if (SL_RESULTAT[0].SL_RESULTAT == "FALSE")
+                        {
+                            clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
+                            Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
+                            Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                            Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                            SL_Result.Add(Result);
+                            return SL_Result[0];
+                        }
                         SL_Result = clsTontinewebWSBLL.pvgActivationDesactivationClientTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, OP_CODEOPERATEUR, DATEJOURNEE, TYPEOPERATION);
                     }
                     catch (System.Data.SqlClient.SqlException ex)
@@ -361,7 +383,7 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
                         SL_TEMPO.SL_RESULTAT = "FALSE";
                         SL_TEMPO.SL_MESSAGE = ex.Message;
-                        SL_Result.Add(SL_TEMPO);
+                        SL_Result.Insert(0, SL_TEMPO);
                         GE_Transaction = true;
                     }
                     catch (Exception ex)
@@ -369,11 +391,12 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat SL_TEMPO = new clsMiccomptewebResultat();
                         SL_TEMPO.SL_RESULTAT = "FALSE";
                         SL_TEMPO.SL_MESSAGE = ex.Message;
-                        SL_Result.Add(SL_TEMPO);
+                        SL_Result.Insert(0, SL_TEMPO);
                         GE_Transaction = true;
                     }
                     finally
                     {
+                        if (SL_Result.Exists(r => r.SL_RESULTAT == "FALSE")) Api_retour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!Api_retour.OR_BOOLEEN);
                     }
 

@@ -127,6 +127,14 @@ namespace TontineMobile.WCF
                     TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
                     /// Appel de la méthode de validation de la clé de session.
                     clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
+                    {
+                        rt.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                        rt.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                        rt.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
+                        list.Add(rt);
+                        return list[0];
+                    }
                     List<clsEtatmouvementacomptabiliser> Listclsetatmouvementacomptabiliser1 = new List<clsEtatmouvementacomptabiliser>();
                     List<clsEtatmouvementacomptabiliser> Listclsetatmouvementacomptabiliser2 = new List<clsEtatmouvementacomptabiliser>();
                     List<clsEtatmouvementacomptabiliser> Listclsetatmouvementacomptabiliser3 = new List<clsEtatmouvementacomptabiliser>();

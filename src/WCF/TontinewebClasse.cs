@@ -115,6 +115,14 @@ namespace TontineMobile.WCF
 
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     ocollectionresuleRetour = TontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    if (ocollectionresuleRetour[0].SL_RESULTAT == "FALSE")
+                    {
+                        cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
+                        cElt.SL_RESULTAT = ocollectionresuleRetour[0].SL_RESULTAT;
+                        cElt.SL_MESSAGE = ocollectionresuleRetour[0].SL_MESSAGE;
+                        ocollection.Add(cElt);
+                        return ocollection;
+                    }
 
                   
                     ocollection = TontinewebWSBLL.pvgChargerDansDataSetPourComboProfession(clsDonnee, LG_CODELANGUE);
@@ -245,6 +253,14 @@ namespace TontineMobile.WCF
 
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     ocollectionresuleRetour = TontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    if (ocollectionresuleRetour[0].SL_RESULTAT == "FALSE")
+                    {
+                        cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
+                        cElt.SL_RESULTAT = ocollectionresuleRetour[0].SL_RESULTAT;
+                        cElt.SL_MESSAGE = ocollectionresuleRetour[0].SL_MESSAGE;
+                        ocollection.Add(cElt);
+                        return ocollection;
+                    }
 
 
                     ocollection = TontinewebWSBLL.pvgChargerDansDataSetPourComboPeriodicite(clsDonnee, LG_CODELANGUE);
@@ -373,6 +389,14 @@ namespace TontineMobile.WCF
 
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     ocollectionresuleRetour = TontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    if (ocollectionresuleRetour[0].SL_RESULTAT == "FALSE")
+                    {
+                        cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
+                        cElt.SL_RESULTAT = ocollectionresuleRetour[0].SL_RESULTAT;
+                        cElt.SL_MESSAGE = ocollectionresuleRetour[0].SL_MESSAGE;
+                        ocollection.Add(cElt);
+                        return ocollection;
+                    }
 
 
                     ocollection = TontinewebWSBLL.pvgChargerDansDataSetPourComboFormjuridique(clsDonnee, LG_CODELANGUE);
@@ -523,6 +547,14 @@ namespace TontineMobile.WCF
 
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     ocollectionresuleRetour = TontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    if (ocollectionresuleRetour[0].SL_RESULTAT == "FALSE")
+                    {
+                        cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
+                        cElt.SL_RESULTAT = ocollectionresuleRetour[0].SL_RESULTAT;
+                        cElt.SL_MESSAGE = ocollectionresuleRetour[0].SL_MESSAGE;
+                        ocollection.Add(cElt);
+                        return ocollection;
+                    }
 
 
                     ocollection = TontinewebWSBLL.pvgChargerDansDataSetPourComboGuichet(clsDonnee, AG_CODEAGENCE, LG_CODELANGUE, OP_CODEOPERATEUR);

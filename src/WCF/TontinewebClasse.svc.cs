@@ -59,7 +59,9 @@ namespace TontineMobile.WCF
                 return V_lstCommissioncinetpay[0];
             }
 
-            if (double.Parse(MONTANTMF) > 0 && double.Parse(MONTANT) > 0)
+            //Un montant qui n'est pas un nombre va a la regle de gestion, qui en repond l'erreur
+            double vlpMontant, vlpMontantMF;
+            if (double.TryParse(MONTANTMF, out vlpMontantMF) && double.TryParse(MONTANT, out vlpMontant) && vlpMontantMF > 0 && vlpMontant > 0)
             {
                 clsTontinewebWSBLL V_objMONTANTBOTHCINETPAY = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
@@ -357,6 +359,17 @@ namespace TontineMobile.WCF
             {
                 this.clsDonnee.pvgDemarrerTransaction();
                 clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
+
+                //Validation de la cle de session
+                V_lst = V_objTontinewebWSBLL.pvgValidationdelaCledeSession(this.clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                if (V_lst[0].SL_RESULTAT == "FALSE")
+                {
+                    V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
+                    V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
+                    V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
+                    V_lstreponse.Add(V_objclsNumeroMobileMappe);
+                    return V_lstreponse;
+                }
 
                 //Validation licence
                 V_lst = V_objTontinewebWSBLL.pvgValidationdelaLicence(this.clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");

@@ -52,8 +52,12 @@ namespace TontineMobile.Tests
             for (int i = 0; i < 2; i++)
                 vlpElements.Add(new clsParametreCartediffere { LG_CODELANGUE = "FR", AG_CODEAGENCE = "A32", OP_CODEOPERATEUR = "OP1", EJ_IDEPARGNANTJOURNALIER = "A3200000001", DATEJOURNEE = "10/12/2026",
                     CM_IDCOMMERCIAL = "CM1", MI_VALEUR = "200", TC_CODECARTETYPECARNET = "01", SL_LOGIN = "agent", SL_MOTPASSE = "mdp", OS_MACADRESSE = "AA", TYPEOPERATION = "01" });
+            vlpElements[0].EJ_IDEPARGNANTJOURNALIER = "A3299999999";
+            //Un element en echec : son message, meme si le dernier reussit
+            Assert.Equal("WSB0018", new TontinewebClasse().pvgCreationCarteTontineDiffere(vlpElements).SL_CODEMESSAGE);
+            vlpElements[0].EJ_IDEPARGNANTJOURNALIER = "A3200000001";
             Assert.Equal("TRUE", new TontinewebClasse().pvgCreationCarteTontineDiffere(vlpElements).SL_RESULTAT);
-            Assert.Equal(2, pvgLire("SELECT * FROM TONTINECARTE WHERE AG_CODEAGENCE = 'A32'").Rows.Count);
+            Assert.Equal(3, pvgLire("SELECT * FROM TONTINECARTE WHERE AG_CODEAGENCE = 'A32'").Rows.Count);
         }
 
         [Fact]
@@ -76,14 +80,20 @@ namespace TontineMobile.Tests
         {
             pvpEpargnant("A34", "A3400000001", "CMA");
             pvpEpargnant("A34", "A3400000002", "CMC");
+            pvpEpargnant("A34", "A3400000003", "CMA");
             pvpCreerCarte("10/12/2026", "A34", "A3400000001", "01");
+            pvgCreerCompteWeb("agent34", "mdp", "04", "A34", "OP1", "");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            Assert.Equal("TRUE", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3400000001" }, "OP1", "10/12/2026", "agent", "mdp", "AA", "01").SL_RESULTAT);
+            Assert.Equal("WSB0006", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3400000001" }, "OP1", "10/12/2026", "agent34", "faux", "AA", "01").SL_CODEMESSAGE);
+            Assert.Equal("TRUE", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3400000001" }, "OP1", "10/12/2026", "agent34", "mdp", "AA", "01").SL_RESULTAT);
             Assert.Equal("CMB|CMB", pvgLire("SELECT E.CM_IDCOMMERCIAL || '|' || C.CM_IDCOMMERCIAL FROM EPARGNANTJOURNALIER E INNER JOIN TONTINECARTE C ON C.EJ_IDEPARGNANTJOURNALIER = E.EJ_IDEPARGNANTJOURNALIER WHERE E.EJ_IDEPARGNANTJOURNALIER = 'A3400000001'").Rows[0][0]);
 
-            Assert.Equal("WSB0019", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMB", "CMB", new[] { "A3400000001" }, "OP1", "10/12/2026", "agent", "mdp", "AA", "01").SL_CODEMESSAGE);
-            Assert.Equal("WSB0020", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3400000002" }, "OP1", "10/12/2026", "agent", "mdp", "AA", "01").SL_CODEMESSAGE);
-            Assert.Equal("WSB0018", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3499999999" }, "OP1", "10/12/2026", "agent", "mdp", "AA", "01").SL_CODEMESSAGE);
+            Assert.Equal("WSB0019", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMB", "CMB", new[] { "A3400000001" }, "OP1", "10/12/2026", "agent34", "mdp", "AA", "01").SL_CODEMESSAGE);
+            Assert.Equal("WSB0020", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3400000002" }, "OP1", "10/12/2026", "agent34", "mdp", "AA", "01").SL_CODEMESSAGE);
+            Assert.Equal("WSB0018", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3499999999" }, "OP1", "10/12/2026", "agent34", "mdp", "AA", "01").SL_CODEMESSAGE);
+            //Un epargnant en echec dans le lot : son message, et rien n'est transfere
+            Assert.Equal("WSB0020", TontinewebClasse.pvgTransfertPortefeuilleClientTontine("FR", "A34", "CMA", "CMB", new[] { "A3400000002", "A3400000003" }, "OP1", "10/12/2026", "agent34", "mdp", "AA", "01").SL_CODEMESSAGE);
+            Assert.Equal("CMA", pvgLire("SELECT CM_IDCOMMERCIAL FROM EPARGNANTJOURNALIER WHERE EJ_IDEPARGNANTJOURNALIER = 'A3400000003'").Rows[0][0]);
         }
 
         [Fact]
@@ -91,12 +101,14 @@ namespace TontineMobile.Tests
         {
             pvpEpargnant("A35", "A3500000001", "CM1");
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            Assert.Equal("TRUE", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent", "mdp", "AA", "02").SL_RESULTAT);
+            pvgCreerCompteWeb("agent35", "mdp", "04", "A35", "OP1", "");
+            Assert.Equal("WSB0006", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent35", "faux", "AA", "02").SL_CODEMESSAGE);
+            Assert.Equal("TRUE", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent35", "mdp", "AA", "02").SL_RESULTAT);
             Assert.Equal("D", pvgLire("SELECT EJ_STATUT FROM EPARGNANTJOURNALIER WHERE EJ_IDEPARGNANTJOURNALIER = 'A3500000001'").Rows[0][0]);
-            TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent", "mdp", "AA", "01");
+            TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent35", "mdp", "AA", "01");
             Assert.Equal("A", pvgLire("SELECT EJ_STATUT FROM EPARGNANTJOURNALIER WHERE EJ_IDEPARGNANTJOURNALIER = 'A3500000001'").Rows[0][0]);
-            Assert.Equal("WSB0018", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3599999999", "OP1", "10/12/2026", "agent", "mdp", "AA", "01").SL_CODEMESSAGE);
-            Assert.Equal("MSB0034", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent", "mdp", "AA", "09").SL_CODEMESSAGE);
+            Assert.Equal("WSB0018", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3599999999", "OP1", "10/12/2026", "agent35", "mdp", "AA", "01").SL_CODEMESSAGE);
+            Assert.Equal("MSB0034", TontinewebClasse.pvgActivationDesactivationClientTontine("FR", "A35", "A3500000001", "OP1", "10/12/2026", "agent35", "mdp", "AA", "09").SL_CODEMESSAGE);
         }
     }
 }

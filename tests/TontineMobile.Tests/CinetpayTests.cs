@@ -144,7 +144,8 @@ namespace TontineMobile.Tests
         {
             const string IMAGE = "R0lGODlhAQABAIAAAAAAAP///yH5BAEAAAAALAAAAAABAAEAAAIBRAA7";
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            TontinewebClasse.pvgUploadPhotoSignature("", IMAGE, "", "photo65.gif", "", "agent", "mdp", "04", "FR", "AA");
+            pvgCreerCompteWeb("agent65", "mdp", "04", "A65", "OP65", "");
+            TontinewebClasse.pvgUploadPhotoSignature("", IMAGE, "", "photo65.gif", "", "agent65", "mdp", "04", "FR", "AA");
             Assert.Equal(IMAGE, TontinewebClasse.pvgDownloadPhotoSignature("", "photo65.gif", "01", "FR", "AA").IM_IMAGE);
             Assert.Equal("WSB0028", TontinewebClasse.pvgDownloadPhotoSignature("", "photo65.gif", "02", "FR", "AA").SL_CODEMESSAGE);
             Assert.Equal("WSB0028", TontinewebClasse.pvgDownloadPhotoSignature("", "inconnue.gif", "01", "FR", "AA").SL_CODEMESSAGE);

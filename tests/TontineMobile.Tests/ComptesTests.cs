@@ -75,6 +75,10 @@ namespace TontineMobile.Tests
             Assert.Equal("oubli", vlpNouveau.SL_LOGIN);
             Assert.Equal("nouveau", pvgLire("SELECT SL_MOTPASSE FROM MICCOMPTEWEB WHERE SL_LOGIN = 'oubli'").Rows[0][0]);
             Assert.Equal("WSB0012", clsTontinewebWSBLL.pvgUserNewPassword(clsDonnee, "FR", "autre", RP_CODEVALIDATION, vlpDemande.RP_DATE, vlpDemande.RP_HEURE, "01")[0].SL_CODEMESSAGE);
+            //La date rendue, jour en tete, sert aussi sur un serveur dont la culture met le mois en tete
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            vlpDemande = clsTontinewebWSBLL.pvgSelectDataSetUserForgotPassword(clsDonnee, "FR", "0707070707", "00000777", "03")[0];
+            Assert.Equal("TRUE", clsTontinewebWSBLL.pvgUserNewPassword(clsDonnee, "FR", "autre", vlpDemande.SL_LIBELLE2, vlpDemande.RP_DATE, vlpDemande.RP_HEURE, "01")[0].SL_RESULTAT);
         }
 
         [Fact]

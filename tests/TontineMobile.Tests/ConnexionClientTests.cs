@@ -25,6 +25,8 @@ namespace TontineMobile.Tests
             clsClient = new TontinewebClasse().pvgVerificationClient("10/12/2026", "A01", "42", "OP2", "FR", "login", "mdp", "02", "AA:BB");
             Assert.Equal("FALSE", clsClient.SL_RESULTAT);
             Assert.Equal("Client introuvable.", clsClient.SL_MESSAGE);
+            //Un code client qui n'est pas un nombre n'est pas trouve
+            Assert.Equal("WSB0009", new TontinewebClasse().pvgVerificationClient("10/12/2026", "A01", "4X", "OP1", "FR", "login", "mdp", "02", "AA:BB").SL_CODEMESSAGE);
         }
 
         [Fact]

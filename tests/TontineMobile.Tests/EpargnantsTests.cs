@@ -49,6 +49,9 @@ namespace TontineMobile.Tests
             Assert.Equal("TRUE", new clsSmsoutWSBLL().pvgTraitementSms(clsDonnee, "A21", vlpSecond.PV_CODEPOINTVENTE, vlpSecond.CO_CODECOMPTE, vlpSecond.OB_NOMOBJET, "0707212121", "OP21", DateTime.Parse(vlpSecond.RP_DATE),
                 "", vlpSecond.CL_IDCLIENT, "", vlpSecond.SL_MESSAGECLIENT, "0008", "0", "01/01/1900", "0", "0", "N", "0", vlpSecond.SL_LIBELLE1, vlpSecond.SL_LIBELLE2).SL_RESULTAT);
             Assert.Equal("A2100000002", pvgLire("SELECT CL_IDCLIENT FROM SMSOUT WHERE TE_CODESMSTYPEOPERATION = '0008'").Rows[0][0]);
+            //Nombre d'enfants non renseigne
+            Assert.Equal("TRUE", new clsTontinewebWSBLL().pvgCreationClientTontine(clsDonnee, "FR", "A21", "OP21", "0101", "ABOBO", "CI", "01", "01", "01", "", "ZADI", "AWA", "10/12/2026",
+                "01/01/1990", "ABIDJAN", "0707212122", "", "", "", "CNI2", "", "NEANT", "", "CM1", "500", "", "01")[0].SL_RESULTAT);
         }
 
         [Fact]
@@ -107,7 +110,10 @@ namespace TontineMobile.Tests
         public void pvgAjouterPhotoEpargnant_enregistre_la_photo_et_la_signature_que_pvgPHOTOClientTontineUnitaire_rend()
         {
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            Assert.Equal("TRUE", TontinewebClasse.pvgAjouterPhotoEpargnant("A23", "EJ23", PHOTO, SIGNATURE, "OP23", "agent", "mdp", "04", "FR", "AA").SL_RESULTAT);
+            pvgCreerCompteWeb("agent23", "mdp", "04", "A23", "OP23", "");
+            //Mot de passe faux : rien n'est enregistre
+            Assert.Equal("WSB0006", TontinewebClasse.pvgAjouterPhotoEpargnant("A23", "EJ23", SIGNATURE, PHOTO, "OP23", "agent23", "faux", "04", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("TRUE", TontinewebClasse.pvgAjouterPhotoEpargnant("A23", "EJ23", PHOTO, SIGNATURE, "OP23", "agent23", "mdp", "04", "FR", "AA").SL_RESULTAT);
             List<clsTontineEpargnantJournalierphotoDTO> vlpPhoto = TontinewebClasse.pvgPHOTOClientTontineUnitaire(new List<clsTontineEpargnantJournalierphoto> { new clsTontineEpargnantJournalierphoto { AG_CODEAGENCE = "A23", EJ_IDEPARGNANTJOURNALIER = "EJ23" } });
             Assert.Equal(PHOTO, vlpPhoto[0].EJ_PHOTO);
             Assert.Equal(SIGNATURE, vlpPhoto[0].EJ_SIGNATURE);
@@ -118,7 +124,8 @@ namespace TontineMobile.Tests
         public void pvgAjouterPhotoEpargnantMaintenance_remplace_la_photo_et_la_signature()
         {
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            TontinewebClasse.pvgAjouterPhotoEpargnant("A24", "EJ24", PHOTO, SIGNATURE, "OP24", "agent", "mdp", "04", "FR", "AA");
+            pvgCreerCompteWeb("agent24", "mdp", "04", "A24", "OP24", "");
+            Assert.Equal("TRUE", TontinewebClasse.pvgAjouterPhotoEpargnant("A24", "EJ24", PHOTO, SIGNATURE, "OP24", "agent24", "mdp", "04", "FR", "AA").SL_RESULTAT);
             Assert.Equal("TRUE", TontinewebClasse.pvgAjouterPhotoEpargnantMaintenance("A24", "EJ24", SIGNATURE, "", "OP25", "04", "FR").SL_RESULTAT);
             clsTontineEpargnantJournalierphotoDTO vlpPhoto = TontinewebClasse.pvgPHOTOClientTontineUnitaire(new List<clsTontineEpargnantJournalierphoto> { new clsTontineEpargnantJournalierphoto { AG_CODEAGENCE = "A24", EJ_IDEPARGNANTJOURNALIER = "EJ24" } })[0];
             Assert.Equal(SIGNATURE, vlpPhoto.EJ_PHOTO);

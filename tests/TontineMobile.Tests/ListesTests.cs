@@ -167,5 +167,22 @@ namespace TontineMobile.Tests
             Assert.Equal("Marché d'Adjamé", clsMicpointvente.PV_RAISONSOCIAL);
             Assert.Equal("FALSE", TontinewebClasse.pvgChargerDansDataSetPourComboPointVente("", "A99", "pointsvente", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_RESULTAT);
         }
+    
+        [Fact]
+        public void listes_et_lot_comptable_refusent_une_cle_de_session_fausse()
+        {
+            pvgSessionOperateur("clefausse");
+            TontinewebClasse TontinewebClasse = new TontinewebClasse();
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboCommercial("", "", "", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboSituationMatrimoniale("", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboTontineCarteTypeCarnet("", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboPays("", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboProfession("", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboPeriodicite("", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboFormjuridique("", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSetPourComboGuichet("A03", "", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA", "OP1")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgChargerDansDataSet1Billetage("", "A01", "CAISSE", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgAjouterComptabilisation(new clsObjetversement(), "10/12/2026", "A01", "clefausse", "mdp", "autre", VERSIONAPK, "FR", "AA").SL_CODEMESSAGE);
+        }
     }
 }

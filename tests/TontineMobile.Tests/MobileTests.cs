@@ -20,21 +20,25 @@ namespace TontineMobile.Tests
             pvgExecuter("INSERT INTO EPARGNANTJOURNALIER (EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, EJ_NOMEPARGNANTJOURNALIER) VALUES ('A5000000001', 'A50', '00000001', 'KOFFI')");
             pvgExecuter("INSERT INTO SOUSCRIPTION (SO_CODESOUSCRIPTION, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, SO_TYPESOUSCRIPTION, ID_CLIENTSIG, SO_TELEPHONE, SO_DATESOUSCRIPTION) VALUES " +
                 "('S501', 'A50', 'A5000000001', 'DAV', 'SIG501', NULL, '2026-12-10'), ('S502', 'A50', 'A5000000001', 'DAV', 'SIG502', NULL, '2026-12-10'), ('S503', 'A50', 'A5000000001', 'MOBILE', NULL, '0758000001', '2026-12-10')");
+            pvgCreerCompteWeb("agent50", "mdp", "04", "A50", "OP50", "");
         }
 
         [Fact]
         public void pvgUploadPhotoSignature_enregistre_les_deux_images_sous_leur_nom_et_refuse_ce_qui_n_est_pas_du_base64()
         {
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            Assert.Equal("TRUE", TontinewebClasse.pvgUploadPhotoSignature("", IMAGE, IMAGE, "photo51.gif", "signature51.gif", "agent", "mdp", "04", "FR", "AA").SL_RESULTAT);
+            Assert.Equal("TRUE", TontinewebClasse.pvgUploadPhotoSignature("", IMAGE, IMAGE, "photo51.gif", "signature51.gif", "agent50", "mdp", "04", "FR", "AA").SL_RESULTAT);
             Assert.Equal("01|02", pvgLire("SELECT GROUP_CONCAT(IM_TYPEIMAGE, '|') FROM PHOTOSIGNATURE WHERE IM_NOMIMAGE IN ('photo51.gif', 'signature51.gif')").Rows[0][0]);
-            Assert.Equal("FALSE", TontinewebClasse.pvgUploadPhotoSignature("", "pas du base64 !", "", "photo52.gif", "", "agent", "mdp", "04", "FR", "AA").SL_RESULTAT);
+            Assert.Equal("FALSE", TontinewebClasse.pvgUploadPhotoSignature("", "pas du base64 !", "", "photo52.gif", "", "agent50", "mdp", "04", "FR", "AA").SL_RESULTAT);
+            Assert.Equal("WSB0006", TontinewebClasse.pvgUploadPhotoSignature("", IMAGE, "", "photo52.gif", "", "agent50", "faux", "04", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal(0, pvgLire("SELECT * FROM PHOTOSIGNATURE WHERE IM_NOMIMAGE = 'photo52.gif'").Rows.Count);
         }
 
         [Fact]
         public void pvgUploadSignature_enregistre_la_signature_sous_son_nom()
         {
-            Assert.Equal("TRUE", new TontinewebClasse().pvgUploadSignature("", IMAGE, "signature53.gif", "agent", "mdp", "04", "FR", "AA").SL_RESULTAT);
+            Assert.Equal("WSB0006", new TontinewebClasse().pvgUploadSignature("", IMAGE, "signature53.gif", "agent50", "faux", "04", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("TRUE", new TontinewebClasse().pvgUploadSignature("", IMAGE, "signature53.gif", "agent50", "mdp", "04", "FR", "AA").SL_RESULTAT);
             Assert.Equal(IMAGE, System.Convert.ToBase64String((byte[])pvgLire("SELECT IM_IMAGE FROM PHOTOSIGNATURE WHERE IM_NOMIMAGE = 'signature53.gif' AND IM_TYPEIMAGE = '02'").Rows[0][0]));
         }
 
@@ -42,9 +46,11 @@ namespace TontineMobile.Tests
         public void pvgListeCodeSigUtilise_rend_les_codes_SIG_ou_les_numeros_mobiles_de_l_epargnant()
         {
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
-            Assert.Equal(new[] { "SIG501", "SIG502" }, TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "1", "01", "agent", "mdp", "cle", VERSIONAPK, "AA").ConvertAll(s => s.ID_CLIENTSIG));
-            Assert.Equal("0758000001", Assert.Single(TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "00000001", "03", "agent", "mdp", "cle", VERSIONAPK, "AA")).SO_TELEPHONE);
-            Assert.Equal("WSB0001", TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "00000001", "02", "agent", "mdp", "cle", VERSIONAPK, "AA")[0].SL_CODEMESSAGE);
+            string SL_CLESESSION = pvgOuvrirSession("client50", "02", "A50", "", "A5000000001");
+            Assert.Equal("WSB0003", TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "1", "01", "client50", "mdp", "cle", VERSIONAPK, "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal(new[] { "SIG501", "SIG502" }, TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "1", "01", "client50", "mdp", SL_CLESESSION, VERSIONAPK, "AA").ConvertAll(s => s.ID_CLIENTSIG));
+            Assert.Equal("0758000001", Assert.Single(TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "00000001", "03", "client50", "mdp", SL_CLESESSION, VERSIONAPK, "AA")).SO_TELEPHONE);
+            Assert.Equal("WSB0001", TontinewebClasse.pvgListeCodeSigUtilise("FR", "A50", "00000001", "02", "client50", "mdp", SL_CLESESSION, VERSIONAPK, "AA")[0].SL_CODEMESSAGE);
         }
 
         [Fact]

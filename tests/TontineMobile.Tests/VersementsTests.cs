@@ -162,5 +162,46 @@ namespace TontineMobile.Tests
             Assert.Equal("WSB0001", clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "251A4700000001", "A4700000002", "00000002", "", "01")[0].SL_CODEMESSAGE);
             Assert.Equal("WSB0001", clsTontinewebWSBLL.pvgCompteMobileMappe(clsDonnee, "FR", "A47", "", "A4700000002", "", "0909", "06")[0].SL_CODEMESSAGE);
         }
+    
+        [Fact]
+        public void operations_d_argent_controlent_la_session_du_client_avant_la_licence()
+        {
+            string SL_CLESESSION = pvgOuvrirSession("client48", "02", "A48", "", "A4800000001");
+            TontinewebClasse TontinewebClasse = new TontinewebClasse();
+            //Sans login ou avec une cle fausse : le refus de la session; avec la session du client : le refus de la licence
+            Assert.Equal("WSB0003", TontinewebClasse.pvgVirementTontine("10/12/2026", "A48", "", "CPT48", "2000", "1", "00000001", "", "", "", "", "", VERSIONAPK, "0", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgVirementTontine("10/12/2026", "A48", "", "CPT48", "2000", "1", "00000001", "", "", "client48", "mdp", "autre", VERSIONAPK, "0", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("WSB0004", TontinewebClasse.pvgVirementTontine("10/12/2026", "A48", "", "CPT48", "2000", "1", "00000001", "", "", "client48", "mdp", SL_CLESESSION, VERSIONAPK, "0", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgVirementDAV("10/12/2026", "A48", "", "ID48", "NUM48", "CLSIG48", "2000", "1", "00000001", "", "", "client48", "mdp", "autre", VERSIONAPK, "0", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("WSB0004", TontinewebClasse.pvgVirementDAV("10/12/2026", "A48", "", "ID48", "NUM48", "CLSIG48", "2000", "1", "00000001", "", "", "client48", "mdp", SL_CLESESSION, VERSIONAPK, "0", "FR", "AA").SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgCompteMobileMappe("FR", "A48", "CPT48", "A4800000001", "00000001", "", "01", "client48", "mdp", "autre", VERSIONAPK, "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0004", TontinewebClasse.pvgCompteMobileMappe("FR", "A48", "CPT48", "A4800000001", "00000001", "", "01", "client48", "mdp", SL_CLESESSION, VERSIONAPK, "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("WSB0003", TontinewebClasse.pvgDemandeToken("FR", "A48", "", "03", "A4800000001", "0", "client48", "mdp", "autre", VERSIONAPK, "AA").SL_CODEMESSAGE);
+            Assert.Equal("WSB0004", TontinewebClasse.pvgDemandeToken("FR", "A48", "", "03", "A4800000001", "0", "client48", "mdp", SL_CLESESSION, VERSIONAPK, "AA").SL_CODEMESSAGE);
+            //Type d'operation ou epargnant absent : un echec
+            clsHttoken vlpSansType = TontinewebClasse.pvgDemandeToken("FR", "A48", "", "", "A4800000001", "0", "client48", "mdp", SL_CLESESSION, VERSIONAPK, "AA");
+            Assert.Equal("FALSE|Le type opération n'est pas correct !!!", vlpSansType.SL_RESULTAT + "|" + vlpSansType.SL_MESSAGE);
+            Assert.Equal("FALSE", TontinewebClasse.pvgDemandeToken("FR", "A48", "", "03", "", "0", "client48", "mdp", SL_CLESESSION, VERSIONAPK, "AA").SL_RESULTAT);
+        }
+
+        [Fact]
+        public void pvgCommissioncinetpay_repond_un_echec_pour_un_montant_qui_n_est_pas_un_nombre()
+        {
+            clsCommissioncinetpay vlpCommission = new TontinewebClasse().pvgCommissioncinetpay("0", "dix", "", "02", "FR");
+            Assert.Equal("FALSE", vlpCommission.SL_RESULTAT);
+        }
+
+        [Fact]
+        public void pvpSouscrire_ne_reprend_pas_le_code_d_une_souscription_existante()
+        {
+            pvgExecuter("INSERT INTO EPARGNANTJOURNALIER (EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, EJ_NOMEPARGNANTJOURNALIER, CO_CODECOMPTE) VALUES ('A4900000001', 'A49', '00000001', 'KOFFI', 'CPT49')");
+            clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+            clsDonnee clsDonnee = new clsDonnee();
+            for (int i = 1; i <= 2; i++)
+                clsTontinewebWSBLL.pvgSouscriptionMobileBanking(clsDonnee, "FR", "A49", "", "", "CI", "070000000" + i, "10/12/2026", "", "", "A4900000001", "01");
+            pvgExecuter("DELETE FROM SOUSCRIPTION WHERE SO_CODESOUSCRIPTION = 'A4900000001'");
+            clsTontinewebWSBLL.pvgSouscriptionMobileBanking(clsDonnee, "FR", "A49", "", "", "CI", "0700000003", "10/12/2026", "", "", "A4900000001", "01");
+            Assert.Equal("0700000002|0700000003", pvgLire("SELECT GROUP_CONCAT(SO_TELEPHONE, '|') FROM (SELECT SO_TELEPHONE FROM SOUSCRIPTION WHERE AG_CODEAGENCE = 'A49' ORDER BY SO_TELEPHONE)").Rows[0][0]);
+        }
     }
 }

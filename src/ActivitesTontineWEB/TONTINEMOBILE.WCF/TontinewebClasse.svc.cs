@@ -79,16 +79,17 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebUserNewPassword.SL_RESULTAT = "FALSE";
                     clsMiccomptewebUserNewPassword.SL_MESSAGE = clsSqlException.Message;
-                    laclMiccomptewebUserNewPassword.Add(clsMiccomptewebUserNewPassword);
+                    laclMiccomptewebUserNewPassword.Insert(0, clsMiccomptewebUserNewPassword);
                 }
                 catch (Exception ex)
                 {
                     clsMiccomptewebUserNewPassword.SL_RESULTAT = "FALSE";
                     clsMiccomptewebUserNewPassword.SL_MESSAGE = ex.Message;
-                    laclMiccomptewebUserNewPassword.Add(clsMiccomptewebUserNewPassword);
+                    laclMiccomptewebUserNewPassword.Insert(0, clsMiccomptewebUserNewPassword);
                 }
                 finally
                 {
+                    if (laclMiccomptewebUserNewPassword[0].SL_RESULTAT == "FALSE") lvqObjetRetour.SetValue(false);
                     clsDonnee.pvgTerminerTransaction(!lvqObjetRetour.OR_BOOLEEN);
                 }
             }
@@ -203,16 +204,17 @@ namespace TontineMobile.WCF
                     {
                         clsTelephoneoperateur.SL_RESULTAT = "FALSE";
                         clsTelephoneoperateur.SL_MESSAGE = clsSqlException.Message;
-                        dsTelephoneoperateur.Add(clsTelephoneoperateur);
+                        dsTelephoneoperateur.Insert(0, clsTelephoneoperateur);
                     }
                     catch (Exception ex)
                     {
                         clsTelephoneoperateur.SL_RESULTAT = "FALSE";
                         clsTelephoneoperateur.SL_MESSAGE = ex.Message;
-                        dsTelephoneoperateur.Add(clsTelephoneoperateur);
+                        dsTelephoneoperateur.Insert(0, clsTelephoneoperateur);
                     }
                     finally
                     {
+                        if (dsTelephoneoperateur[0].SL_RESULTAT == "FALSE") lvqObjetRetour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!lvqObjetRetour.OR_BOOLEEN);
                     }
                 }

@@ -157,6 +157,15 @@ namespace TontineMobile.WCF
                     clsDonnee.vogUtilisateur = objEnvoi.OE_X;
 
                     clsDonnee.pvgDemarrerTransaction();
+                    listeMessage = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+                    if (listeMessage[0].SL_RESULTAT == "FALSE")
+                    {
+                        clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
+                        objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
+                        objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
+                        objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
+                        return objUserLogin;
+                    }
                     objRetour.SetValue(true, clsTontinewebWSBLL.pvgAjouterPhotoEpargnant(clsDonnee, objTontineEpargnantJournalierphoto, objEnvoi));
 
                     if (objRetour.OR_BOOLEEN)

@@ -398,6 +398,10 @@ namespace TontineMobile.WCF
               TontineMobile.BOJ.clsCinetpayContact lstcontact1 = new clsCinetpayContact();
               TontineMobile.BOJ.clsDataToken datacinetpaytoken = new clsDataToken();
               datacinetpaytoken = clsTypeMiseDatas[0].data;
+              //Nom et prenoms de l'epargnant du versement
+              clsObjetEnvoi.OE_PARAM = new[] { AG_CODEAGENCE, clsResultats[0].CL_IDCLIENT };
+              foreach (System.Data.DataRow dr in clsTontinewebWSBLL.pvgChargerDansDataSetEPARGNANTJOURNALIERSelonId(clsDonnee, clsObjetEnvoi).Tables[0].Rows)
+                clsResultat1.Add(new TontineMobile.BOJ.clsResultat { SL_NOM = dr["EJ_NOMEPARGNANTJOURNALIER"].ToString(), SL_PRENOMS = dr["EJ_PRENOMEPARGNANTJOURNALIER"].ToString() });
               
               lstcontact1.email = "";
               lstcontact1.prefix = "225";
@@ -468,17 +472,18 @@ namespace TontineMobile.WCF
           clsResultatOperation1 clsResultat = new clsResultatOperation1();
           clsResultat.SL_RESULTAT = "FALSE";
           clsResultat.SL_MESSAGE = mException.Message;
-          clsResultats.Add(clsResultat);
+          clsResultats.Insert(0, clsResultat);
         }
         catch (Exception mException)
         {
           clsResultatOperation1 clsResultat = new clsResultatOperation1();
           clsResultat.SL_RESULTAT = "FALSE";
           clsResultat.SL_MESSAGE = mException.Message;
-          clsResultats.Add(clsResultat);
+          clsResultats.Insert(0, clsResultat);
         }
         finally
         {
+          if (clsResultats[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
           clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
         }
         return clsResultats[0];

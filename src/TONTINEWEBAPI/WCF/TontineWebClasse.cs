@@ -202,10 +202,12 @@ namespace TontineMobile.WCF
                     catch (SqlException Ex)
                     {
                         ObjetRetour.SetValueMessage(false, Ex.Message);
+                        ListeTontine = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = Ex.Message } };
                     }
                     catch (Exception Ex)
                     {
                         ObjetRetour.SetValueMessage(false, Ex.Message);
+                        ListeTontine = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = Ex.Message } };
                     }
                     finally
                     {

@@ -178,7 +178,7 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat clsMiccomptewebResultat1 = new clsMiccomptewebResultat();
                         clsMiccomptewebResultat1.SL_RESULTAT = "FALSE";
                         clsMiccomptewebResultat1.SL_MESSAGE = clsSqlException.Message;
-                        clsMiccomptewebResultat.Add(clsMiccomptewebResultat1);
+                        clsMiccomptewebResultat.Insert(0, clsMiccomptewebResultat1);
                         trouve = true;
                     }
                     catch (Exception ex)
@@ -186,11 +186,12 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat clsMiccomptewebResultat1 = new clsMiccomptewebResultat();
                         clsMiccomptewebResultat1.SL_RESULTAT = "FALSE";
                         clsMiccomptewebResultat1.SL_MESSAGE = ex.Message;
-                        clsMiccomptewebResultat.Add(clsMiccomptewebResultat1);
+                        clsMiccomptewebResultat.Insert(0, clsMiccomptewebResultat1);
                         trouve = true;
                     }
                     finally
                     {
+                        if (clsMiccomptewebResultat[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
                     return clsMiccomptewebResultat[0];
@@ -345,7 +346,7 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat clsMiccomptewebResultat1 = new clsMiccomptewebResultat();
                         clsMiccomptewebResultat1.SL_RESULTAT = "FALSE";
                         clsMiccomptewebResultat1.SL_MESSAGE = clsSqlException.Message;
-                        clsMiccomptewebResultat.Add(clsMiccomptewebResultat1);
+                        clsMiccomptewebResultat.Insert(0, clsMiccomptewebResultat1);
                         trouve = true;
                     }
                     catch (Exception ex)
@@ -353,11 +354,12 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat clsMiccomptewebResultat1 = new clsMiccomptewebResultat();
                         clsMiccomptewebResultat1.SL_RESULTAT = "FALSE";
                         clsMiccomptewebResultat1.SL_MESSAGE = ex.Message;
-                        clsMiccomptewebResultat.Add(clsMiccomptewebResultat1);
+                        clsMiccomptewebResultat.Insert(0, clsMiccomptewebResultat1);
                         trouve = true;
                     }
                     finally
                     {
+                        if (clsMiccomptewebResultat[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
                 }
@@ -382,11 +384,13 @@ namespace TontineMobile.WCF
             #endregion
 
            
-                 clsMiccomptewebResultat = pvgCreationCarteTontineBis(Objet2.LG_CODELANGUE,Objet2.AG_CODEAGENCE,Objet2.OP_CODEOPERATEUR,
+                 clsMiccomptewebResultat clsMiccomptewebResultatCarte = pvgCreationCarteTontineBis(Objet2.LG_CODELANGUE,Objet2.AG_CODEAGENCE,Objet2.OP_CODEOPERATEUR,
                                                                                             Objet2.EJ_IDEPARGNANTJOURNALIER,Objet2.DATEJOURNEE,Objet2.CM_IDCOMMERCIAL,
                                                                                             Objet2.MI_VALEUR,Objet2.TY_CODETYPECARTE,Objet2.CT_IDCARTECARNET,
                                                                                             Objet2.CT_DUREE,Objet2.PE_CODEPERIODICITE,Objet2.TC_CODECARTETYPECARNET,Objet2.SL_LOGIN,Objet2.SL_MOTPASSE,Objet2.OS_MACADRESSE,Objet2.TYPEOPERATION,clsDonnee,clsObjetEnvoi
                                                                                             );
+                 //Le premier echec du lot reste la reponse
+                 if (clsMiccomptewebResultat.SL_RESULTAT != "FALSE") clsMiccomptewebResultat = clsMiccomptewebResultatCarte;
 
 
             }
@@ -534,7 +538,7 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat clsMiccomptewebResultat1 = new clsMiccomptewebResultat();
                         clsMiccomptewebResultat1.SL_RESULTAT = "FALSE";
                         clsMiccomptewebResultat1.SL_MESSAGE = clsSqlException.Message;
-                        clsMiccomptewebResultat.Add(clsMiccomptewebResultat1);
+                        clsMiccomptewebResultat.Insert(0, clsMiccomptewebResultat1);
                         trouve = true;
                     }
                     catch (Exception ex)
@@ -542,11 +546,12 @@ namespace TontineMobile.WCF
                         clsMiccomptewebResultat clsMiccomptewebResultat1 = new clsMiccomptewebResultat();
                         clsMiccomptewebResultat1.SL_RESULTAT = "FALSE";
                         clsMiccomptewebResultat1.SL_MESSAGE = ex.Message;
-                        clsMiccomptewebResultat.Add(clsMiccomptewebResultat1);
+                        clsMiccomptewebResultat.Insert(0, clsMiccomptewebResultat1);
                         trouve = true;
                     }
                     finally
                     {
+                        if (clsMiccomptewebResultat[0].SL_RESULTAT == "FALSE") clsObjetRetour.SetValue(false);
                         clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
                 }

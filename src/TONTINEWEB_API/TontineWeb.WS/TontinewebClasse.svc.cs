@@ -480,14 +480,14 @@ namespace TontineMobile.WCF
                 clsReponse.SL_CODEMESSAGE = "00";
                 clsReponse.SL_RESULTAT = "FALSE";
                 clsReponse.SL_MESSAGE = ex.Message;
-                ListeReponse.Add(clsReponse);
+                ListeReponse.Insert(0, clsReponse);
             }
             catch (System.Exception ex)
             {
                 clsReponse.SL_CODEMESSAGE = "00";
                 clsReponse.SL_RESULTAT = "FALSE";
                 clsReponse.SL_MESSAGE = ex.Message;
-                ListeReponse.Add(clsReponse);
+                ListeReponse.Insert(0, clsReponse);
             }
             finally
             {

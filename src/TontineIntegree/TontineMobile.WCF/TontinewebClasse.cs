@@ -200,8 +200,8 @@ namespace TontineMobile.WCF
 
                     LesRetours = clsTontinewebWSBLL.pvgSelectCarteCarnet(clsDonnee, AG_CODEAGENCE, CL_CODECLIENT, CT_CODECARTE, DATEJOURNEE, LG_CODELANGUE, OP_CODEOPERATEUR, CM_IDCOMMERCIAL, TYPEOPERATION); 
                 }
-                catch (System.Data.SqlClient.SqlException e) { clsObjetRetour.SetValueMessage(false, e.Message); }
-                catch (System.Exception e) { clsObjetRetour.SetValueMessage(false, e.Message); }
+                catch (System.Data.SqlClient.SqlException e) { clsObjetRetour.SetValueMessage(false, e.Message); LesRetours = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } }; }
+                catch (System.Exception e) { clsObjetRetour.SetValueMessage(false, e.Message); LesRetours = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } }; }
                 finally { clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN); }
 
                 return LesRetours;
@@ -338,8 +338,8 @@ namespace TontineMobile.WCF
                 }
                 LesRetours = clsTontinewebWSBLL.pvgParametrelistevaleur(clsDonnee, AG_CODEAGENCE, CODE, SX_CODESEXE, PL_CODEPARAMETRELISTE, VP_MONTANT, VP_TYPEPARAMETRE, VP_DETAIL);
             }
-            catch (System.Data.SqlClient.SqlException e) { clsObjetRetour.SetValueMessage(false, e.Message); }
-            catch (System.Exception e) { clsObjetRetour.SetValueMessage(false, e.Message); }
+            catch (System.Data.SqlClient.SqlException e) { clsObjetRetour.SetValueMessage(false, e.Message); LesRetours = new List<clsMicparametrelistevaleurtontine> { new clsMicparametrelistevaleurtontine { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } }; }
+            catch (System.Exception e) { clsObjetRetour.SetValueMessage(false, e.Message); LesRetours = new List<clsMicparametrelistevaleurtontine> { new clsMicparametrelistevaleurtontine { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } }; }
             finally { clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN); }
 
             return LesRetours;
@@ -536,8 +536,8 @@ namespace TontineMobile.WCF
 
                     LesRetours = clsTontinewebWSBLL.pvgSelectCarteCarnet(clsDonnee, AG_CODEAGENCE, CL_CODECLIENT, CT_CODECARTE, DATEJOURNEE, LG_CODELANGUE, OP_CODEOPERATEUR, CM_IDCOMMERCIAL, TYPEOPERATION); 
                 }
-                catch (System.Data.SqlClient.SqlException e) { clsObjetRetour.SetValueMessage(false, e.Message); }
-                catch (System.Exception e) { clsObjetRetour.SetValueMessage(false, e.Message); }
+                catch (System.Data.SqlClient.SqlException e) { clsObjetRetour.SetValueMessage(false, e.Message); LesRetours = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } }; }
+                catch (System.Exception e) { clsObjetRetour.SetValueMessage(false, e.Message); LesRetours = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } }; }
                 finally { clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN); }
 
                 return LesRetours;

@@ -21,6 +21,8 @@ namespace TontineMobile.WCF
 
             clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublie = new clsMiccomptewebmotpasseoublie();
 
+            //Premier epargnant du lot en echec
+            clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublieEchec = null;
             int TYPEOPERATION = 0;
             foreach (clsParametreClientdiffere clsParametreClientdiffere in Objet)
             {
@@ -106,9 +108,11 @@ namespace TontineMobile.WCF
 
 
 
-                    if (clsParametreClientdiffere.PHOTO != "")
+                    try
+                    {
+                    if (!string.IsNullOrEmpty(clsParametreClientdiffere.PHOTO))
                         photographie = System.Convert.FromBase64String(clsParametreClientdiffere.PHOTO);
-                    if (clsParametreClientdiffere.SIGNATURE != "")
+                    if (!string.IsNullOrEmpty(clsParametreClientdiffere.SIGNATURE))
                         signature = System.Convert.FromBase64String(clsParametreClientdiffere.SIGNATURE);
 
                     //Affectation des valeurs
@@ -129,8 +133,6 @@ namespace TontineMobile.WCF
                     clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
 
-                    try
-                    {
 
                         clsDonnee.pvgDemarrerTransaction();
 
@@ -141,9 +143,17 @@ namespace TontineMobile.WCF
 
                     }
                     catch (SqlException ex)
-                    { }
+                    {
+                        clsObjetRetour.SetValue(false);
+                        clsMiccomptewebmotpasseoublie.SL_RESULTAT = "FALSE";
+                        clsMiccomptewebmotpasseoublie.SL_MESSAGE = ex.Message;
+                    }
                     catch (Exception ex)
-                    { }
+                    {
+                        clsObjetRetour.SetValue(false);
+                        clsMiccomptewebmotpasseoublie.SL_RESULTAT = "FALSE";
+                        clsMiccomptewebmotpasseoublie.SL_MESSAGE = ex.Message;
+                    }
                     finally
                     {
                         clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
@@ -151,12 +161,12 @@ namespace TontineMobile.WCF
                 }
                 #endregion
 
-
+                if (clsMiccomptewebmotpasseoublieEchec == null && clsMiccomptewebmotpasseoublie.SL_RESULTAT == "FALSE") clsMiccomptewebmotpasseoublieEchec = clsMiccomptewebmotpasseoublie;
             }
 
 
 
-            return clsMiccomptewebmotpasseoublie;
+            return clsMiccomptewebmotpasseoublieEchec ?? clsMiccomptewebmotpasseoublie;
 
         }
 

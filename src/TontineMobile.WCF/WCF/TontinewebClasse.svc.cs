@@ -541,12 +541,12 @@ namespace TontineMobile.WCF
 						}
 
 						EJ_ADRESSEGEOGRAPHIQUE = EJ_ADRESSEGEOGRAPHIQUE.ToUpper();
-						EJ_BOITEPOSTALE = EJ_BOITEPOSTALE.ToUpper();
+						EJ_BOITEPOSTALE = (EJ_BOITEPOSTALE ?? "").ToUpper();
 						EJ_NOMEPARGNANTJOURNALIER = EJ_NOMEPARGNANTJOURNALIER.ToUpper();
 						EJ_PRENOMEPARGNANTJOURNALIER = EJ_PRENOMEPARGNANTJOURNALIER.ToUpper();
 						EJ_LIEUNAISSANCE = EJ_LIEUNAISSANCE.ToUpper();
-						EJ_SITEWEB = EJ_SITEWEB.ToUpper();
-						EJ_NUMPIECE = EJ_NUMPIECE.ToUpper();
+						EJ_SITEWEB = (EJ_SITEWEB ?? "").ToUpper();
+						EJ_NUMPIECE = (EJ_NUMPIECE ?? "").ToUpper();
 						EJ_REGIMEMATRIMONIALE = EJ_REGIMEMATRIMONIALE.ToUpper();
 
 						Liste_clsMiccomptewebmotpasseoublie = clsTontinewebWSBLL.pvgCreationClientTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, OP_CODEOPERATEUR,
@@ -599,13 +599,13 @@ namespace TontineMobile.WCF
 					{
 						clsMiccomptewebmotpasseoublie.SL_RESULTAT = "FALSE";
 						clsMiccomptewebmotpasseoublie.SL_MESSAGE = ex.Message;
-						Liste_clsMiccomptewebmotpasseoublie.Add(clsMiccomptewebmotpasseoublie);
+						Liste_clsMiccomptewebmotpasseoublie.Insert(0, clsMiccomptewebmotpasseoublie);
 					}
 					catch (Exception ex)
 					{
 						clsMiccomptewebmotpasseoublie.SL_RESULTAT = "FALSE";
 						clsMiccomptewebmotpasseoublie.SL_MESSAGE = ex.Message;
-						Liste_clsMiccomptewebmotpasseoublie.Add(clsMiccomptewebmotpasseoublie);
+						Liste_clsMiccomptewebmotpasseoublie.Insert(0, clsMiccomptewebmotpasseoublie);
 					}
 					finally
 					{
@@ -617,6 +617,8 @@ namespace TontineMobile.WCF
 						}
 						clsDonnee.pvgTerminerTransaction(!dto.OR_BOOLEEN);
 					}
+					//Le mot de passe de la messagerie de l'agence ne sort pas du service
+					Liste_clsMiccomptewebmotpasseoublie[0].AG_EMAILMOTDEPASSE = "";
 					return Liste_clsMiccomptewebmotpasseoublie[0];
 				}
 			}

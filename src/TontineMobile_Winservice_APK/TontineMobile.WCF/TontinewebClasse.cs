@@ -520,7 +520,7 @@ namespace TontineMobile.WCF
 
                 else
                 {
-                    if (!string.IsNullOrEmpty(CL_CODECLIENT))
+                    if (TontineMobile.WSTOOLS.clsChaineCaractere.ClasseChaineCaractere.isDigit(CL_CODECLIENT))
                         CL_CODECLIENT = System.String.Format("{0:00000000}", System.Double.Parse(CL_CODECLIENT));
 
                     //'-----END VERIFICATION----'

@@ -125,10 +125,18 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 finally
                 {
@@ -252,10 +260,18 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 finally
                 {
@@ -415,10 +431,18 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 finally
                 {
@@ -535,10 +559,18 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
+                    loc_Resultat.Clear();
+                    loc_Objet.SL_RESULTAT = "FALSE";
+                    loc_Objet.SL_MESSAGE = e.Message;
+                    loc_Resultat.Add(loc_Objet);
                 }
                 finally
                 {

@@ -78,8 +78,8 @@ namespace TontineMobile.WCF
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = "Le type opération n'est pas correct !!!";
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsVersion.SL_MESSAGE = "Le type opération n'est pas correct !!!";
             }
             else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
             {
@@ -87,8 +87,8 @@ namespace TontineMobile.WCF
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = "Le client est obligatoire !!!";
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsVersion.SL_MESSAGE = "Le client est obligatoire !!!";
             }
             else if (string.IsNullOrEmpty(TYPEOPERATION))
             {
@@ -132,6 +132,15 @@ namespace TontineMobile.WCF
                 {
                     clsDonnee.pvgDemarrerTransaction();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                    lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                    if (lstclsMiccomptewebResultat[0].SL_RESULTAT == "FALSE")
+                    {
+                        clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                        clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                        clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                        return clsVersion;
+                    }
+
                     lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                     
                     if (lstclsMiccomptewebResultat[0].SL_RESULTAT == "FALSE")

@@ -147,6 +147,15 @@ public partial class TontinewebClasse : ITontinewebClasse
             {
                 clsDonnee.pvgDemarrerTransaction();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                ResultMessagebox = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                if (ResultMessagebox[0].SL_RESULTAT == "FALSE")
+                {
+                    clsTontineweb.SL_CODEMESSAGE = ResultMessagebox[0].SL_CODEMESSAGE;
+                    clsTontineweb.SL_RESULTAT = ResultMessagebox[0].SL_RESULTAT;
+                    clsTontineweb.SL_MESSAGE = ResultMessagebox[0].SL_MESSAGE;
+                    clsTontinewebs.Add(clsTontineweb);
+                    return clsTontinewebs;
+                }
                 clsTontinewebs = clsTontinewebWSBLL.pvgListeCodeSigUtilise(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, TYPEOPERATION);
 
             }
@@ -489,6 +498,16 @@ public partial class TontinewebClasse : ITontinewebClasse
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 clsDonnee.vogUtilisateur = ObjetEnvoi.OE_X;
                 clsDonnee.pvgDemarrerTransaction();
+                ResultMessagebox = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+                if (ResultMessagebox[0].SL_RESULTAT == "FALSE")
+                {
+                    TontineMobile.BOJ.clsMiccomptewebUserLogin clsMiccomptewebUserLogin = new TontineMobile.BOJ.clsMiccomptewebUserLogin();
+                    clsMiccomptewebUserLogin.SL_CODEMESSAGE = ResultMessagebox[0].SL_CODEMESSAGE;
+                    clsMiccomptewebUserLogin.SL_RESULTAT = ResultMessagebox[0].SL_RESULTAT;
+                    clsMiccomptewebUserLogin.SL_MESSAGE = ResultMessagebox[0].SL_MESSAGE;
+                    ResultUserLogin.Add(clsMiccomptewebUserLogin);
+                    return ResultUserLogin[0];
+                }
 
                 ResultUserLogin = clsTontinewebWSBLL.pvgUploadPhotoSignature(clsDonnee, PHOTO, SIGNATURE, NOMPHOTO, NOMSIGNATURE, LG_CODELANGUE);
 
@@ -514,7 +533,7 @@ public partial class TontinewebClasse : ITontinewebClasse
         }
         finally
         {
-          
+            if (ResultUserLogin[0].SL_RESULTAT == "FALSE") ObjetRetour.SetValue(false);
             clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
            
         }   

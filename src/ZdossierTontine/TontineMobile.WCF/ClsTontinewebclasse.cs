@@ -257,8 +257,13 @@ namespace TontineMobile.WCF
             }
             finally
             {
+                if (clsMiccomptewebmotpasseoublieBOJ[0].SL_RESULTAT == "FALSE") ObjetRetour.SetValue(false);
                 clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
             }
+            //Le code de validation ne part que par SMS ou e-mail, et le mot de passe de la messagerie de l'agence ne sort pas du service
+            clsMiccomptewebmotpasseoublieBOJ[0].SL_LIBELLE2 = "";
+            clsMiccomptewebmotpasseoublieBOJ[0].SL_MESSAGECLIENT = "";
+            clsMiccomptewebmotpasseoublieBOJ[0].AG_EMAILMOTDEPASSE = "";
             return clsMiccomptewebmotpasseoublieBOJ[0];
 
         }
@@ -490,6 +495,7 @@ namespace TontineMobile.WCF
             }
             finally
             {
+                if (clsMiccomptewebUserNewPasswordBOJ[0].SL_RESULTAT == "FALSE") ObjetRetour.SetValue(false);
                 clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
             }
             return clsMiccomptewebUserNewPasswordBOJ[0];

@@ -291,7 +291,8 @@ namespace TontineMobile.WCF
             }
             else
             {
-                CL_CODECLIENT = String.Format("{0:00000000}", double.Parse(CL_CODECLIENT));
+                if (clsChaineCaractere.ClasseChaineCaractere.isDigit(CL_CODECLIENT))
+                    CL_CODECLIENT = String.Format("{0:00000000}", double.Parse(CL_CODECLIENT));
 
                 //extraction de la liste des parametres
                 if (string.IsNullOrEmpty(MC_DATEPIECE1))
@@ -596,7 +597,10 @@ namespace TontineMobile.WCF
 
 
 
-                        TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0278", "01");
+                        //Sans session valide, le refus de la session plutot que l'absence de compte
+                        TabRes = Jeton.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                        if (TabRes[0].SL_RESULTAT == "TRUE")
+                            TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0278", "01");
 
 
 

@@ -291,18 +291,19 @@ namespace TontineMobile.WCF
                 {
                     oclsReedition.SL_RESULTAT = "FALSE";
                     oclsReedition.SL_MESSAGE = ex.Message;
-                    olsReedition.Add(oclsReedition);
+                    olsReedition.Insert(0, oclsReedition);
 
                 }
                 catch (Exception ex)
                 {
                     oclsReedition.SL_RESULTAT = "FALSE";
                     oclsReedition.SL_MESSAGE = ex.Message;
-                    olsReedition.Add(oclsReedition);
+                    olsReedition.Insert(0, oclsReedition);
 
                 }
                 finally
                 {
+                    if (olsReedition[0].SL_RESULTAT == "FALSE") ObjetRetour.SetValue(false);
                     clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
                 }
                 return olsReedition;
@@ -383,7 +384,7 @@ namespace TontineMobile.WCF
             }
 
             // Making sure the client number has 0 at start
-            else
+            else if (clsChaineCaractere.ClasseChaineCaractere.isDigit(CL_CODECLIENT))
                 CL_CODECLIENT = String.Format("{0:00000000}", double.Parse(CL_CODECLIENT));
 
             // Checking sur les paramettres obligatoires
@@ -471,12 +472,17 @@ namespace TontineMobile.WCF
                 }
                 catch (SqlException ex)
                 {
-                    ObjetRetour.SetValueMessage(false, ex.Message);                   
+                    ObjetRetour.SetValueMessage(false, ex.Message);
+                    olsTontineCarnet.SL_RESULTAT = "FALSE";
+                    olsTontineCarnet.SL_MESSAGE = ex.Message;
+                    LsTontineCarnet = new List<clsTontineCarnet> { olsTontineCarnet };
                 }
                 catch (Exception ex)
                 {
                     ObjetRetour.SetValueMessage(false, ex.Message);
-                    
+                    olsTontineCarnet.SL_RESULTAT = "FALSE";
+                    olsTontineCarnet.SL_MESSAGE = ex.Message;
+                    LsTontineCarnet = new List<clsTontineCarnet> { olsTontineCarnet };
                 }
                 finally
                 {

@@ -239,10 +239,18 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     OR.SetValueMessage(false, ex.Message);
+                    CLSPlancomptable = new clsPlancomptable();
+                    CLSPlancomptable.SL_RESULTAT = "FALSE";
+                    CLSPlancomptable.SL_MESSAGE = ex.Message;
+                    ListPlancomptable = new List<clsPlancomptable> { CLSPlancomptable };
                 }
                 catch (Exception ex)
                 {
                     OR.SetValueMessage(false, ex.Message);
+                    CLSPlancomptable = new clsPlancomptable();
+                    CLSPlancomptable.SL_RESULTAT = "FALSE";
+                    CLSPlancomptable.SL_MESSAGE = ex.Message;
+                    ListPlancomptable = new List<clsPlancomptable> { CLSPlancomptable };
                 }
                 finally
                 {
@@ -462,10 +470,16 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     OR.SetValueMessage(false, ex.Message);
+                    CLSSchemacomptable = new clsSchemacomptable();
+                    CLSSchemacomptable.SL_RESULTAT = "FALSE";
+                    CLSSchemacomptable.SL_MESSAGE = ex.Message;
                 }
                 catch (Exception ex)
                 {
                     OR.SetValueMessage(false, ex.Message);
+                    CLSSchemacomptable = new clsSchemacomptable();
+                    CLSSchemacomptable.SL_RESULTAT = "FALSE";
+                    CLSSchemacomptable.SL_MESSAGE = ex.Message;
                 }
                 finally
                 {

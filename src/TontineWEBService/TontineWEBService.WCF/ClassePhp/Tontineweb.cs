@@ -476,12 +476,12 @@ namespace TontineMobile.WCF
                         }
 
                         EJ_ADRESSEGEOGRAPHIQUE = EJ_ADRESSEGEOGRAPHIQUE.ToUpper();
-                        EJ_BOITEPOSTALE = EJ_BOITEPOSTALE.ToUpper();
+                        EJ_BOITEPOSTALE = (EJ_BOITEPOSTALE ?? "").ToUpper();
                         EJ_NOMEPARGNANTJOURNALIER = EJ_NOMEPARGNANTJOURNALIER.ToUpper();
                         EJ_PRENOMEPARGNANTJOURNALIER = EJ_PRENOMEPARGNANTJOURNALIER.ToUpper();
                         EJ_LIEUNAISSANCE = EJ_LIEUNAISSANCE.ToUpper();
-                        EJ_SITEWEB = EJ_SITEWEB.ToUpper();
-                        EJ_NUMPIECE = EJ_NUMPIECE.ToUpper();
+                        EJ_SITEWEB = (EJ_SITEWEB ?? "").ToUpper();
+                        EJ_NUMPIECE = (EJ_NUMPIECE ?? "").ToUpper();
                         EJ_REGIMEMATRIMONIALE = EJ_REGIMEMATRIMONIALE.ToUpper();
 
                         lgclsMiccomptewebmotpasseoublie = clsTontinewebWSBLL.pvgCreationClientTontine(
@@ -583,13 +583,13 @@ namespace TontineMobile.WCF
                     {
                         clsMiccomptewebmotpasseoublie.SL_RESULTAT = "FALSE";
                         clsMiccomptewebmotpasseoublie.SL_MESSAGE = ex.Message;
-                        lgclsMiccomptewebmotpasseoublie.Add(clsMiccomptewebmotpasseoublie);
+                        lgclsMiccomptewebmotpasseoublie.Insert(0, clsMiccomptewebmotpasseoublie);
                     }
                     catch (Exception ex)
                     {
                         clsMiccomptewebmotpasseoublie.SL_RESULTAT = "FALSE";
                         clsMiccomptewebmotpasseoublie.SL_MESSAGE = ex.Message;
-                        lgclsMiccomptewebmotpasseoublie.Add(clsMiccomptewebmotpasseoublie);
+                        lgclsMiccomptewebmotpasseoublie.Insert(0, clsMiccomptewebmotpasseoublie);
                     }
                     finally
                     {
@@ -600,7 +600,8 @@ namespace TontineMobile.WCF
                         clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
 
-
+                    //Le mot de passe de la messagerie de l'agence ne sort pas du service
+                    lgclsMiccomptewebmotpasseoublie[0].AG_EMAILMOTDEPASSE = "";
                     return lgclsMiccomptewebmotpasseoublie[0];
                 }
             }

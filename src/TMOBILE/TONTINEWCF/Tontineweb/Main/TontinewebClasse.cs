@@ -133,6 +133,14 @@ namespace TontineMobile.WCF
                 var clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN,
                     SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
+                {
+                    clsMiccommercial.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    clsMiccommercial.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    clsMiccommercial.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
+                    clsMiccommercials.Add(clsMiccommercial);
+                    return clsMiccommercials;
+                }
                 clsMiccommercials = clsTontinewebWSBLL.pvgChargerDansDataSetPourComboCommercial(clsDonnee, LG_CODELANGUE,
                     TYPEOPERATION, CM_IDCOMMERCIAL);
             }
@@ -247,6 +255,14 @@ namespace TontineMobile.WCF
                 var clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN,
                     SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
+                {
+                    clsSituationmatrimoniale.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    clsSituationmatrimoniale.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    clsSituationmatrimoniale.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
+                    clsSituationmatrimoniales.Add(clsSituationmatrimoniale);
+                    return clsSituationmatrimoniales;
+                }
                 clsSituationmatrimoniales = clsTontinewebWSBLL.pvgChargerDansDataSetPourComboSituationMatrimoniale(clsDonnee,
                     LG_CODELANGUE);
             }
@@ -361,6 +377,14 @@ namespace TontineMobile.WCF
                 var clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN,
                     SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
+                {
+                    clsTontineCarteTypecarnet.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    clsTontineCarteTypecarnet.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    clsTontineCarteTypecarnet.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
+                    clsTontineCarteTypecarnets.Add(clsTontineCarteTypecarnet);
+                    return clsTontineCarteTypecarnets;
+                }
                 clsTontineCarteTypecarnets =
                     clsTontinewebWSBLL.pvgChargerDansDataSetPourComboTontineCarteTypeCarnet(clsDonnee, LG_CODELANGUE);
             }
@@ -476,6 +500,14 @@ namespace TontineMobile.WCF
                 var clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN,
                     SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
+                {
+                    clsPays.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    clsPays.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    clsPays.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
+                    clsPayss.Add(clsPays);
+                    return clsPayss;
+                }
                 clsPayss = clsTontinewebWSBLL.pvgChargerDansDataSetPourComboPays(clsDonnee, LG_CODELANGUE);
             }
             catch (System.Data.SqlClient.SqlException exception)

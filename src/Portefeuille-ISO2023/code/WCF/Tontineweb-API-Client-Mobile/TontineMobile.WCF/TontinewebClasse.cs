@@ -105,7 +105,7 @@ namespace TontineMobile.WCF
             //Formatage codeclient
             else
             {
-                if (CL_CODECLIENT != "")
+                if (clsChaineCaractere.ClasseChaineCaractere.isDigit(CL_CODECLIENT))
                     CL_CODECLIENT = String.Format("{0:00000000}", double.Parse(CL_CODECLIENT));
                 if (string.IsNullOrEmpty(SL_LOGIN))
                 {
@@ -376,7 +376,7 @@ namespace TontineMobile.WCF
                     clsEntityException.SL_RESULTAT = "FALSE";
                     clsEntityException.SL_MESSAGE = Se.Message;
                     this.Logger.EcrireDansFichierLog("pvgUserLogin", Se.Message);
-                    ObjListeRetour.Add(clsEntityException);
+                    ObjListeRetour.Insert(0, clsEntityException);
                     BG_ERREUR = true;
                 }
                 catch (Exception E)
@@ -386,12 +386,12 @@ namespace TontineMobile.WCF
                     clsEntityException.SL_RESULTAT = "FALSE";
                     clsEntityException.SL_MESSAGE = E.Message;
                     this.Logger.EcrireDansFichierLog("pvgUserLogin", E.Message);
-                    ObjListeRetour.Add(clsEntityException);
+                    ObjListeRetour.Insert(0, clsEntityException);
                     BG_ERREUR = true;
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!OJS.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!OJS.OR_BOOLEEN || BG_ERREUR);
                 }
 
             }
