@@ -131,11 +131,13 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsProfession> { new clsProfession { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 catch (Exception ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsProfession> { new clsProfession { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
 
                     ;
                 }
@@ -269,11 +271,13 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsPeriodicite> { new clsPeriodicite { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 catch (Exception ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsPeriodicite> { new clsPeriodicite { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 finally
@@ -404,11 +408,13 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsFormejuridique> { new clsFormejuridique { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 catch (Exception ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsFormejuridique> { new clsFormejuridique { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 finally
@@ -563,6 +569,7 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    ocollection = new List<clsGuichet> { new clsGuichet { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 finally

@@ -130,10 +130,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsSexe = new List<clsSexe> { new clsSexe { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsSexe = new List<clsSexe> { new clsSexe { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
 
                 finally
@@ -279,10 +281,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsTontineCarte = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsTontineCarte = new List<clsTontineCarte> { new clsTontineCarte { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
 
                 finally
@@ -417,10 +421,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsVille = new List<clsVille> { new clsVille { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsVille = new List<clsVille> { new clsVille { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
 
                 finally
@@ -591,10 +597,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsMicpointvente = new List<clsMicpointvente> { new clsMicpointvente { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     objRetour.SetValueMessage(false, ex.Message);
+                    LstclsMicpointvente = new List<clsMicpointvente> { new clsMicpointvente { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
 
                 finally

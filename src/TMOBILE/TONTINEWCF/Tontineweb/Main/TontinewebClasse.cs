@@ -147,10 +147,12 @@ namespace TontineMobile.WCF
             catch (System.Data.SqlClient.SqlException exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsMiccommercials = new List<clsMiccommercial> { new clsMiccommercial { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             catch (Exception exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsMiccommercials = new List<clsMiccommercial> { new clsMiccommercial { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             finally
             {
@@ -269,10 +271,12 @@ namespace TontineMobile.WCF
             catch (System.Data.SqlClient.SqlException exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsSituationmatrimoniales = new List<clsSituationmatrimoniale> { new clsSituationmatrimoniale { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             catch (Exception exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsSituationmatrimoniales = new List<clsSituationmatrimoniale> { new clsSituationmatrimoniale { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             finally
             {
@@ -391,10 +395,12 @@ namespace TontineMobile.WCF
             catch (System.Data.SqlClient.SqlException exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsTontineCarteTypecarnets = new List<clsTontineCarteTypecarnet> { new clsTontineCarteTypecarnet { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             catch (Exception exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsTontineCarteTypecarnets = new List<clsTontineCarteTypecarnet> { new clsTontineCarteTypecarnet { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             finally
             {
@@ -513,10 +519,12 @@ namespace TontineMobile.WCF
             catch (System.Data.SqlClient.SqlException exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsPayss = new List<clsPays> { new clsPays { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             catch (Exception exception)
             {
                 clsObjetRetour.SetValueMessage(false, exception.Message);
+                clsPayss = new List<clsPays> { new clsPays { SL_RESULTAT = "FALSE", SL_MESSAGE = exception.Message } };
             }
             finally
             {
