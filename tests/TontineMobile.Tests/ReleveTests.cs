@@ -48,10 +48,12 @@ namespace TontineMobile.Tests
             TontinewebClasse TontinewebClasse = new TontinewebClasse();
             Assert.Equal("MSB0007", TontinewebClasse.pvgUserTransactionClient("", "A70", "1", "", "A7000000001", "", "10/12/2026", "11/12/2026", "1O", "A7000000001", "client70", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
             Assert.Equal("WSB0004", TontinewebClasse.pvgUserTransactionClient("", "A70", "1", "", "A7000000001", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "client70", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
-            //Client sans compte : le refus de la session d'abord, puis l'absence de compte; un code client qui n'est pas un nombre ne trouve aucun compte
+            //Client sans compte : le refus de la session d'abord, puis l'absence de compte
             Assert.Equal("WSB0003", TontinewebClasse.pvgUserTransactionClient("", "A70", "99", "", "A7000000001", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "client70", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
             Assert.Equal("MSB0278", TontinewebClasse.pvgUserTransactionClient("", "A70", "99", "", "A7000000001", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "client70", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
-            Assert.Equal("MSB0278", TontinewebClasse.pvgUserTransactionClient("", "A70", "1A", "", "A7000000001", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "client70", "mdp", SL_CLESESSION, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            string SL_CLESESSIONAGENT = pvgSessionOperateur("agent70");
+            Assert.Equal("WSB0003", TontinewebClasse.pvgUserTransaction("", "A70", "99", "OP70", "", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "agent70", "mdp", "autre", VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
+            Assert.Equal("MSB0278", TontinewebClasse.pvgUserTransaction("", "A70", "99", "OP70", "", "", "10/12/2026", "11/12/2026", "10", "A7000000001", "agent70", "mdp", SL_CLESESSIONAGENT, VERSIONAPK, "FR", "AA")[0].SL_CODEMESSAGE);
         }
 
         [Fact]

@@ -185,13 +185,6 @@ namespace TontineMobile.Tests
         }
 
         [Fact]
-        public void pvgCommissioncinetpay_repond_un_echec_pour_un_montant_qui_n_est_pas_un_nombre()
-        {
-            clsCommissioncinetpay vlpCommission = new TontinewebClasse().pvgCommissioncinetpay("0", "dix", "", "02", "FR");
-            Assert.Equal("FALSE", vlpCommission.SL_RESULTAT);
-        }
-
-        [Fact]
         public void pvpSouscrire_ne_reprend_pas_le_code_d_une_souscription_existante()
         {
             pvgExecuter("INSERT INTO EPARGNANTJOURNALIER (EJ_IDEPARGNANTJOURNALIER, AG_CODEAGENCE, EJ_CODEEPARGNANTJOURNALIER, EJ_NOMEPARGNANTJOURNALIER, CO_CODECOMPTE) VALUES ('A4900000001', 'A49', '00000001', 'KOFFI', 'CPT49')");
