@@ -221,20 +221,12 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
-                    vlisclsTypeschemacomptable.Clear();
-                    vloclsTypeschemacomptable = new clsTypeschemacomptable();
-                    vloclsTypeschemacomptable.SL_RESULTAT = "FALSE";
-                    vloclsTypeschemacomptable.SL_MESSAGE = ex.Message;
-                    vlisclsTypeschemacomptable.Add(vloclsTypeschemacomptable);
+                    vlisclsTypeschemacomptable = new List<clsTypeschemacomptable> { new clsTypeschemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
-                    vlisclsTypeschemacomptable.Clear();
-                    vloclsTypeschemacomptable = new clsTypeschemacomptable();
-                    vloclsTypeschemacomptable.SL_RESULTAT = "FALSE";
-                    vloclsTypeschemacomptable.SL_MESSAGE = ex.Message;
-                    vlisclsTypeschemacomptable.Add(vloclsTypeschemacomptable);
+                    vlisclsTypeschemacomptable = new List<clsTypeschemacomptable> { new clsTypeschemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 finally
                 {
@@ -454,20 +446,12 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
-                    vlisClsOperateur.Clear();
-                    vloclsOperateur = new clsOperateur();
-                    vloclsOperateur.SL_RESULTAT = "FALSE";
-                    vloclsOperateur.SL_MESSAGE = ex.Message;
-                    vlisClsOperateur.Add(vloclsOperateur);
+                    vlisClsOperateur = new List<clsOperateur> { new clsOperateur { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
-                    vlisClsOperateur.Clear();
-                    vloclsOperateur = new clsOperateur();
-                    vloclsOperateur.SL_RESULTAT = "FALSE";
-                    vloclsOperateur.SL_MESSAGE = ex.Message;
-                    vlisClsOperateur.Add(vloclsOperateur);
+                    vlisClsOperateur = new List<clsOperateur> { new clsOperateur { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 finally
                 {
@@ -704,20 +688,12 @@ namespace TontineMobile.WCF
                 catch (SqlException ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
-                    vlisClsLiaison.Clear();
-                    vloClsLiaison = new clsSchemacomptable();
-                    vloClsLiaison.SL_RESULTAT = "FALSE";
-                    vloClsLiaison.SL_MESSAGE = ex.Message;
-                    vlisClsLiaison.Add(vloClsLiaison);
+                    vlisClsLiaison = new List<clsSchemacomptable> { new clsSchemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
                     voRetour.SetValueMessage(false, ex.Message);
-                    vlisClsLiaison.Clear();
-                    vloClsLiaison = new clsSchemacomptable();
-                    vloClsLiaison.SL_RESULTAT = "FALSE";
-                    vloClsLiaison.SL_MESSAGE = ex.Message;
-                    vlisClsLiaison.Add(vloClsLiaison);
+                    vlisClsLiaison = new List<clsSchemacomptable> { new clsSchemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 finally
                 {

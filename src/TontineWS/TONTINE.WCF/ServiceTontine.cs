@@ -125,18 +125,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsPieceidentite> { new clsPieceidentite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsPieceidentite> { new clsPieceidentite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
@@ -260,18 +254,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsTontinemise> { new clsTontinemise { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsTontinemise> { new clsTontinemise { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
@@ -431,18 +419,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsActivite> { new clsActivite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsActivite> { new clsActivite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
@@ -559,18 +541,12 @@ namespace TontineMobile.WCF
                 catch (System.Data.SqlClient.SqlException e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsCommune> { new clsCommune { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
                     loc_Retour.SetValueMessage(false, e.Message);
-                    loc_Resultat.Clear();
-                    loc_Objet.SL_RESULTAT = "FALSE";
-                    loc_Objet.SL_MESSAGE = e.Message;
-                    loc_Resultat.Add(loc_Objet);
+                    loc_Resultat = new List<clsCommune> { new clsCommune { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
