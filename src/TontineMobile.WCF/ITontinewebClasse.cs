@@ -11,7 +11,7 @@ namespace TontineMobile.WCF
     [ServiceContract]
     public interface ITontinewebClasse
     {
-        #region Portefeuille-ISO2023 : client, connexion, deconnexion
+        #region Client, connexion, deconnexion
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsClient pvgVerificationClient(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string OP_CODEOPERATEUR, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string OS_MACADRESSE);
@@ -25,7 +25,7 @@ namespace TontineMobile.WCF
         clsMiccomptewebUserLogin pvgUserLoginDeconnection(string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string LG_CODELANGUE, string OS_MACADRESSE);
         #endregion
 
-        #region TontineWS : listes
+        #region Listes
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         List<clsPieceidentite> pvgChargerDansDataSetPourComboPieceidentite(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
@@ -43,7 +43,7 @@ namespace TontineMobile.WCF
         List<clsCommune> pvgChargerDansDataSetPourComboCommune(string DATEJOURNEE, string VL_CODEVILLE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
         #endregion
 
-        #region ZdossierTontine, ActivitesTontineWEB, TONTINEMOBILEWEB.WCF, WCF/Services : mots de passe, telephones des operateurs, SMS, jetons
+        #region Mots de passe, telephones des operateurs, SMS, jetons
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsMiccomptewebmotpasseoublie pvgUserForgotPassword(string DATEJOURNEE, string CL_CONTACT, string CL_CODECLIENT, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE, string TYPEOPERATION);
@@ -73,7 +73,7 @@ namespace TontineMobile.WCF
         clsHttoken pvgDemandeToken(string LG_CODELANGUE, string AG_CODEAGENCE, string TK_TOKEN, string TK_CODETYPEOPERATION, string EJ_IDEPARGNANTJOURNALIER, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE);
         #endregion
 
-        #region TMOBILE, WCF, Web_Service : listes de reference
+        #region Listes de reference
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         List<clsMiccommercial> pvgChargerDansDataSetPourComboCommercial(string DATEJOURNEE, string TYPEOPERATION, string CM_IDCOMMERCIAL, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
@@ -123,7 +123,7 @@ namespace TontineMobile.WCF
         List<clsMicpointvente> pvgChargerDansDataSetPourComboPointVente(string DATEJOURNEE, string AG_CODEAGENCE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
         #endregion
 
-        #region TontineMobile.WCF/TontinewebClasse.3.cs, TontineMobile/WCF/WCF, TontineIntegree : comptabilite, caissiers, cartes, parametres
+        #region Comptabilite, caissiers, cartes, parametres
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         List<clsTypeschemacomptable> pvgChargerDansDataSet3Operations(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET, string TO_CODETYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
@@ -157,7 +157,7 @@ namespace TontineMobile.WCF
         List<clsTontineCarte> pvgSelectCarteCarnetClient(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string CT_CODECARTE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE, string OP_CODEOPERATEUR, string CM_IDCOMMERCIAL, string TYPEOPERATION);
         #endregion
 
-        #region TontineMobile.WCF/WCF, ClassePhp, Codes, TONTINEWBCF : epargnants, photos et signatures
+        #region Epargnants, photos et signatures
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsMiccomptewebmotpasseoublie pvgCreationClientTontine(string DATEJOURNEE, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string CO_CODECOMMUNE, string EJ_ADRESSEGEOGRAPHIQUE, string PY_CODEPAYSNATIONALITE, string SM_CODESITUATIONMATRIMONIALE, string PF_CODEPROFESSION, string PI_CODEPIECE, string EJ_BOITEPOSTALE, string EJ_NOMEPARGNANTJOURNALIER, string EJ_PRENOMEPARGNANTJOURNALIER, string EJ_DATENAISSANCE, string EJ_LIEUNAISSANCE, string EJ_TELEPHONE, string EJ_FAX, string EJ_EMAIL, string EJ_SITEWEB, string EJ_NUMPIECE, string EJ_DATEEXPIRATIONPIECE, string EJ_REGIMEMATRIMONIALE, string EJ_NBENFANT, string CM_IDCOMMERCIAL, string MI_VALEUR, string EJ_LONGITUDELATIITUDE, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
@@ -183,7 +183,7 @@ namespace TontineMobile.WCF
         clsMiccomptewebUserLogin pvgAjouterPhotoEpargnantMaintenance(string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string PHOTO, string SIGNATURE, string OP_CODEOPERATEUR, string TYPEOPERATEUR, string LG_CODELANGUE);
         #endregion
 
-        #region TONTINEWEBMOBILE, WCF/TontinewebClasse.2.cs : cartes, portefeuilles des commerciaux
+        #region Cartes, portefeuilles des commerciaux
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsMiccomptewebResultat pvgComptabilisationImpression(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string CT_CODECARTE, string DI_DATEIMPRESSION, string OP_CODEOPERATEUR, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string OS_MACADRESSE);
@@ -205,7 +205,7 @@ namespace TontineMobile.WCF
         clsMiccomptewebResultat pvgActivationDesactivationClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION);
         #endregion
 
-        #region TontineMobile.WCF, TontinexWebClasse, Winservice_APK, WCF/TontinewebClasse.svc.cs : versements, virements, souscriptions, commissions
+        #region Versements, virements, souscriptions, commissions
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsResultatOperation1 pvgVersementTontine(string DATEJOURNEE, string AG_CODEAGENCE, string TE_CODESMSTYPEOPERATION, string EJ_CODEEPARGNANTJOURNALIER, string CT_CODECARTE, string STICKER, string ST_STICKERCODE1, string ST_STICKERCODE2, string MC_NOMTIERS, string PI_CODEPIECE, string MC_NUMPIECETIERS, string MONTANT, string SM_TELEPHONE, string OP_CODEOPERATEUR, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string SIGNATURE, string TYPEOPERATION, string TYPEOPERATEUR, string LG_CODELANGUE, string OS_MACADRESSE);
@@ -247,7 +247,7 @@ namespace TontineMobile.WCF
         List<clsNumeroMobileMappe> pvgCompteMobileMappe(string LG_CODELANGUE, string AG_CODEAGENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string CT_CODECARTE, string SO_TELEPHONE, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE);
         #endregion
 
-        #region WCF_TONTINE, TontineMobile.WCF/clsTontinewebClasse.cs : images, souscriptions, acomptes, types d'operation
+        #region Images, souscriptions, acomptes, types d'operation
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         List<clsNumeroMobileMappe> pvgListeCodeSigUtilise(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_CODEEPARGNANTJOURNALIER, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE);
@@ -277,7 +277,7 @@ namespace TontineMobile.WCF
         List<clsTypeoperation> pvgChargerDansDataSet1Billetage(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
         #endregion
 
-        #region WCF/TontinewebClasse.3.cs, TONTINEWEB, TONTINEWEB_API, TontineMobile.WCF.file : CinetPay, versements mobiles, banque mobile, factures, lot comptable, images
+        #region CinetPay, versements mobiles, banque mobile, factures, lot comptable, images
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         clsResultat pvgAjouterComptabilisation(clsObjetversement clsObjetversement, string DATEJOURNEE, string AG_CODEAGENCE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);
@@ -311,7 +311,7 @@ namespace TontineMobile.WCF
         clsMiccomptewebResultat pvgCreationDetailFacture(string DATEJOURNEE, string AG_CODEAGENCE, string NO_CODENATUREVIREMENT, string EJ_CODEEPARGNANTJOURNALIER, string CT_CODECARTE, string MI_CODEMISE, string STICKER, string ST_STICKERCODE1, string ST_STICKERCODE2, string MC_NOMTIERS, string PI_CODEPIECE, string MC_NUMPIECETIERS, string MONTANT, string SM_TELEPHONE, string OP_CODEOPERATEUR, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string TYPEOPERATION, string SIGNATURE, string TO_VALIDEROPERATIONENCOURS, string DT_NUMEROTRANSACTION, string TK_TOKEN, string SO_CODESOUSCRIPTION, string LG_CODELANGUE, string OS_MACADRESSE);
         #endregion
 
-        #region Source_Projet, Source_VS_MOBILE, TONTINEWEBAPI, TontineMobileWCF, WCF/Tontineweb.svc.cs : releves, brouillard, recus, listes
+        #region Releves, brouillard, recus, listes
         [OperationContract]
         [WebInvoke(Method = "POST", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json, BodyStyle = WebMessageBodyStyle.WrappedRequest)]
         List<clsTontinewebUserTransaction> pvgUserTransactionClient(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string OP_CODEOPERATEUR, string CL_IDCLIENT, string MB_IDTIERS, string MC_DATEPIECE1, string MC_DATEPIECE2, string MC_NBRELIGNE, string CT_IDCARTE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE);

@@ -1,7 +1,7 @@
 namespace WEB.WSTOOLS.clsRandom
 {
     /// <summary>
-    /// Espace de noms importe par TONTINEWEB_API (aucun membre n'y est appele)
+    /// Espace de noms importe par TontinewebClasse.SouscriptionMobileBanking.cs (aucun membre n'y est appele)
     /// </summary>
     public static class ClasseRandom
     {
@@ -11,7 +11,7 @@ namespace WEB.WSTOOLS.clsRandom
 namespace WEB.WSTOOLS.clsSDates
 {
     /// <summary>
-    /// Espace de noms importe par TONTINEWEB_API (aucun membre n'y est appele)
+    /// Espace de noms importe par TontinewebClasse.SouscriptionMobileBanking.cs (aucun membre n'y est appele)
     /// </summary>
     public static class ClasseSDates
     {
@@ -21,7 +21,7 @@ namespace WEB.WSTOOLS.clsSDates
 namespace WEB.WSTOOLS.clsMail
 {
     /// <summary>
-    /// Espace de noms importe par TONTINEWEB_API (aucun membre n'y est appele)
+    /// Espace de noms importe par TontinewebClasse.SouscriptionMobileBanking.cs (aucun membre n'y est appele)
     /// </summary>
     public static class ClasseMail
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace TontineMobile.Tests
 {
     /// <summary>
-    /// Jobs de Portefeuille-ISO2023 : verification du client, connexion, deconnexion
+    /// Verification du client, connexion, deconnexion
     /// </summary>
     public class ConnexionClientTests : clsBaseTest
     {
