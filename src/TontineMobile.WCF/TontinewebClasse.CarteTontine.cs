@@ -45,9 +45,9 @@ namespace TontineMobile.WCF
             if (String.IsNullOrEmpty(DATEJOURNEE))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -57,9 +57,9 @@ namespace TontineMobile.WCF
             else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -75,9 +75,9 @@ namespace TontineMobile.WCF
                 if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -87,9 +87,9 @@ namespace TontineMobile.WCF
                 if (String.IsNullOrEmpty(LG_CODELANGUE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -99,9 +99,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(OS_MACADRESSE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -111,9 +111,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(SL_LOGIN))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -123,9 +123,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(SL_MOTPASSE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -135,9 +135,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(TYPEOPERATEUR))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -147,9 +147,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(CT_CODECARTE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0157", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0157", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -227,9 +227,9 @@ namespace TontineMobile.WCF
             if (String.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = "Le client est obligatoire !!!";
@@ -239,9 +239,9 @@ namespace TontineMobile.WCF
             if (String.IsNullOrEmpty(DATEJOURNEE))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -251,9 +251,9 @@ namespace TontineMobile.WCF
             else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -269,9 +269,9 @@ namespace TontineMobile.WCF
                 if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -281,9 +281,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(LG_CODELANGUE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -293,9 +293,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(OS_MACADRESSE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -305,9 +305,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(SL_LOGIN))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -317,9 +317,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(SL_MOTPASSE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -418,9 +418,9 @@ namespace TontineMobile.WCF
             if (String.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = "Le client est obligatoire !!!";
@@ -430,9 +430,9 @@ namespace TontineMobile.WCF
             if (String.IsNullOrEmpty(DATEJOURNEE))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -442,9 +442,9 @@ namespace TontineMobile.WCF
             else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                 clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                 clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -461,9 +461,9 @@ namespace TontineMobile.WCF
                 if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -473,9 +473,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(LG_CODELANGUE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -485,9 +485,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(OS_MACADRESSE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -497,9 +497,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(SL_LOGIN))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;
@@ -509,9 +509,9 @@ namespace TontineMobile.WCF
                 else if (String.IsNullOrEmpty(SL_MOTPASSE))
                 {
                     clsMiccomptewebResultat clsMiccomptewebResultat2 = new clsMiccomptewebResultat();
-                    clsTontinewebWSBLL clsTontinewebWSBLL2 = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    mListeResultatweb = clsTontinewebWSBLL2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    mListeResultatweb = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     clsMiccomptewebResultat2.SL_CODEMESSAGE = mListeResultatweb[0].SL_CODEMESSAGE;
                     clsMiccomptewebResultat2.SL_RESULTAT = mListeResultatweb[0].SL_RESULTAT;
                     clsMiccomptewebResultat2.SL_MESSAGE = mListeResultatweb[0].SL_MESSAGE;

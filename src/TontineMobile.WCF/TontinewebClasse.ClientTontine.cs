@@ -197,12 +197,12 @@ namespace TontineMobile.WCF
 			else
 			{
 				
-				clsJourneetravailWSBLL clsJourneetravailWSBLL2 = new clsJourneetravailWSBLL();
+				clsJourneetravailWSBLL clsJourneetravailWSBLL = new clsJourneetravailWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 				clsObjetEnvoi.OE_A = AG_CODEAGENCE;
 				clsObjetEnvoi.OE_J = DateTime.Parse(DATEJOURNEE);
 
-				if (clsJourneetravailWSBLL2.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
+				if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
 				{
 
 					clsResultatOperation1 clsResultatOperation = new clsResultatOperation1();

@@ -26,9 +26,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL V_objLangue = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objLangue.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objCommissioncinetpay.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -37,9 +37,9 @@ namespace TontineMobile.WCF
             }
             if (string.IsNullOrEmpty(MONTANT))
             {
-                clsTontinewebWSBLL V_objMONTANTCINETPAY = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objMONTANTCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objCommissioncinetpay.SL_MESSAGE = "Le montant doit être renseigné !!!";
@@ -49,9 +49,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(MONTANTMF))
             {
-                clsTontinewebWSBLL V_objMONTANTMFCINETPAY = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objMONTANTMFCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objCommissioncinetpay.SL_MESSAGE = "Le montant mf doit être renseigné !!!";
@@ -63,9 +63,9 @@ namespace TontineMobile.WCF
             double vlpMontant, vlpMontantMF;
             if (double.TryParse(MONTANTMF, out vlpMontantMF) && double.TryParse(MONTANT, out vlpMontant) && vlpMontantMF > 0 && vlpMontant > 0)
             {
-                clsTontinewebWSBLL V_objMONTANTBOTHCINETPAY = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objMONTANTBOTHCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objCommissioncinetpay.SL_MESSAGE = "Les deux montants ne doivent pas être supérieur à zéro !!!";
@@ -86,8 +86,8 @@ namespace TontineMobile.WCF
             try
             {
                 this.clsDonnee.pvgDemarrerTransaction();
-                clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
-                V_lstCommissioncinetpay = V_objTontinewebWSBLL.pvgCommissioncinetpay(this.clsDonnee, MONTANT, MONTANTMF, CODESERVICE, TYPEOPERATION, LG_CODELANGUE);
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                V_lstCommissioncinetpay = clsTontinewebWSBLL.pvgCommissioncinetpay(this.clsDonnee, MONTANT, MONTANTMF, CODESERVICE, TYPEOPERATION, LG_CODELANGUE);
 
             }
             catch (System.Data.SqlClient.SqlException e)
@@ -131,9 +131,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL V_objLangue = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objLangue.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objCommissioncinetpay.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -143,9 +143,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(TC_CODECARTETYPECARNET))
             {
-                clsTontinewebWSBLL V_objMONTANTCINETPAY = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objMONTANTCINETPAY.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objCommissioncinetpay.SL_MESSAGE = "Le code type carnet doit être renseigné !!!";
@@ -166,8 +166,8 @@ namespace TontineMobile.WCF
             try
             {
                 this.clsDonnee.pvgDemarrerTransaction();
-                clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
-                V_lstCommissioncinetpay = V_objTontinewebWSBLL.pvgFraisTontine(this.clsDonnee, TC_CODECARTETYPECARNET, TYPEOPERATION, LG_CODELANGUE);
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                V_lstCommissioncinetpay = clsTontinewebWSBLL.pvgFraisTontine(this.clsDonnee, TC_CODECARTETYPECARNET, TYPEOPERATION, LG_CODELANGUE);
 
             }
             catch (System.Data.SqlClient.SqlException e)
@@ -213,9 +213,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                clsTontinewebWSBLL V_objLangue = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objLangue.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -225,9 +225,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL V_objLANGUE = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objLANGUE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -238,9 +238,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsTontinewebWSBLL V_objOS = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objOS.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -250,9 +250,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsTontinewebWSBLL V_objAG_CODEAGENCE = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objAG_CODEAGENCE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = "L'agence est obligatoire !!!";
@@ -262,9 +262,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(CL_IDCLIENT))
             {
-                clsTontinewebWSBLL V_objCL_IDCLIENT = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objCL_IDCLIENT.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = "Le code du client est obligatoire !!!";
@@ -274,9 +274,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(CT_CODECARTE) && TYPEOPERATION != "05" && TYPEOPERATION != "06")
             {
-                clsTontinewebWSBLL V_objCT_CODECARTE = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objCT_CODECARTE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = "Le code de la carte est obligatoire !!!";
@@ -286,9 +286,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(SO_TELEPHONE) && TYPEOPERATION == "06")
             {
-                clsTontinewebWSBLL V_objSO_TELEPHONE = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objSO_TELEPHONE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = "Le numéro de téléphone est obligatoire !!!";
@@ -318,9 +318,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(SL_LOGIN))
             {
-                clsTontinewebWSBLL V_objSL_LOGIN = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objSL_LOGIN.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -331,9 +331,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
-                clsTontinewebWSBLL V_objSL_MOTDEPASSE = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objSL_MOTDEPASSE.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -343,9 +343,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {
-                clsTontinewebWSBLL V_objSL_CLESESSION = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
-                V_lst = V_objSL_CLESESSION.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
                 V_objclsNumeroMobileMappe.SL_MESSAGE = V_lst[0].SL_MESSAGE;
@@ -358,10 +358,10 @@ namespace TontineMobile.WCF
             try
             {
                 this.clsDonnee.pvgDemarrerTransaction();
-                clsTontinewebWSBLL V_objTontinewebWSBLL = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //Validation de la cle de session
-                V_lst = V_objTontinewebWSBLL.pvgValidationdelaCledeSession(this.clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                V_lst = clsTontinewebWSBLL.pvgValidationdelaCledeSession(this.clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
                 if (V_lst[0].SL_RESULTAT == "FALSE")
                 {
                     V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
@@ -372,7 +372,7 @@ namespace TontineMobile.WCF
                 }
 
                 //Validation licence
-                V_lst = V_objTontinewebWSBLL.pvgValidationdelaLicence(this.clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
+                V_lst = clsTontinewebWSBLL.pvgValidationdelaLicence(this.clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                 if (V_lst[0].SL_RESULTAT == "FALSE")
                 {
                     V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
@@ -383,7 +383,7 @@ namespace TontineMobile.WCF
                 }
 
 
-                V_lstreponse = V_objTontinewebWSBLL.pvgCompteMobileMappe(this.clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, CO_CODECOMPTE, CL_IDCLIENT, CT_CODECARTE, SO_TELEPHONE, TYPEOPERATION);
+                V_lstreponse = clsTontinewebWSBLL.pvgCompteMobileMappe(this.clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, CO_CODECOMPTE, CL_IDCLIENT, CT_CODECARTE, SO_TELEPHONE, TYPEOPERATION);
 
             }
             catch (System.Data.SqlClient.SqlException e)

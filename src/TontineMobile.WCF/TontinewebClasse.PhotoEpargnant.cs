@@ -36,9 +36,9 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = "L'agence doit être renseigné !!!";
@@ -49,9 +49,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = "Le code de l'épargnant doit être renseigné !!!";
@@ -62,9 +62,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = "L'opérateur doit être renseigné !!!";
@@ -75,9 +75,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
@@ -88,9 +88,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
@@ -101,9 +101,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
@@ -114,9 +114,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_MOTPASSE))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
@@ -127,9 +127,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(TYPEOPERATEUR))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
@@ -396,9 +396,9 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = "L'agence doit être renseigné !!!";
@@ -409,9 +409,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = "Le code de l'épargnant doit être renseigné !!!";
@@ -422,9 +422,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = "L'opérateur doit être renseigné !!!";
@@ -435,9 +435,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;
@@ -448,9 +448,9 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(TYPEOPERATEUR))
             {
                 clsMiccomptewebUserLogin objUserLogin = new clsMiccomptewebUserLogin();
-                clsTontinewebWSBLL wsNejbTier = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
-                listeMessage = wsNejbTier.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
+                listeMessage = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
                 objUserLogin.SL_CODEMESSAGE = listeMessage[0].SL_CODEMESSAGE;
                 objUserLogin.SL_RESULTAT = listeMessage[0].SL_RESULTAT;
                 objUserLogin.SL_MESSAGE = listeMessage[0].SL_MESSAGE;

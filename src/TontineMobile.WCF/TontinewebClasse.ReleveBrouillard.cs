@@ -63,7 +63,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -73,7 +73,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
 
 
@@ -96,7 +96,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -106,7 +106,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
 
 
@@ -129,7 +129,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -140,7 +140,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
 
 
@@ -163,7 +163,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -174,7 +174,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
 
 
 
@@ -197,7 +197,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -208,7 +208,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0028", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0028", "01");
 
 
 
@@ -231,7 +231,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -242,7 +242,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
 
 
 
@@ -264,7 +264,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -274,7 +274,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0257", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0257", "01");
 
 
 
@@ -298,7 +298,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(MC_DATEPIECE1))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -309,7 +309,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0030", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0030", "01");
 
 
 
@@ -327,7 +327,7 @@ namespace TontineMobile.WCF
                 else if (string.IsNullOrEmpty(MC_DATEPIECE2))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -338,7 +338,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0031", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0031", "01");
 
 
 
@@ -356,7 +356,7 @@ namespace TontineMobile.WCF
                 else if (!(WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(MC_DATEPIECE1)))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -364,7 +364,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0032", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0032", "01");
 
 
 
@@ -382,7 +382,7 @@ namespace TontineMobile.WCF
                 else if (!(WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(MC_DATEPIECE2)))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -390,7 +390,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0033", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0033", "01");
 
 
 
@@ -408,7 +408,7 @@ namespace TontineMobile.WCF
                 else if (clsChaineCaractere.ClasseChaineCaractere.isLetter(MC_NBRELIGNE))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -416,7 +416,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
 
 
 
@@ -434,7 +434,7 @@ namespace TontineMobile.WCF
                 else if (string.IsNullOrEmpty(MC_NBRELIGNE))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -442,7 +442,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
 
 
 
@@ -460,7 +460,7 @@ namespace TontineMobile.WCF
                 else if (MC_NBRELIGNE == "0")
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -468,7 +468,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
 
 
 
@@ -486,7 +486,7 @@ namespace TontineMobile.WCF
                 else if (string.IsNullOrEmpty(SL_LOGIN))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -494,7 +494,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
 
 
@@ -512,7 +512,7 @@ namespace TontineMobile.WCF
                 else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -520,7 +520,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
 
 
@@ -538,7 +538,7 @@ namespace TontineMobile.WCF
                 else if (string.IsNullOrEmpty(SL_CLESESSION))
                 {
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                     //assignation du cryptage
@@ -547,7 +547,7 @@ namespace TontineMobile.WCF
 
 
 
-                    TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                    TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
 
 
@@ -588,7 +588,7 @@ namespace TontineMobile.WCF
                     if (String.IsNullOrEmpty(pvgCOMPTE))
                     {
                         //création de la classe d'accès métier
-                        clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                         //assignation du cryptage
@@ -598,9 +598,9 @@ namespace TontineMobile.WCF
 
 
                         //Sans session valide, le refus de la session plutot que l'absence de compte
-                        TabRes = Jeton.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                        TabRes = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
                         if (TabRes[0].SL_RESULTAT == "TRUE")
-                            TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0278", "01");
+                            TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0278", "01");
 
 
 
@@ -623,11 +623,11 @@ namespace TontineMobile.WCF
 
 
                         //création de la classe d'accès métier
-                        clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                         //vérification de la connexion
-                        TabRes = Jeton.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
+                        TabRes = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
 
 
 
@@ -645,7 +645,7 @@ namespace TontineMobile.WCF
                         }
 
                         //vérification de la licence
-                        TabRes = Jeton.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "02");
+                        TabRes = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "02");
 
 
                         if (TabRes[0].SL_RESULTAT == "FALSE")
@@ -662,7 +662,7 @@ namespace TontineMobile.WCF
                         }
 
                         //chargement
-                        TabUsertransaction = Jeton.pvgUserTransaction(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT, MB_IDTIERS, CL_CODECLIENT, pvgCOMPTE, MC_DATEPIECE1, MC_DATEPIECE2, Int32.Parse(MC_NBRELIGNE), CT_IDCARTE);
+                        TabUsertransaction = clsTontinewebWSBLL.pvgUserTransaction(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, OP_CODEOPERATEUR, CL_IDCLIENT, MB_IDTIERS, CL_CODECLIENT, pvgCOMPTE, MC_DATEPIECE1, MC_DATEPIECE2, Int32.Parse(MC_NBRELIGNE), CT_IDCARTE);
                     }
                     catch (SqlException ex)
                     {
@@ -733,7 +733,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -743,7 +743,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
 
 
@@ -767,7 +767,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -777,7 +777,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
 
 
@@ -801,7 +801,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -811,7 +811,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
 
 
@@ -835,7 +835,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -845,7 +845,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
 
 
 
@@ -869,7 +869,7 @@ namespace TontineMobile.WCF
 
 
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -879,7 +879,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0028", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0028", "01");
 
 
 
@@ -897,7 +897,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(DATEJOURNEE))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -907,7 +907,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0030", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0030", "01");
 
 
 
@@ -924,7 +924,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(DATEJOURNEE))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -934,7 +934,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0031", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0031", "01");
 
 
 
@@ -951,7 +951,7 @@ namespace TontineMobile.WCF
             else if (!(WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE)))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                 //assignation du cryptage
@@ -959,7 +959,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0032", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0032", "01");
 
 
 
@@ -976,7 +976,7 @@ namespace TontineMobile.WCF
             else if (!(WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE)))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
                 //assignation du cryptage
@@ -984,7 +984,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0033", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0033", "01");
 
 
 
@@ -1001,7 +1001,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -1012,7 +1012,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
 
 
@@ -1030,7 +1030,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -1041,7 +1041,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
 
 
@@ -1059,7 +1059,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 //création de la classe d'accès métier
-                clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
@@ -1070,7 +1070,7 @@ namespace TontineMobile.WCF
 
 
 
-                TabRes = Jeton.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                TabRes = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
 
 
@@ -1103,12 +1103,12 @@ namespace TontineMobile.WCF
 
 
                     //création de la classe d'accès métier
-                    clsTontinewebWSBLL Jeton = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
 
 
                     //vérification de la connexion
-                    TabRes = Jeton.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03"); ;
+                    TabRes = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03"); ;
 
 
                     if (TabRes[0].SL_RESULTAT == "FALSE")
@@ -1125,7 +1125,7 @@ namespace TontineMobile.WCF
                     }
 
                     //vérification de la licence
-                    TabRes = Jeton.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "02");
+                    TabRes = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "02");
 
 
                     if (TabRes[0].SL_RESULTAT == "FALSE")
@@ -1142,7 +1142,7 @@ namespace TontineMobile.WCF
                     }
 
                     //chargement
-                    TabUsertransaction = Jeton.pvgBrouillard(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, OP_CODEOPERATEUR, DATEJOURNEE);
+                    TabUsertransaction = clsTontinewebWSBLL.pvgBrouillard(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, OP_CODEOPERATEUR, DATEJOURNEE);
                 }
                 catch (SqlException ex)
                 {

@@ -32,9 +32,9 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(PI_CODEPIECE) && TE_CODESMSTYPEOPERATION == "16")
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0046", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0046", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -43,9 +43,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -55,9 +55,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(PI_NUMPIECE) && TE_CODESMSTYPEOPERATION == "16")
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0047", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0047", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -66,9 +66,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -77,9 +77,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -88,9 +88,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -99,9 +99,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(TE_CODESMSTYPEOPERATION))
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0230", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0230", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -111,9 +111,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(CL_CODECLIENT) && TE_CODESMSTYPEOPERATION != "19" && TE_CODESMSTYPEOPERATION != "18" && TE_CODESMSTYPEOPERATION != "20")
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -123,9 +123,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(MONTANTOPERATION))
             {
-                clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0059", "01");
+                ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0059", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                 ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -138,9 +138,9 @@ namespace TontineMobile.WCF
 
                 if (!TontineMobile.WSTOOLS.clsChaineCaractere.ClasseChaineCaractere.isDigit(MONTANTOPERATION))
                 {
-                    clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                    ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0060", "01");
+                    ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0060", "01");
                     ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                     ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                     ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -149,9 +149,9 @@ namespace TontineMobile.WCF
                 }
                 else if (string.IsNullOrEmpty(DATEJOURNEE))
                 {
-                    clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                    ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                    ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                     ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                     ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                     ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -160,9 +160,9 @@ namespace TontineMobile.WCF
                 }
                 else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
                 {
-                    clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                    ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                    ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                     ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                     ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                     ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -178,9 +178,9 @@ namespace TontineMobile.WCF
 
                     if (ClasseJourneetravailBll.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetenvoi) == "0")
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -189,9 +189,9 @@ namespace TontineMobile.WCF
                     }
                     else if (string.IsNullOrEmpty(SM_TELEPHONE) && TE_CODESMSTYPEOPERATION != "19" && TE_CODESMSTYPEOPERATION != "18" && TE_CODESMSTYPEOPERATION != "20")
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0010", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -200,9 +200,9 @@ namespace TontineMobile.WCF
                     }
                     else if (string.IsNullOrEmpty(MC_NOMTIERS))
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0202", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0202", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -212,9 +212,9 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0203", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0203", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -224,9 +224,9 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(OP_CODEOPERATEURGUICHET) && TE_CODESMSTYPEOPERATION == "20")
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0237", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0237", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = "L'opérateur guichet est obligatoire !!!";
@@ -235,9 +235,9 @@ namespace TontineMobile.WCF
                     }
                     else if (string.IsNullOrEmpty(SL_LOGIN))
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -247,9 +247,9 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -258,9 +258,9 @@ namespace TontineMobile.WCF
                     }
                     else if (string.IsNullOrEmpty(SL_CLESESSION))
                     {
-                        clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
+                        clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                        ListeClasseretourtest = ClasseSysexception.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                        ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
                         ClasseMiccomptewebmotpasseoublie.SL_MESSAGE = ListeClasseretourtest[0].SL_MESSAGE;
@@ -274,8 +274,8 @@ namespace TontineMobile.WCF
                         {
                             clsDonnee.pvgDemarrerTransaction();
 
-                            clsTontinewebWSBLL ClasseSysexception = new clsTontinewebWSBLL();
-                            ListeClasseretourtest = ClasseSysexception.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                            clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                            ListeClasseretourtest = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
                             if (ListeClasseretourtest[0].SL_RESULTAT == "FALSE")
                             {
                                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
@@ -285,7 +285,7 @@ namespace TontineMobile.WCF
                                 return ListeClasseretour[0];
                             }
 
-                            ListeClasseretourtest = ClasseSysexception.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
+                            ListeClasseretourtest = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                             if (ListeClasseretourtest[0].SL_RESULTAT == "FALSE")
                             {
                                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
@@ -296,7 +296,7 @@ namespace TontineMobile.WCF
                             }
 
                             MC_NOMTIERS = MC_NOMTIERS.ToUpper();
-                            ListeClasseretour = ClasseSysexception.pvgSMSTraitement(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, TE_CODESMSTYPEOPERATION,
+                            ListeClasseretour = clsTontinewebWSBLL.pvgSMSTraitement(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, TE_CODESMSTYPEOPERATION,
                                             CL_CODECLIENT, DATEJOURNEE, MONTANTOPERATION, MC_LIBELLE, MC_REFERENCEPIECE, SM_TELEPHONE, PI_CODEPIECE, PI_NUMPIECE,
                                             MC_NOMTIERS, OP_CODEOPERATEUR, OP_CODEOPERATEURGUICHET);
 

@@ -25,11 +25,11 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -40,11 +40,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OB_NOMOBJET))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -55,11 +55,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(TO_CODETYPEOPERATION))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -70,11 +70,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -86,11 +86,11 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsMiccomptewebResultat vloResultat = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -101,11 +101,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -116,11 +116,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -131,11 +131,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -146,11 +146,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsTypeschemacomptable.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -172,8 +172,8 @@ namespace TontineMobile.WCF
 
                     clsDonnee.pvgDemarrerTransaction();
 
-                    clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
-                    vlisCode = vloApr.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                    vlisCode = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
 
                     if (vlisCode[0].SL_RESULTAT != "TRUE")
                     {
@@ -189,7 +189,7 @@ namespace TontineMobile.WCF
 
                     //Composer la requête
                     DataSet oData = new DataSet();
-                    oData = vloApr.pvgChargerDansDataSet3Operations(clsDonnee, voParam);
+                    oData = clsTontinewebWSBLL.pvgChargerDansDataSet3Operations(clsDonnee, voParam);
 
                     if (oData.Tables[0].Rows.Count > 0)
                     {
@@ -250,11 +250,11 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -265,11 +265,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -280,11 +280,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OP_JOURNEEOUVERTE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -295,11 +295,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -311,11 +311,11 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsMiccomptewebResultat vloResultat = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -326,11 +326,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -341,11 +341,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -356,11 +356,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -371,11 +371,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloclsOperateur.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -397,8 +397,8 @@ namespace TontineMobile.WCF
 
                     clsDonnee.pvgDemarrerTransaction();
 
-                    clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
-                    vlisCode = vloApr.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                    vlisCode = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
 
                     if (vlisCode[0].SL_RESULTAT != "TRUE")
                     {
@@ -414,7 +414,7 @@ namespace TontineMobile.WCF
 
                     //Composer la requête
                     DataSet oData = new DataSet();
-                    oData = vloApr.pvgChargerDansDataSetPourComboOP_CAISSIERPassationFond(clsDonnee, voParam);
+                    oData = clsTontinewebWSBLL.pvgChargerDansDataSetPourComboOP_CAISSIERPassationFond(clsDonnee, voParam);
 
                     if (oData.Tables[0].Rows.Count > 0)
                     {
@@ -474,11 +474,11 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -489,11 +489,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SC_SCHEMACOMPTABLECODE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -505,11 +505,11 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(OB_NOMOBJET))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -522,11 +522,11 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -538,11 +538,11 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsMiccomptewebResultat vloResultat = new clsMiccomptewebResultat();
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -553,11 +553,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -568,11 +568,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -583,11 +583,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -598,11 +598,11 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
-                clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
+                clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
                 clsDonnee.vogCleCryptage = voParam.OE_D;
-                vlisCode = vloApr.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
                 vloClsLiaison.SL_RESULTAT = vlisCode[0].SL_RESULTAT;
@@ -624,8 +624,8 @@ namespace TontineMobile.WCF
 
                     clsDonnee.pvgDemarrerTransaction();
 
-                    clsTontinewebWSBLL vloApr = new clsTontinewebWSBLL();
-                    vlisCode = vloApr.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+                    clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
+                    vlisCode = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
 
                     if (vlisCode[0].SL_RESULTAT != "TRUE")
                     {
@@ -641,7 +641,7 @@ namespace TontineMobile.WCF
 
                     //Composer la requête
                     DataSet oData = new DataSet();
-                    oData = vloApr.pvgChargerDansDataSetSC_SCHEMACOMPTABLECODE(clsDonnee, voParam);
+                    oData = clsTontinewebWSBLL.pvgChargerDansDataSetSC_SCHEMACOMPTABLECODE(clsDonnee, voParam);
 
                     if (oData.Tables[0].Rows.Count > 0)
                     {

@@ -24,9 +24,9 @@ namespace TontineMobile.WCF
 			if (string.IsNullOrEmpty(LG_CODELANGUE))
 			{
 				BOJ.clsMiccomptewebUserLogin clsUserlogineenr1 = new BOJ.clsMiccomptewebUserLogin();
-				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsTontinewebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 				clsUserlogineenr1.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsUserlogineenr1.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsUserlogineenr1.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -36,9 +36,9 @@ namespace TontineMobile.WCF
 			else if (string.IsNullOrEmpty(OS_MACADRESSE))
 			{
 				BOJ.clsMiccomptewebUserLogin clsUserlogineenr1 = new BOJ.clsMiccomptewebUserLogin();
-				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsTontinewebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 				clsUserlogineenr1.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsUserlogineenr1.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsUserlogineenr1.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -47,9 +47,9 @@ namespace TontineMobile.WCF
 			} else if (string.IsNullOrEmpty(SL_LOGIN))
 			{
 				BOJ.clsMiccomptewebUserLogin clsUserlogineenr1 = new BOJ.clsMiccomptewebUserLogin();
-				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsTontinewebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 				clsUserlogineenr1.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsUserlogineenr1.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsUserlogineenr1.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -59,9 +59,9 @@ namespace TontineMobile.WCF
 			else if (string.IsNullOrEmpty(SL_MOTPASSE))
 			{
 				BOJ.clsMiccomptewebUserLogin clsUserlogineenr1 = new BOJ.clsMiccomptewebUserLogin();
-				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsTontinewebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 				clsUserlogineenr1.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsUserlogineenr1.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsUserlogineenr1.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -70,9 +70,9 @@ namespace TontineMobile.WCF
 			} else if (string.IsNullOrEmpty(TYPEOPERATEUR))
 			{
 				BOJ.clsMiccomptewebUserLogin clsUserlogineenr1 = new BOJ.clsMiccomptewebUserLogin();
-				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsTontinewebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
 				clsUserlogineenr1.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsUserlogineenr1.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsUserlogineenr1.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -153,9 +153,9 @@ namespace TontineMobile.WCF
 
 			if (string.IsNullOrEmpty(LG_CODELANGUE))
 			{
-				WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = objetEnvoi.OE_D;
-				olsListeResultatOUT = clstenrollmentwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+				olsListeResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
 				olsMobileWeb.SL_CODEMESSAGE = olsListeResultatOUT[0].SL_CODEMESSAGE;
 				olsMobileWeb.SL_RESULTAT = olsListeResultatOUT[0].SL_RESULTAT;
@@ -165,9 +165,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(AG_CODEAGENCE))
 			{
-				WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = objetEnvoi.OE_D;
-				olsListeResultatOUT = clstenrollmentwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+				olsListeResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
 				olsMobileWeb.SL_CODEMESSAGE = olsListeResultatOUT[0].SL_CODEMESSAGE;
 				olsMobileWeb.SL_RESULTAT = olsListeResultatOUT[0].SL_RESULTAT;
@@ -177,9 +177,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(SO_TELEPHONE))
 			{
-				WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = objetEnvoi.OE_D;
-				olsListeResultatOUT = clstenrollmentwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+				olsListeResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
 				olsMobileWeb.SL_CODEMESSAGE = olsListeResultatOUT[0].SL_CODEMESSAGE;
 				olsMobileWeb.SL_RESULTAT = olsListeResultatOUT[0].SL_RESULTAT;
@@ -189,9 +189,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(TYPEOPERATION))
 			{
-				WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = objetEnvoi.OE_D;
-				olsListeResultatOUT = clstenrollmentwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
+				olsListeResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
 
 				olsMobileWeb.SL_CODEMESSAGE = olsListeResultatOUT[0].SL_CODEMESSAGE;
 				olsMobileWeb.SL_RESULTAT = olsListeResultatOUT[0].SL_RESULTAT;
@@ -205,8 +205,8 @@ namespace TontineMobile.WCF
 				{
 					clsDonnee.pvgDemarrerTransaction();
 					
-					WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL = new WSBLL.clsTontinewebWSBLL();
-					olsMobileWeb = clstenrollmentwebWSBLL.pvgInfoSousCriptionMobile(clsDonnee, AG_CODEAGENCE, SO_TELEPHONE, LG_CODELANGUE, TYPEOPERATION);
+					WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
+					olsMobileWeb = clsTontinewebWSBLL.pvgInfoSousCriptionMobile(clsDonnee, AG_CODEAGENCE, SO_TELEPHONE, LG_CODELANGUE, TYPEOPERATION);
 
 				}
 				catch (SqlException ex)
@@ -260,9 +260,9 @@ namespace TontineMobile.WCF
 
 			if (string.IsNullOrEmpty(LG_CODELANGUE))
 			{
-				WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = objetEnvoi.OE_D;
-				olsListeResultatOUT = clstenrollmentwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+				olsListeResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
 				olsMobileWeb.SL_CODEMESSAGE = olsListeResultatOUT[0].SL_CODEMESSAGE;
 				olsMobileWeb.SL_RESULTAT = olsListeResultatOUT[0].SL_RESULTAT;
@@ -272,9 +272,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(DT_NUMEROTRANSACTION))
 			{
-				WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = objetEnvoi.OE_D;
-				olsListeResultatOUT = clstenrollmentwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+				olsListeResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
 				olsMobileWeb.SL_CODEMESSAGE = olsListeResultatOUT[0].SL_CODEMESSAGE;
 				olsMobileWeb.SL_RESULTAT = olsListeResultatOUT[0].SL_RESULTAT;
@@ -289,8 +289,8 @@ namespace TontineMobile.WCF
 				{
 					clsDonnee.pvgDemarrerTransaction();
 
-					WSBLL.clsTontinewebWSBLL clstenrollmentwebWSBLL = new WSBLL.clsTontinewebWSBLL();
-					olsMobileWeb = clstenrollmentwebWSBLL.pvgInfoAgenceOperation(clsDonnee,  DT_NUMEROTRANSACTION);
+					WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
+					olsMobileWeb = clsTontinewebWSBLL.pvgInfoAgenceOperation(clsDonnee,  DT_NUMEROTRANSACTION);
 
 				}
 				catch (SqlException ex)
@@ -347,9 +347,9 @@ namespace TontineMobile.WCF
 
 			if (string.IsNullOrEmpty(AG_CODEAGENCE))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -358,9 +358,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(OB_NOMOBJET))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = "Le nom de l'objet est obligatoire !!!";
@@ -369,9 +369,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(LG_CODELANGUE))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -380,9 +380,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(OS_MACADRESSE))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -391,9 +391,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(SL_VERSIONAPK))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -402,9 +402,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(SL_LOGIN))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -413,9 +413,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -424,9 +424,9 @@ namespace TontineMobile.WCF
 			}
 			else if (string.IsNullOrEmpty(SL_CLESESSION))
 			{
-				WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL1 = new WSBLL.clsTontinewebWSBLL();
+				WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
 				clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-				olsResultatOUT = clsMicrocreditwebWSBLL1.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+				olsResultatOUT = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
@@ -442,8 +442,8 @@ namespace TontineMobile.WCF
 					clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 					clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 					clsDonnee.pvgDemarrerTransaction();
-					WSBLL.clsTontinewebWSBLL clsMicrocreditwebWSBLL = new WSBLL.clsTontinewebWSBLL();
-					olsResultatOUT = clsMicrocreditwebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
+					WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
+					olsResultatOUT = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
 					if (olsResultatOUT[0].SL_RESULTAT == "FALSE")
 					{
 						clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
@@ -455,7 +455,7 @@ namespace TontineMobile.WCF
 					clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET };
 					DataSet Ods_Tableau = new DataSet();
 
-					Ods_Tableau = clsMicrocreditwebWSBLL.pvgChargerDansDataSet1Billetage(clsDonnee, clsObjetEnvoi);
+					Ods_Tableau = clsTontinewebWSBLL.pvgChargerDansDataSet1Billetage(clsDonnee, clsObjetEnvoi);
 
 					if (Ods_Tableau.Tables[0].Rows.Count > 0)
 					{

@@ -390,17 +390,17 @@ namespace TontineMobile.WCF
                     List<clsCinetpay> Items_Login = new List<clsCinetpay>();
                     clsCinetpaytoken cls_Login = new clsCinetpaytoken();
                     clsParametre clsParametre = new clsParametre();
-                    clsParametreWSBLL pcls_parametreWSBLL = new clsParametreWSBLL();
+                    clsParametreWSBLL clsParametreWSBLL = new clsParametreWSBLL();
                     clsObjetEnvoi pcls_ObjetEnvoi = new clsObjetEnvoi();
                     clsAgence clsAgence = new clsAgence();
 
 
                     /////////IDENTIFICATION/////////
-                    pcls_parametreWSBLL = new clsParametreWSBLL();
+                    clsParametreWSBLL = new clsParametreWSBLL();
                     pcls_ObjetEnvoi = new clsObjetEnvoi();
                     string[] pcls_param = { AG_CODEAGENCE };
                     pcls_ObjetEnvoi.OE_PARAM = pcls_param;
-                    clsAgence = pcls_parametreWSBLL.pvgTableLabelAgenceCrypter(clsDonnee, pcls_ObjetEnvoi);
+                    clsAgence = clsParametreWSBLL.pvgTableLabelAgenceCrypter(clsDonnee, pcls_ObjetEnvoi);
 
                     cls_Login.Password = clsAgence.AG_CINETAPIPWD;
                     cls_Login.Apikey = clsAgence.AG_CINETAPIKEY;

@@ -24,9 +24,9 @@ namespace TontineMobile.WCF
             TontineMobile.WSBLL.clsJourneetravailWSBLL clsJourneetravailWSBLL;
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C11 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C11.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -39,9 +39,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C19 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C19.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -54,9 +54,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C27 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C27.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -69,9 +69,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C2 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "L\'agence est obligatoire !!!";
@@ -80,9 +80,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(ID_CLIENTSIG))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C35 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C35.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "Le code sig est obligatoire !!!";
@@ -91,9 +91,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(AG_CODEAGENCESIG))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C36 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C36.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "Le code de l\'agence sig est obligatoire !!!";
@@ -102,9 +102,9 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(DATEJOURNEE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C32 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C32.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -116,9 +116,9 @@ namespace TontineMobile.WCF
 
             else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C14 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C14.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -136,9 +136,9 @@ namespace TontineMobile.WCF
                 clsObjetEnvoi.OE_J = System.DateTime.Parse(DATEJOURNEE);
                 if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C30 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C30.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -163,9 +163,9 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(TYPEOPERATION))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C37 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C37.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -176,9 +176,9 @@ namespace TontineMobile.WCF
                 //'*-----TYPEOPERATION-----*'
                 else if (string.IsNullOrEmpty(TYPEOPERATION))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C38 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C38.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -190,9 +190,9 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(SL_LOGIN))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C39 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C39.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -205,9 +205,9 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C42 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C42.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -219,9 +219,9 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(SL_CLESESSION))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C7 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C7.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -234,7 +234,7 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(TK_TOKEN))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C29 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     L_Resultat.SL_CODEMESSAGE = "00";
                     L_Resultat.SL_RESULTAT = "FALSE";
@@ -248,7 +248,7 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C33 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     L_Resultat.SL_CODEMESSAGE = "00";
                     L_Resultat.SL_RESULTAT = "FALSE";
@@ -264,12 +264,12 @@ namespace TontineMobile.WCF
                     try
                     {
                         clsDonnee.pvgDemarrerTransaction();
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C34 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
 
 
                         //'*----VALIDATION DE LA LICENCE------*'
 
-                        LT_Message = C34.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
+                        LT_Message = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                         if (LT_Message[0].SL_RESULTAT == "FALSE")
                         {
                             L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
@@ -286,7 +286,7 @@ namespace TontineMobile.WCF
                         TontineMobile.BOJ.clsHttoken R_token = new TontineMobile.BOJ.clsHttoken();
 
                         //'*----Vérification du token-----*'
-                        R_token = C34.pvgDemandeToken(clsDonnee, AG_CODEAGENCE, TK_TOKEN, "03", EJ_IDEPARGNANTJOURNALIER, "2");
+                        R_token = clsTontinewebWSBLL.pvgDemandeToken(clsDonnee, AG_CODEAGENCE, TK_TOKEN, "03", EJ_IDEPARGNANTJOURNALIER, "2");
                         if (R_token.SL_RESULTAT == "FALSE")
                         {
                             L_Resultat.SL_CODEMESSAGE = R_token.SL_CODEMESSAGE;
@@ -300,7 +300,7 @@ namespace TontineMobile.WCF
                         string L_IDCLIENT = "";
                         System.Data.DataSet DS_EJ = new System.Data.DataSet();
                         clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER as string };
-                        DS_EJ = C34.pvgChargerDansDataSetEPARGNANTJOURNALIERSelonId(clsDonnee, clsObjetEnvoi);
+                        DS_EJ = clsTontinewebWSBLL.pvgChargerDansDataSetEPARGNANTJOURNALIERSelonId(clsDonnee, clsObjetEnvoi);
                         foreach (System.Data.DataRow L_Ligne in DS_EJ.Tables[0].Rows)
                         {
                             L_IDCLIENT = L_Ligne["CO_CODECOMPTE"].ToString();
@@ -308,7 +308,7 @@ namespace TontineMobile.WCF
 
                         //'-----END RECUPERATION DE L ID CLIENT------'
                         //'*----Execution de la sp sql----*'
-                        LT_Resultat = C34.pvgSouscriptionVirementDAV(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, ID_CLIENTSIG, AG_CODEAGENCESIG, SO_CODESOUSCRIPTION, DATEJOURNEE, TYPEOPERATION);
+                        LT_Resultat = clsTontinewebWSBLL.pvgSouscriptionVirementDAV(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, ID_CLIENTSIG, AG_CODEAGENCESIG, SO_CODESOUSCRIPTION, DATEJOURNEE, TYPEOPERATION);
                     }
                     catch (System.Data.SqlClient.SqlException Ex_SQL)
                     {
@@ -362,9 +362,9 @@ namespace TontineMobile.WCF
             TontineMobile.WSBLL.clsJourneetravailWSBLL clsJourneetravailWSBLL;
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C11 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C11.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -377,9 +377,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C19 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C19.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -392,9 +392,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C27 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C27.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -407,9 +407,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C2 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C2.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "L\'agence est obligatoire !!!";
@@ -422,9 +422,9 @@ namespace TontineMobile.WCF
 
             else if (string.IsNullOrEmpty(DATEJOURNEE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C32 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C32.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -436,9 +436,9 @@ namespace TontineMobile.WCF
 
             else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
-                TontineMobile.WSBLL.clsTontinewebWSBLL C14 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                LT_Message = C14.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -456,9 +456,9 @@ namespace TontineMobile.WCF
                 clsObjetEnvoi.OE_J = System.DateTime.Parse(DATEJOURNEE);
                 if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C30 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C30.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -470,9 +470,9 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(TYPEOPERATION))
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C37 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C37.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -495,9 +495,9 @@ namespace TontineMobile.WCF
 
                 else if (string.IsNullOrEmpty(CL_IDCLIENT) && TYPEOPERATION == "02")
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C44 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C44.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = "L\'id du client est obligatoire !!!";
@@ -508,9 +508,9 @@ namespace TontineMobile.WCF
                 // '*-----CL_CODE----*'
                 else if (string.IsNullOrEmpty(CL_CODECLIENT) && TYPEOPERATION == "01")
                 {
-                    TontineMobile.WSBLL.clsTontinewebWSBLL C31 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                    TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    LT_Message = C31.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
+                    LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                     L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = "Le code du client est obligatoire !!!";
@@ -528,9 +528,9 @@ namespace TontineMobile.WCF
 
                     if (string.IsNullOrEmpty(TYPEOPERATION))
                     {
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C41 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                        LT_Message = C41.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
+                        LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
                         L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -543,9 +543,9 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(SL_LOGIN))
                     {
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C39 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                        LT_Message = C39.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                        LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                         L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -558,9 +558,9 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                     {
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C42 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                        LT_Message = C42.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                        LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                         L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -572,9 +572,9 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(SL_CLESESSION))
                     {
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C7 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                        LT_Message = C7.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
+                        LT_Message = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                         L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
@@ -587,7 +587,7 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(TK_TOKEN))
                     {
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C29 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         L_Resultat.SL_CODEMESSAGE = "00";
                         L_Resultat.SL_RESULTAT = "FALSE";
@@ -601,7 +601,7 @@ namespace TontineMobile.WCF
 
                     else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
                     {
-                        TontineMobile.WSBLL.clsTontinewebWSBLL C33 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                        TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         L_Resultat.SL_CODEMESSAGE = "00";
                         L_Resultat.SL_RESULTAT = "FALSE";
@@ -617,12 +617,12 @@ namespace TontineMobile.WCF
                         try
                         {
                             clsDonnee.pvgDemarrerTransaction();
-                            TontineMobile.WSBLL.clsTontinewebWSBLL C34 = new TontineMobile.WSBLL.clsTontinewebWSBLL();
+                            TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
 
 
                             //'*----VALIDATION DE LA LICENCE------*'
 
-                            LT_Message = C34.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
+                            LT_Message = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                             if (LT_Message[0].SL_RESULTAT == "FALSE")
                             {
                                 L_Resultat.SL_CODEMESSAGE = LT_Message[0].SL_CODEMESSAGE;
@@ -639,7 +639,7 @@ namespace TontineMobile.WCF
                             TontineMobile.BOJ.clsHttoken R_token = new TontineMobile.BOJ.clsHttoken();
 
                             //'*----Vérification du token-----*'
-                            R_token = C34.pvgDemandeToken(clsDonnee, AG_CODEAGENCE, TK_TOKEN, "03", EJ_IDEPARGNANTJOURNALIER, "2");
+                            R_token = clsTontinewebWSBLL.pvgDemandeToken(clsDonnee, AG_CODEAGENCE, TK_TOKEN, "03", EJ_IDEPARGNANTJOURNALIER, "2");
                             if (R_token.SL_RESULTAT == "FALSE")
                             {
                                 L_Resultat.SL_CODEMESSAGE = R_token.SL_CODEMESSAGE;
@@ -658,7 +658,7 @@ namespace TontineMobile.WCF
                             {
                                 System.Data.DataSet DS = new System.Data.DataSet();
                                 clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, CL_CODECLIENT as string };
-                                DS = C34.pvgChargerDansDataSetMICCLIENT(clsDonnee, clsObjetEnvoi);
+                                DS = clsTontinewebWSBLL.pvgChargerDansDataSetMICCLIENT(clsDonnee, clsObjetEnvoi);
                                 foreach (System.Data.DataRow DR_Resultat in DS.Tables[0].Rows)
                                 {
                                     CL_IDCLIENT = DR_Resultat["CL_IDCLIENT"].ToString();
@@ -674,7 +674,7 @@ namespace TontineMobile.WCF
                             }
 
                             //'*----Execution de la sp sql----*'
-                            LT_Resultat = C34.pvgSouscriptionVirementTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, CL_IDCLIENT, SO_CODESOUSCRIPTION, DATEJOURNEE, TYPEOPERATION);
+                            LT_Resultat = clsTontinewebWSBLL.pvgSouscriptionVirementTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, EJ_IDEPARGNANTJOURNALIER, CL_IDCLIENT, SO_CODESOUSCRIPTION, DATEJOURNEE, TYPEOPERATION);
 
 
                         }

@@ -383,7 +383,7 @@ namespace TontineMobile.WCF
                             {
                                 if (Resultat[0].CL_TELEPHONE != "")
                                 {
-                                    clsSmsoutWSBLL clstICSmsoutWSBLL = new clsSmsoutWSBLL();
+                                    clsSmsoutWSBLL clsSmsoutWSBLL = new clsSmsoutWSBLL();
                                     clsParams Params = new clsParams();
                                     TE_CODESMSTYPEOPERATION = "0005";
 
@@ -391,7 +391,7 @@ namespace TontineMobile.WCF
 
                                     Resultat[0].SL_LIBELLE1 = "C";
 
-                                    Params = clstICSmsoutWSBLL.pvgTraitementSms(clsDonnee, AG_CODEAGENCE,
+                                    Params = clsSmsoutWSBLL.pvgTraitementSms(clsDonnee, AG_CODEAGENCE,
                                         Resultat[0].PV_CODEPOINTVENTE, Resultat[0].CO_CODECOMPTE, Resultat[0].OB_NOMOBJET, Resultat[0].CL_TELEPHONE,
                                         OP_CODEOPERATEUR, System.DateTime.Parse(Resultat[0].MC_DATEPIECE), "", Resultat[0].CL_IDCLIENT,
                                         "", Resultat[0].SL_MESSAGECLIENT, TE_CODESMSTYPEOPERATION, "0", "01/01/1900",
