@@ -15,7 +15,7 @@ namespace TontineMobile.WCF
         public List<clsTontineCarte> pvgSelectCarteCarnet(String DATEJOURNEE, String AG_CODEAGENCE, String CL_CODECLIENT, String CT_CODECARTE, String SL_LOGIN, String SL_MOTDEPASSE, String SL_CLESESSION, String SL_VERSIONAPK, String LG_CODELANGUE, String OS_MACADRESSE, String OP_CODEOPERATEUR, String CM_IDCOMMERCIAL, String TYPEOPERATION)
         {
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi clsObjetenvoi = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsTontineCarte> LesRetours = new List<clsTontineCarte>();
             clsTontineCarte leRetour = new clsTontineCarte();
             List<clsMiccomptewebResultat> LesResultats = new List<clsMiccomptewebResultat>();
@@ -29,7 +29,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMicagence = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -41,7 +41,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(DATEJOURNEE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -53,7 +53,7 @@ namespace TontineMobile.WCF
             if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -65,7 +65,7 @@ namespace TontineMobile.WCF
             if(TYPEOPERATION == "02" && CM_IDCOMMERCIAL == "")
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -77,7 +77,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -90,7 +90,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -103,7 +103,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMicclient = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -119,7 +119,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_VERSIONAPK))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -131,7 +131,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_LOGIN))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -143,7 +143,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -155,7 +155,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_CLESESSION))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -167,11 +167,11 @@ namespace TontineMobile.WCF
                 try
                 {
                     //Recuperer les 16 caracteres privees de la cle communication
-                    clsObjetenvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    clsObjetenvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                    clsDonnee.vogUtilisateur = clsObjetenvoi.OE_X;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     //Commencement de la transaction      
                     clsDonnee.pvgDemarrerTransaction();
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
@@ -212,7 +212,7 @@ namespace TontineMobile.WCF
         public List<clsMicparametrelistevaleurtontine> pvgParametrelistevaleur(String AG_CODEAGENCE, String CODE, String SX_CODESEXE, String PL_CODEPARAMETRELISTE, String VP_MONTANT, String VP_TYPEPARAMETRE, String VP_DETAIL, String SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, String SL_VERSIONAPK, String LG_CODELANGUE, String OS_MACADRESSE)
         {
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi clsObjetenvoi = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsMicparametrelistevaleurtontine> LesRetours = new List<clsMicparametrelistevaleurtontine>();
             clsMicparametrelistevaleurtontine leRetour = new clsMicparametrelistevaleurtontine();
             List<clsMiccomptewebResultat> LesResultats = new List<clsMiccomptewebResultat>();
@@ -221,7 +221,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMicagence = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -233,7 +233,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -246,7 +246,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -258,7 +258,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -270,7 +270,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -282,7 +282,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -294,7 +294,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -306,11 +306,11 @@ namespace TontineMobile.WCF
             try
             {
                 //Recuperer les 16 caracteres privees de la cle communication
-                clsObjetenvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                clsObjetenvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                clsDonnee.vogUtilisateur = clsObjetenvoi.OE_X;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                 //Commencement de la transaction      
                 clsDonnee.pvgDemarrerTransaction();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
@@ -351,7 +351,7 @@ namespace TontineMobile.WCF
         public List<clsTontineCarte> pvgSelectCarteCarnetClient(String DATEJOURNEE, String AG_CODEAGENCE, String CL_CODECLIENT, String CT_CODECARTE, String SL_LOGIN, String SL_MOTDEPASSE, String SL_CLESESSION, String SL_VERSIONAPK, String LG_CODELANGUE, String OS_MACADRESSE, String OP_CODEOPERATEUR, String CM_IDCOMMERCIAL, String TYPEOPERATION)
         {
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi clsObjetenvoi = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsTontineCarte> LesRetours = new List<clsTontineCarte>();
             clsTontineCarte leRetour = new clsTontineCarte();
             List<clsMiccomptewebResultat> LesResultats = new List<clsMiccomptewebResultat>();
@@ -366,7 +366,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMicagence = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -378,7 +378,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(DATEJOURNEE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -390,7 +390,7 @@ namespace TontineMobile.WCF
             if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -403,7 +403,7 @@ namespace TontineMobile.WCF
             if(TYPEOPERATION == "02" && CM_IDCOMMERCIAL == "")
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -415,7 +415,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -428,7 +428,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMiccomptewebResultat = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -441,7 +441,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat clsMicclient = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
                 leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                 leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -456,7 +456,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_VERSIONAPK))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -468,7 +468,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_LOGIN))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -480,7 +480,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -492,7 +492,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_CLESESSION))
                 {
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                     leRetour.SL_CODEMESSAGE = LesResultats[0].SL_CODEMESSAGE;
                     leRetour.SL_RESULTAT = LesResultats[0].SL_RESULTAT;
@@ -503,11 +503,11 @@ namespace TontineMobile.WCF
                 try
                 {
                     //Recuperer les 16 caracteres privees de la cle communication
-                    clsObjetenvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    clsObjetenvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                    clsDonnee.vogUtilisateur = clsObjetenvoi.OE_X;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     //Commencement de la transaction      
                     clsDonnee.pvgDemarrerTransaction();
                     WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();

@@ -25,7 +25,7 @@ namespace TontineMobile.WCF
 																			string EJ_LONGITUDELATIITUDE, string TYPEOPERATION, string SL_LOGIN, 
 																			string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
 		{
-			clsObjetRetour dto = new clsObjetRetour();
+			clsObjetRetour clsObjetRetour = new clsObjetRetour();
 						
 			clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
@@ -613,9 +613,9 @@ namespace TontineMobile.WCF
 						//Fin transaction
 						if (Liste_clsMiccomptewebmotpasseoublie[0].SL_RESULTAT == "FALSE")
 						{
-							dto.SetValue(false);
+							clsObjetRetour.SetValue(false);
 						}
-						clsDonnee.pvgTerminerTransaction(!dto.OR_BOOLEEN);
+						clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
 					}
 					//Le mot de passe de la messagerie de l'agence ne sort pas du service
 					Liste_clsMiccomptewebmotpasseoublie[0].AG_EMAILMOTDEPASSE = "";

@@ -11,12 +11,12 @@ namespace TontineMobile.WCF
     {
         public clsCommissioncinetpay pvgCommissioncinetpay(string MONTANT, string MONTANTMF, string CODESERVICE, string TYPEOPERATION, string LG_CODELANGUE)
         {
-            clsObjetRetour V_objRetour = new clsObjetRetour();
-            clsObjetEnvoi V_objEnvoi = new clsObjetEnvoi();
-            V_objEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-            V_objEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;// Cle de cryptage
-            clsDonnee.vogUtilisateur = V_objEnvoi.OE_X;//Utilisateur
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;// Cle de cryptage
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;//Utilisateur
 
             List<clsCommissioncinetpay> V_lstCommissioncinetpay = new List<clsCommissioncinetpay>();
             clsCommissioncinetpay V_objCommissioncinetpay = new clsCommissioncinetpay();
@@ -27,7 +27,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -38,7 +38,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(MONTANT))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -50,7 +50,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(MONTANTMF))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -64,7 +64,7 @@ namespace TontineMobile.WCF
             if (double.TryParse(MONTANTMF, out vlpMontantMF) && double.TryParse(MONTANT, out vlpMontant) && vlpMontantMF > 0 && vlpMontant > 0)
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -107,8 +107,8 @@ namespace TontineMobile.WCF
             }
             finally
             {
-                if (V_lstCommissioncinetpay[0].SL_RESULTAT == "FALSE") { V_objRetour.SetValue(false); }
-                this.clsDonnee.pvgTerminerTransaction(!V_objRetour.OR_BOOLEEN);
+                if (V_lstCommissioncinetpay[0].SL_RESULTAT == "FALSE") { clsObjetRetour.SetValue(false); }
+                this.clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
             return V_lstCommissioncinetpay[0];
@@ -118,12 +118,12 @@ namespace TontineMobile.WCF
 
         public clsCommissioncinetpay pvgFraisTontine(string TC_CODECARTETYPECARNET, string TYPEOPERATION, string LG_CODELANGUE)
         {
-            clsObjetRetour V_objRetour = new clsObjetRetour();
-            clsObjetEnvoi V_objEnvoi = new clsObjetEnvoi();
-            V_objEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-            V_objEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;// Cle de cryptage
-            clsDonnee.vogUtilisateur = V_objEnvoi.OE_X;//Utilisateur
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;// Cle de cryptage
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;//Utilisateur
 
             List<clsCommissioncinetpay> V_lstCommissioncinetpay = new List<clsCommissioncinetpay>();
             clsCommissioncinetpay V_objCommissioncinetpay = new clsCommissioncinetpay();
@@ -132,7 +132,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -144,7 +144,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(TC_CODECARTETYPECARNET))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objCommissioncinetpay.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objCommissioncinetpay.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -187,8 +187,8 @@ namespace TontineMobile.WCF
             }
             finally
             {
-                if (V_lstCommissioncinetpay[0].SL_RESULTAT == "FALSE") { V_objRetour.SetValue(false); }
-                this.clsDonnee.pvgTerminerTransaction(!V_objRetour.OR_BOOLEEN);
+                if (V_lstCommissioncinetpay[0].SL_RESULTAT == "FALSE") { clsObjetRetour.SetValue(false); }
+                this.clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
 
             return V_lstCommissioncinetpay[0];
@@ -196,12 +196,12 @@ namespace TontineMobile.WCF
 
         public List<clsNumeroMobileMappe> pvgCompteMobileMappe(string LG_CODELANGUE, string AG_CODEAGENCE, string CO_CODECOMPTE, string CL_IDCLIENT, string CT_CODECARTE, string SO_TELEPHONE, string TYPEOPERATION, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string OS_MACADRESSE)
         {
-            clsObjetRetour V_objRetour = new clsObjetRetour();
-            clsObjetEnvoi V_objEnvoi = new clsObjetEnvoi();
-            V_objEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-            V_objEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;// Cle de cryptage
-            clsDonnee.vogUtilisateur = V_objEnvoi.OE_X;//Utilisateur
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;// Cle de cryptage
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;//Utilisateur
 
             List<clsNumeroMobileMappe> V_lstreponse = new List<clsNumeroMobileMappe>();
             clsNumeroMobileMappe V_objclsNumeroMobileMappe = new clsNumeroMobileMappe();
@@ -214,7 +214,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -226,7 +226,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -239,7 +239,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -251,7 +251,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0074", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -263,7 +263,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(CL_IDCLIENT))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -275,7 +275,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(CT_CODECARTE) && TYPEOPERATION != "05" && TYPEOPERATION != "06")
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -287,7 +287,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SO_TELEPHONE) && TYPEOPERATION == "06")
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -319,7 +319,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -332,7 +332,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -344,7 +344,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = V_objEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 V_lst = clsTontinewebWSBLL.pvgMobileSystemeException(this.clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 V_objclsNumeroMobileMappe.SL_CODEMESSAGE = V_lst[0].SL_CODEMESSAGE;
                 V_objclsNumeroMobileMappe.SL_RESULTAT = V_lst[0].SL_RESULTAT;
@@ -402,8 +402,8 @@ namespace TontineMobile.WCF
 
             finally
             {
-                if (V_lstreponse[0].SL_RESULTAT == "FALSE") { V_objRetour.SetValue(false); }
-                this.clsDonnee.pvgTerminerTransaction(!V_objRetour.OR_BOOLEEN);
+                if (V_lstreponse[0].SL_RESULTAT == "FALSE") { clsObjetRetour.SetValue(false); }
+                this.clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
             return V_lstreponse;
 

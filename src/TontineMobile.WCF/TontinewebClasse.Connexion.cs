@@ -35,13 +35,13 @@ namespace TontineMobile.WCF
         public clsClient pvgVerificationClient(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string OP_CODEOPERATEUR, string LG_CODELANGUE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string OS_MACADRESSE)
         {
             //objet retour de pvgControle 
-            clsObjetRetour OJS = new clsObjetRetour();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
             //Controle de remplissage
             List<clsMiccomptewebResultat> OJC = new List<clsMiccomptewebResultat>();
             //Erreur
             Boolean BG_ERREUR = false;
 
-            clsObjetEnvoi OE = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             //envoi type employé ou client AJOUTEE LE 11/06 2021
             string TYPEEMPLOYECLIENT = TYPEOPERATEUR;
             if (string.IsNullOrEmpty(TYPEEMPLOYECLIENT)) TYPEEMPLOYECLIENT = "02";
@@ -60,7 +60,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsClient clsEntityException = new clsClient();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -77,7 +77,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsClient clsEntityException = new clsClient();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -93,7 +93,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsClient clsEntityException = new clsClient();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -112,7 +112,7 @@ namespace TontineMobile.WCF
                     //Controle d'ereur
                     clsClient clsEntityException = new clsClient();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = OE.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Message d'erreur  
                     OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -126,7 +126,7 @@ namespace TontineMobile.WCF
                     //Controle d'ereur
                     clsClient clsEntityException = new clsClient();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = OE.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Message d'erreur  
                     OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -140,7 +140,7 @@ namespace TontineMobile.WCF
                     //Controle d'ereur
                     clsClient clsEntityException = new clsClient();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = OE.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Message d'erreur  
                     OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
                     clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -154,10 +154,10 @@ namespace TontineMobile.WCF
                 {
                     try
                     {
-                        OE.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                        OE.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                        clsDonnee.vogCleCryptage = OE.OE_D;
-                        clsDonnee.vogUtilisateur = OE.OE_X;
+                        clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                        clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                        clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                         clsDonnee.pvgDemarrerTransaction();
 
                         //Verification du client
@@ -184,7 +184,7 @@ namespace TontineMobile.WCF
                     }
                     finally
                     {
-                        clsDonnee.pvgTerminerTransaction(!OJS.OR_BOOLEEN);
+                        clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
                     return ObjListeRetour[0];
                 }
@@ -200,13 +200,13 @@ namespace TontineMobile.WCF
         public clsMiccomptewebUserLogin pvgUserLogin(string SL_LOGIN, string SL_MOTPASSE, string SL_VERSIONAPK, string TYPEOPERATEUR, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //objet retour de pvgControle 
-            clsObjetRetour OJS = new clsObjetRetour();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
             //Controle de remplissage
             List<clsMiccomptewebResultat> OJC = new List<clsMiccomptewebResultat>();
             //Erreur
             Boolean BG_ERREUR = false;
 
-            clsObjetEnvoi OE = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsMiccomptewebUserLogin> ObjListeRetour = new List<clsMiccomptewebUserLogin>();
 
             if (string.IsNullOrEmpty(LG_CODELANGUE))
@@ -214,7 +214,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -230,7 +230,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -244,7 +244,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -257,7 +257,7 @@ namespace TontineMobile.WCF
             {
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
@@ -272,7 +272,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -285,10 +285,10 @@ namespace TontineMobile.WCF
             {
                 try
                 {
-                    OE.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                    OE.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = OE.OE_D;
-                    clsDonnee.vogUtilisateur = OE.OE_X;
+                    clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
 
                     //Controle d'ereur
@@ -345,10 +345,10 @@ namespace TontineMobile.WCF
                                 string AG_EMAIL = "";
                                 string AG_EMAILMOTDEPASSE = "";
                                 DataSet dsAgence = new DataSet();
-                                OE.OE_PARAM = new string[] {
+                                clsObjetEnvoi.OE_PARAM = new string[] {
                                     ObjListeRetour[0].AG_CODEAGENCE
                                 };
-                                dsAgence = clsTontinewebWSBLL.pvgChargerDansDataSetAgence(clsDonnee, OE);
+                                dsAgence = clsTontinewebWSBLL.pvgChargerDansDataSetAgence(clsDonnee, clsObjetEnvoi);
                                 foreach (DataRow ObjLigneDataRow in dsAgence.Tables[0].Rows)
                                 {
                                     AG_EMAIL = ObjLigneDataRow["AG_EMAIL"].ToString();
@@ -391,7 +391,7 @@ namespace TontineMobile.WCF
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!OJS.OR_BOOLEEN || BG_ERREUR);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || BG_ERREUR);
                 }
 
             }
@@ -407,13 +407,13 @@ namespace TontineMobile.WCF
         public clsMiccomptewebUserLogin pvgUserLoginDeconnection(string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string TYPEOPERATEUR, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //objet retour de pvgControle 
-            clsObjetRetour OJS = new clsObjetRetour();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
             //Controle de remplissage
             List<clsMiccomptewebResultat> OJC = new List<clsMiccomptewebResultat>();
             //Erreur
             Boolean BG_ERREUR = false;
 
-            clsObjetEnvoi OE = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsMiccomptewebUserLogin> ObjListeRetour = new List<clsMiccomptewebUserLogin>();
 
             //Langue
@@ -422,7 +422,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -438,7 +438,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -452,7 +452,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -466,7 +466,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -480,7 +480,7 @@ namespace TontineMobile.WCF
                 //Controle d'ereur
                 clsMiccomptewebUserLogin clsEntityException = new clsMiccomptewebUserLogin();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 //Message d'erreur  
                 OJC = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0236", "01");
                 clsEntityException.SL_CODEMESSAGE = OJC[0].SL_CODEMESSAGE;
@@ -493,10 +493,10 @@ namespace TontineMobile.WCF
             {
                 try
                 {
-                    OE.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                    OE.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = OE.OE_D;
-                    clsDonnee.vogUtilisateur = OE.OE_X;
+                    clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
 
                     //Deconnexion
@@ -513,7 +513,7 @@ namespace TontineMobile.WCF
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!OJS.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
             }
             return ObjListeRetour[0];

@@ -16,15 +16,15 @@ namespace TontineMobile.WCF
         public List<clsPieceidentite> pvgChargerDansDataSetPourComboPieceidentite(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE,
            string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour loc_Retour = new clsObjetRetour();
-            clsObjetEnvoi loc_clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsPieceidentite> loc_Resultat = new List<clsPieceidentite>();
             clsPieceidentite loc_Objet = new clsPieceidentite();
             List<clsMiccomptewebResultat> loc_lisResult = new List<clsMiccomptewebResultat>();
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL locTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -36,7 +36,7 @@ namespace TontineMobile.WCF
             {
                 //Entrez Votre OS_MACADRESSE qui vous a était transmise
                 clsTontinewebWSBLL locTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -47,7 +47,7 @@ namespace TontineMobile.WCF
                 if (string.IsNullOrEmpty(SL_VERSIONAPK))
             { //Version de l'APK invalide ###0202###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -59,7 +59,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_LOGIN))
             {//1)SL_LOGIN=### Bonjour veuillez vous connecter ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -71,7 +71,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {//2)SL_MOTDEPASSE=### Bonjour veuillez vous rentrez votre mot de passe  ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -83,7 +83,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {//3)SL_CLESESSION=### Bonjour veuillez resaisir votre identifiant ou mot de passe ###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -95,10 +95,10 @@ namespace TontineMobile.WCF
             {
                 try
                 {
-                    loc_clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                    loc_clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
-                    clsDonnee.vogUtilisateur = loc_clsObjetEnvoi.OE_X;
+                    clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
                     //Validation de la Licence
                     loc_lisResult = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "02");
@@ -124,17 +124,17 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsPieceidentite> { new clsPieceidentite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsPieceidentite> { new clsPieceidentite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!loc_Retour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
                 return loc_Resultat;
             }
@@ -145,15 +145,15 @@ namespace TontineMobile.WCF
         public List<clsTontinemise> pvgChargerDansDataSetPourComboMise(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE,
           string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour loc_Retour = new clsObjetRetour();
-            clsObjetEnvoi loc_clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsTontinemise> loc_Resultat = new List<clsTontinemise>();
             clsTontinemise loc_Objet = new clsTontinemise();
             List<clsMiccomptewebResultat> loc_lisResult = new List<clsMiccomptewebResultat>();
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL locTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -165,7 +165,7 @@ namespace TontineMobile.WCF
             {
                 //Entrez Votre OS_MACADRESSE qui vous a était transmise
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -176,7 +176,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             { //Version de l'APK invalide LG_CODEMESSAGE=1
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -188,7 +188,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_LOGIN))
             {//1)SL_LOGIN=### Bonjour veuillez vous connecter ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -200,7 +200,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {//2)SL_MOTDEPASSE=### Bonjour veuillez vous rentrez votre mot de passe  ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -212,7 +212,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {//3)SL_CLESESSION=### Bonjour veuillez resaisir votre identifiant ou mot de passe ###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -224,10 +224,10 @@ namespace TontineMobile.WCF
             {
                 try
                 {
-                    loc_clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                    loc_clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
-                    clsDonnee.vogUtilisateur = loc_clsObjetEnvoi.OE_X;
+                    clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
                     //Validation de la Licence
                     loc_lisResult = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "02");
@@ -253,17 +253,17 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsTontinemise> { new clsTontinemise { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsTontinemise> { new clsTontinemise { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!loc_Retour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
             }
             return loc_Resultat;
@@ -319,15 +319,15 @@ namespace TontineMobile.WCF
         public List<clsActivite> pvgChargerDansDataSetPourComboActivite(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE,
            string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour loc_Retour = new clsObjetRetour();
-            clsObjetEnvoi loc_clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsActivite> loc_Resultat = new List<clsActivite>();
             clsActivite loc_Objet = new clsActivite();
             List<clsMiccomptewebResultat> loc_lisResult = new List<clsMiccomptewebResultat>();
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 TontineMobile.WSBLL.clsTontinewebWSBLL locTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -339,7 +339,7 @@ namespace TontineMobile.WCF
             {
                 //Entrez Votre OS_MACADRESSE qui vous a était transmise
                 TontineMobile.WSBLL.clsTontinewebWSBLL locTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -350,7 +350,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             { //Version de l'APK invalide ###0202###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -363,7 +363,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_LOGIN))
             {//1)SL_LOGIN=### Bonjour veuillez vous connecter ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -375,7 +375,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {//2)SL_MOTDEPASSE=### Bonjour veuillez vous rentrez votre mot de passe  ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -387,7 +387,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {//3)SL_CLESESSION=### Bonjour veuillez resaisir votre identifiant ou mot de passe ###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -399,10 +399,10 @@ namespace TontineMobile.WCF
             {
                 try
                 {
-                    loc_clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                    loc_clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
-                    clsDonnee.vogUtilisateur = loc_clsObjetEnvoi.OE_X;
+                    clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
                     TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     loc_lisResult = LocTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
@@ -418,17 +418,17 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsActivite> { new clsActivite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsActivite> { new clsActivite { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!loc_Retour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
             }
             return loc_Resultat;
@@ -439,8 +439,8 @@ namespace TontineMobile.WCF
         public List<clsCommune> pvgChargerDansDataSetPourComboCommune(string DATEJOURNEE, string VL_CODEVILLE, string SL_LOGIN, string SL_MOTDEPASSE,
            string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour loc_Retour = new clsObjetRetour();
-            clsObjetEnvoi loc_clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsCommune> loc_Resultat = new List<clsCommune>();
             clsCommune loc_Objet = new clsCommune();
             List<clsMiccomptewebResultat> loc_lisResult = new List<clsMiccomptewebResultat>();
@@ -448,7 +448,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 TontineMobile.WSBLL.clsTontinewebWSBLL locTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -460,7 +460,7 @@ namespace TontineMobile.WCF
             {
                 //Entrez Votre OS_MACADRESSE qui vous a était transmise
                 TontineMobile.WSBLL.clsTontinewebWSBLL locTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = locTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -473,7 +473,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             { //Version de l'APK invalide ###0202###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -485,7 +485,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_LOGIN))
             {//1)SL_LOGIN=### Bonjour veuillez vous connecter ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -497,7 +497,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {//2)SL_MOTDEPASSE=### Bonjour veuillez vous rentrez votre mot de passe  ### }
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -509,7 +509,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(SL_CLESESSION))
             {//3)SL_CLESESSION=### Bonjour veuillez resaisir votre identifiant ou mot de passe ###
                 TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 loc_lisResult = LocTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 loc_Objet.SL_CODEMESSAGE = loc_lisResult[0].SL_CODEMESSAGE;
                 loc_Objet.SL_RESULTAT = loc_lisResult[0].SL_RESULTAT;
@@ -521,10 +521,10 @@ namespace TontineMobile.WCF
             {
                 try
                 {
-                    loc_clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-                    loc_clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = loc_clsObjetEnvoi.OE_D;
-                    clsDonnee.vogUtilisateur = loc_clsObjetEnvoi.OE_X;
+                    clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
                     TontineMobile.WSBLL.clsTontinewebWSBLL LocTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                     loc_lisResult = LocTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "03");
@@ -540,17 +540,17 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsCommune> { new clsCommune { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 catch (System.Exception e)
                 {
-                    loc_Retour.SetValueMessage(false, e.Message);
+                    clsObjetRetour.SetValueMessage(false, e.Message);
                     loc_Resultat = new List<clsCommune> { new clsCommune { SL_RESULTAT = "FALSE", SL_MESSAGE = e.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!loc_Retour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
             }
                 return loc_Resultat;

@@ -16,8 +16,8 @@ namespace TontineMobile.WCF
         public List<clsProfession> pvgChargerDansDataSetPourComboProfession(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
 
-            clsObjetRetour pmvgObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi pmvgObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             List<clsProfession> ocollection = new List<clsProfession>();
             clsProfession cElt = new clsProfession();
@@ -26,7 +26,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -39,7 +39,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat cls2 = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -51,7 +51,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -63,7 +63,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -75,7 +75,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -87,7 +87,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -102,13 +102,13 @@ namespace TontineMobile.WCF
                 {
 
                     //Recuperation de la clé de cryptage initiale et la clé de la session utilisée pour les transaction
-                    pmvgObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    pmvgObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Affectation de la cle de cryptage initiale dans la session qui sera utilisée pour les transaction dans le serveur SQL
-                    clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Affectation de la cle utilisée dans la session à la variable vogUtilisateur de clsDonnee
-                    clsDonnee.vogUtilisateur = pmvgObjetEnvoi.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     //il faut initier demarrer la transaction. Il faut aussi obligatoirement terminer cette transaction avec Terminer ou rollbacker.
                     clsDonnee.pvgDemarrerTransaction();
@@ -130,20 +130,20 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsProfession> { new clsProfession { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 catch (Exception ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsProfession> { new clsProfession { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
 
                     ;
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!pmvgObjetRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
 
                 return ocollection;
@@ -156,8 +156,8 @@ namespace TontineMobile.WCF
         public List<clsPeriodicite> pvgChargerDansDataSetPourComboPeriodicite(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
 
-            clsObjetRetour pmvgObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi pmvgObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             List<clsPeriodicite> ocollection = new List<clsPeriodicite>();
             clsPeriodicite cElt = new clsPeriodicite();
@@ -166,7 +166,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -179,7 +179,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat cls2 = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -191,7 +191,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -203,7 +203,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -215,7 +215,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -227,7 +227,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -242,13 +242,13 @@ namespace TontineMobile.WCF
                 {
 
                     //Recuperation de la clé de cryptage initiale et la clé de la session utilisée pour les transaction
-                    pmvgObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    pmvgObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Affectation de la cle de cryptage initiale dans la session qui sera utilisée pour les transaction dans le serveur SQL
-                    clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Affectation de la cle utilisée dans la session à la variable vogUtilisateur de clsDonnee
-                    clsDonnee.vogUtilisateur = pmvgObjetEnvoi.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     //il faut initier demarrer la transaction. Il faut aussi obligatoirement terminer cette transaction avec Terminer ou rollbacker.
                     clsDonnee.pvgDemarrerTransaction();
@@ -270,19 +270,19 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsPeriodicite> { new clsPeriodicite { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 catch (Exception ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsPeriodicite> { new clsPeriodicite { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!pmvgObjetRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
 
                 return ocollection;
@@ -294,8 +294,8 @@ namespace TontineMobile.WCF
         public List<clsFormejuridique> pvgChargerDansDataSetPourComboFormjuridique(string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
 
-            clsObjetRetour pmvgObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi pmvgObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             List<clsFormejuridique> ocollection = new List<clsFormejuridique>();
             clsFormejuridique cElt = new clsFormejuridique();
@@ -304,7 +304,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -317,7 +317,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat cls2 = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -329,7 +329,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -341,7 +341,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -353,7 +353,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -365,7 +365,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -380,13 +380,13 @@ namespace TontineMobile.WCF
                 {
 
                     //Recuperation de la clé de cryptage initiale et la clé de la session utilisée pour les transaction
-                    pmvgObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    pmvgObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Affectation de la cle de cryptage initiale dans la session qui sera utilisée pour les transaction dans le serveur SQL
-                    clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Affectation de la cle utilisée dans la session à la variable vogUtilisateur de clsDonnee
-                    clsDonnee.vogUtilisateur = pmvgObjetEnvoi.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     //il faut initier demarrer la transaction. Il faut aussi obligatoirement terminer cette transaction avec Terminer ou rollbacker.
                     clsDonnee.pvgDemarrerTransaction();
@@ -407,19 +407,19 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsFormejuridique> { new clsFormejuridique { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 catch (Exception ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsFormejuridique> { new clsFormejuridique { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!pmvgObjetRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
 
                 return ocollection;
@@ -430,8 +430,8 @@ namespace TontineMobile.WCF
         public List<clsGuichet> pvgChargerDansDataSetPourComboGuichet(string AG_CODEAGENCE, string DATEJOURNEE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE, string OP_CODEOPERATEUR)
         {
 
-            clsObjetRetour pmvgObjetRetour = new clsObjetRetour();
-            clsObjetEnvoi pmvgObjetEnvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             List<clsGuichet> ocollection = new List<clsGuichet>();
             clsGuichet cElt = new clsGuichet();
@@ -440,7 +440,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -453,7 +453,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -465,7 +465,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -477,7 +477,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0203", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -489,7 +489,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -501,7 +501,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -513,7 +513,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -525,7 +525,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 cElt.SL_CODEMESSAGE = ocollectionresuleRetour[0].SL_CODEMESSAGE;
@@ -540,13 +540,13 @@ namespace TontineMobile.WCF
                 {
 
                     //Recuperation de la clé de cryptage initiale et la clé de la session utilisée pour les transaction
-                    pmvgObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    pmvgObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Affectation de la cle de cryptage initiale dans la session qui sera utilisée pour les transaction dans le serveur SQL
-                    clsDonnee.vogCleCryptage = pmvgObjetEnvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Affectation de la cle utilisée dans la session à la variable vogUtilisateur de clsDonnee
-                    clsDonnee.vogUtilisateur = pmvgObjetEnvoi.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     //il faut initier demarrer la transaction. Il faut aussi obligatoirement terminer cette transaction avec Terminer ou rollbacker.
                     clsDonnee.pvgDemarrerTransaction();
@@ -568,13 +568,13 @@ namespace TontineMobile.WCF
                 }
                 catch (System.Data.SqlClient.SqlException ex)
                 {
-                    pmvgObjetRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     ocollection = new List<clsGuichet> { new clsGuichet { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                     ;
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!pmvgObjetRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
 
                 return ocollection;

@@ -36,8 +36,8 @@ namespace TontineMobile.WCF
                                                                          string PL_NUMCOMPTE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK,
                                                                          string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour OR = new clsObjetRetour();
-            clsObjetEnvoi OE = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             List<clsPlancomptable> ListPlancomptable = new List<clsPlancomptable>();
             clsPlancomptable CLSPlancomptable = new clsPlancomptable();
@@ -51,7 +51,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
@@ -69,7 +69,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
@@ -88,7 +88,7 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat RIV_TYPERESULTAT = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
@@ -106,7 +106,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
@@ -124,7 +124,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
@@ -142,7 +142,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
@@ -160,7 +160,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
@@ -179,13 +179,13 @@ namespace TontineMobile.WCF
                 try
                 {
                     //Initialisation des objets OE
-                    OE.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    OE.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Cryptage de la chaine de connexion
-                    clsDonnee.vogCleCryptage = OE.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Alimenter la variable par le code utilisateur
-                    clsDonnee.vogUtilisateur = OE.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
                     //CONNEXION A LA BASE DE DONNEES
                     //Creation d'un objet de la classe BLL
@@ -205,12 +205,12 @@ namespace TontineMobile.WCF
                         return ListPlancomptable;
                     }
 
-                    OE.OE_PARAM = new string[] { vpcodecompteterminal, PL_NUMCOMPTE, vplettrageterminal };
+                    clsObjetEnvoi.OE_PARAM = new string[] { vpcodecompteterminal, PL_NUMCOMPTE, vplettrageterminal };
 
                     DataSet vodsPlancomptable = new DataSet();
 
                     //Appel de la méthode
-                    vodsPlancomptable = WSBLL.pvgChargerDansDataSetPlancomptable(clsDonnee, OE);
+                    vodsPlancomptable = WSBLL.pvgChargerDansDataSetPlancomptable(clsDonnee, clsObjetEnvoi);
 
                     if (vodsPlancomptable.Tables[0].Rows.Count > 0)
                     {
@@ -238,7 +238,7 @@ namespace TontineMobile.WCF
                 }
                 catch (SqlException ex)
                 {
-                    OR.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     CLSPlancomptable = new clsPlancomptable();
                     CLSPlancomptable.SL_RESULTAT = "FALSE";
                     CLSPlancomptable.SL_MESSAGE = ex.Message;
@@ -246,7 +246,7 @@ namespace TontineMobile.WCF
                 }
                 catch (Exception ex)
                 {
-                    OR.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     CLSPlancomptable = new clsPlancomptable();
                     CLSPlancomptable.SL_RESULTAT = "FALSE";
                     CLSPlancomptable.SL_MESSAGE = ex.Message;
@@ -254,7 +254,7 @@ namespace TontineMobile.WCF
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
 
                 return ListPlancomptable;
@@ -278,8 +278,8 @@ namespace TontineMobile.WCF
                                                                string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK,
                                                                string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour OR = new clsObjetRetour();
-            clsObjetEnvoi OE = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             List<clsSchemacomptable> ListSchemacomptable = new List<clsSchemacomptable>();
             clsSchemacomptable CLSSchemacomptable = new clsSchemacomptable();
@@ -290,7 +290,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
@@ -308,7 +308,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
@@ -325,7 +325,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
@@ -343,7 +343,7 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat RIV_TYPERESULTAT = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
@@ -360,7 +360,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
@@ -377,7 +377,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
@@ -394,7 +394,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
@@ -411,7 +411,7 @@ namespace TontineMobile.WCF
             {
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
-                clsDonnee.vogCleCryptage = OE.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 //Recuperation du message d'erreur
                 ListVerificationdelogin = WSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
@@ -429,13 +429,13 @@ namespace TontineMobile.WCF
                 try
                 {
                     //Initialisation des objets OE
-                    OE.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    OE.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Cryptage de la chaine de connexion
-                    clsDonnee.vogCleCryptage = OE.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     //Alimenter la variable par le code utilisateur
-                    clsDonnee.vogUtilisateur = OE.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
                     clsDonnee.pvgDemarrerTransaction();
                     //CONNEXION A LA BASE DE DONNEES
                     //Creation d'un objet de la classe BLL
@@ -455,35 +455,35 @@ namespace TontineMobile.WCF
                         return ListSchemacomptable[0];
                     }
 
-                    OE.OE_PARAM = new string[] { TS_CODETYPESCHEMACOMPTABLE };
+                    clsObjetEnvoi.OE_PARAM = new string[] { TS_CODETYPESCHEMACOMPTABLE };
 
                     DataSet vodsSchemacomptable = new DataSet();
 
                     CLSSchemacomptable = new clsSchemacomptable();
 
                     //Appel de la méthode
-                    CLSSchemacomptable = WSBLL.pvgTableLabelSchemacomptable(clsDonnee, OE);
+                    CLSSchemacomptable = WSBLL.pvgTableLabelSchemacomptable(clsDonnee, clsObjetEnvoi);
 
                     ListSchemacomptable.Add(CLSSchemacomptable);
                     
                 }
                 catch (SqlException ex)
                 {
-                    OR.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     CLSSchemacomptable = new clsSchemacomptable();
                     CLSSchemacomptable.SL_RESULTAT = "FALSE";
                     CLSSchemacomptable.SL_MESSAGE = ex.Message;
                 }
                 catch (Exception ex)
                 {
-                    OR.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     CLSSchemacomptable = new clsSchemacomptable();
                     CLSSchemacomptable.SL_RESULTAT = "FALSE";
                     CLSSchemacomptable.SL_MESSAGE = ex.Message;
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
 
                 return ListSchemacomptable.Count > 0 ? ListSchemacomptable[0] : CLSSchemacomptable;

@@ -34,8 +34,8 @@ namespace TontineMobile.WCF
         public List<clsTontinewebUserTransaction> pvgUserTransactionClient(string DATEJOURNEE, string AG_CODEAGENCE, string CL_CODECLIENT, string OP_CODEOPERATEUR, string CL_IDCLIENT, string MB_IDTIERS, string MC_DATEPIECE1, string MC_DATEPIECE2, string MC_NBRELIGNE, string CT_IDCARTE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //objtransaction
-            clsObjetRetour CL_OBT = new clsObjetRetour();
-            clsObjetEnvoi OBJENV = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
 
 
@@ -69,7 +69,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -102,7 +102,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -135,7 +135,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -169,7 +169,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -203,7 +203,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -237,7 +237,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -269,7 +269,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -304,7 +304,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -333,7 +333,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -360,7 +360,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -386,7 +386,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -412,7 +412,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -438,7 +438,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -464,7 +464,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -490,7 +490,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -516,7 +516,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -542,7 +542,7 @@ namespace TontineMobile.WCF
 
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -570,12 +570,12 @@ namespace TontineMobile.WCF
                     List<clsMiccompte> lstMiccompte = new List<clsMiccompte>();
 
                     //création de la classe d'envoie
-                    OBJENV.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    OBJENV.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
-                    clsDonnee.vogUtilisateur = OBJENV.OE_X;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     lstMiccompte = clsTontinewebWSBLL.pvgSelectPourReleveCompte(clsDonnee, new string[] { AG_CODEAGENCE, CL_CODECLIENT });
 
@@ -592,7 +592,7 @@ namespace TontineMobile.WCF
 
 
                         //assignation du cryptage
-                        clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -684,7 +684,7 @@ namespace TontineMobile.WCF
                     }
                     finally
                     {
-                        clsDonnee.pvgTerminerTransaction(CL_OBT.OR_BOOLEEN == false);
+                        clsDonnee.pvgTerminerTransaction(clsObjetRetour.OR_BOOLEEN == false);
                     }
                     return TabUsertransaction;
                 }
@@ -696,8 +696,8 @@ namespace TontineMobile.WCF
         public List<clsTontinewebUserTransaction> pvgBrouillard(string DATEJOURNEE, string AG_CODEAGENCE, string OP_CODEOPERATEUR, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //objtransaction
-            clsObjetRetour CL_OBT = new clsObjetRetour();
-            clsObjetEnvoi OBJENV = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
 
 
@@ -739,7 +739,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -773,7 +773,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -807,7 +807,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -841,7 +841,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -875,7 +875,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -903,7 +903,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -930,7 +930,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -955,7 +955,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -980,7 +980,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -1007,7 +1007,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -1036,7 +1036,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -1065,7 +1065,7 @@ namespace TontineMobile.WCF
 
 
                 //assignation du cryptage
-                clsDonnee.vogCleCryptage = OBJENV.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
 
 
@@ -1090,12 +1090,12 @@ namespace TontineMobile.WCF
                 try
                 {
                     //création de la classe d'envoie
-                    OBJENV.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    OBJENV.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //assignation du cryptage
-                    clsDonnee.vogCleCryptage = OBJENV.OE_D;
-                    clsDonnee.vogUtilisateur = OBJENV.OE_X;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
 
 
@@ -1164,7 +1164,7 @@ namespace TontineMobile.WCF
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(CL_OBT.OR_BOOLEEN == false);
+                    clsDonnee.pvgTerminerTransaction(clsObjetRetour.OR_BOOLEEN == false);
                 }
                 return TabUsertransaction;
             }

@@ -13,14 +13,14 @@ namespace TontineMobile.WCF
     {
         public clsMiccomptewebmotpasseoublie pvgSMSTraitement(string DATEJOURNEE, string AG_CODEAGENCE, string TE_CODESMSTYPEOPERATION, string CL_CODECLIENT, string MONTANTOPERATION, string MC_LIBELLE, string MC_REFERENCEPIECE, string SM_TELEPHONE, string PI_CODEPIECE, string PI_NUMPIECE, string MC_NOMTIERS, string OP_CODEOPERATEUR, string OP_CODEOPERATEURGUICHET, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
-            clsObjetRetour ClasseObjetretour = new clsObjetRetour();
-            clsObjetEnvoi clsObjetenvoi = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
-            clsObjetenvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-            clsObjetenvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
 
-            clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-            clsDonnee.vogUtilisateur = clsObjetenvoi.OE_X;
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
             if (string.IsNullOrEmpty(MC_LIBELLE)) { MC_LIBELLE = ""; }
             if (string.IsNullOrEmpty(MC_REFERENCEPIECE)) { MC_REFERENCEPIECE = ""; }
@@ -33,7 +33,7 @@ namespace TontineMobile.WCF
             if (string.IsNullOrEmpty(PI_CODEPIECE) && TE_CODESMSTYPEOPERATION == "16")
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0046", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -44,7 +44,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -56,7 +56,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(PI_NUMPIECE) && TE_CODESMSTYPEOPERATION == "16")
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0047", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -67,7 +67,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -78,7 +78,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -89,7 +89,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -100,7 +100,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(TE_CODESMSTYPEOPERATION))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0230", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -112,7 +112,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(CL_CODECLIENT) && TE_CODESMSTYPEOPERATION != "19" && TE_CODESMSTYPEOPERATION != "18" && TE_CODESMSTYPEOPERATION != "20")
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -124,7 +124,7 @@ namespace TontineMobile.WCF
             else if (string.IsNullOrEmpty(MONTANTOPERATION))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0059", "01");
                 ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                 ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -139,7 +139,7 @@ namespace TontineMobile.WCF
                 if (!TontineMobile.WSTOOLS.clsChaineCaractere.ClasseChaineCaractere.isDigit(MONTANTOPERATION))
                 {
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0060", "01");
                     ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                     ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -150,7 +150,7 @@ namespace TontineMobile.WCF
                 else if (string.IsNullOrEmpty(DATEJOURNEE))
                 {
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                     ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                     ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -161,7 +161,7 @@ namespace TontineMobile.WCF
                 else if (!WEB.WSTOOLS.clsDate.ClasseDate.pvgTestSiDate1(DATEJOURNEE))
                 {
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                     ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                     ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -172,14 +172,14 @@ namespace TontineMobile.WCF
                 else
                 {
                     ClasseJourneetravailBll = new clsJourneetravailWSBLL();
-                    clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
-                    clsObjetenvoi.OE_A = AG_CODEAGENCE;
-                    clsObjetenvoi.OE_J = DateTime.Parse(DATEJOURNEE);
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsObjetEnvoi.OE_A = AG_CODEAGENCE;
+                    clsObjetEnvoi.OE_J = DateTime.Parse(DATEJOURNEE);
 
-                    if (ClasseJourneetravailBll.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetenvoi) == "0")
+                    if (ClasseJourneetravailBll.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -190,7 +190,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(SM_TELEPHONE) && TE_CODESMSTYPEOPERATION != "19" && TE_CODESMSTYPEOPERATION != "18" && TE_CODESMSTYPEOPERATION != "20")
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0010", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -201,7 +201,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(MC_NOMTIERS))
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0202", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -213,7 +213,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(OP_CODEOPERATEUR))
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0203", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -225,7 +225,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(OP_CODEOPERATEURGUICHET) && TE_CODESMSTYPEOPERATION == "20")
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0237", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -236,7 +236,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(SL_LOGIN))
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -248,7 +248,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -259,7 +259,7 @@ namespace TontineMobile.WCF
                     else if (string.IsNullOrEmpty(SL_CLESESSION))
                     {
                         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = clsObjetenvoi.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         ListeClasseretourtest = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                         ClasseMiccomptewebmotpasseoublie.SL_CODEMESSAGE = ListeClasseretourtest[0].SL_CODEMESSAGE;
                         ClasseMiccomptewebmotpasseoublie.SL_RESULTAT = ListeClasseretourtest[0].SL_RESULTAT;
@@ -349,11 +349,11 @@ namespace TontineMobile.WCF
                             ClasseMiccomptewebmotpasseoublieRetour.SL_MESSAGE = Exp.Message;
                             ListeClasseretour.Insert(0, ClasseMiccomptewebmotpasseoublieRetour);
 
-                            ClasseObjetretour.SetValueMessage(false, Exp.Message);
+                            clsObjetRetour.SetValueMessage(false, Exp.Message);
                         }
                         finally
                         {
-                            clsDonnee.pvgTerminerTransaction(!ClasseObjetretour.OR_BOOLEEN);
+                            clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                         }
 
                         return ListeClasseretour[0];

@@ -17,8 +17,8 @@ namespace TontineMobile.WCF
         public List<clsTypeschemacomptable> pvgChargerDansDataSet3Operations(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET,string TO_CODETYPEOPERATION,string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK,string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //Déclaration des variables locales
-            clsObjetRetour voRetour = new clsObjetRetour();
-            clsObjetEnvoi voParam = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsTypeschemacomptable> vlisclsTypeschemacomptable = new List<clsTypeschemacomptable>();
             clsTypeschemacomptable vloclsTypeschemacomptable = new clsTypeschemacomptable();
             List<clsMiccomptewebResultat> vlisCode = new List<clsMiccomptewebResultat>();
@@ -28,7 +28,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -43,7 +43,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -58,7 +58,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -73,7 +73,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -89,7 +89,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -104,7 +104,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -119,7 +119,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -134,7 +134,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -149,7 +149,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 vloclsTypeschemacomptable.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -165,10 +165,10 @@ namespace TontineMobile.WCF
                 {
                     /////////////////////////******///////////////////////
                     //Affectaion des paramétres du Web.config aux proprietés de l'objet voParam
-                    voParam.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    voParam.OE_X = ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = voParam.OE_D;
-                    clsDonnee.vogUtilisateur = voParam.OE_X;
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     clsDonnee.pvgDemarrerTransaction();
 
@@ -185,11 +185,11 @@ namespace TontineMobile.WCF
                     }
 
                     //Définir les paramétres
-                    voParam.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET, SL_LOGIN,TO_CODETYPEOPERATION };
+                    clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET, SL_LOGIN,TO_CODETYPEOPERATION };
 
                     //Composer la requête
                     DataSet oData = new DataSet();
-                    oData = clsTontinewebWSBLL.pvgChargerDansDataSet3Operations(clsDonnee, voParam);
+                    oData = clsTontinewebWSBLL.pvgChargerDansDataSet3Operations(clsDonnee, clsObjetEnvoi);
 
                     if (oData.Tables[0].Rows.Count > 0)
                     {
@@ -220,17 +220,17 @@ namespace TontineMobile.WCF
 
                 catch (SqlException ex)
                 {
-                    voRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     vlisclsTypeschemacomptable = new List<clsTypeschemacomptable> { new clsTypeschemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
-                    voRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     vlisclsTypeschemacomptable = new List<clsTypeschemacomptable> { new clsTypeschemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!voRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
                 return vlisclsTypeschemacomptable;
             }
@@ -242,8 +242,8 @@ namespace TontineMobile.WCF
         {
          
             //Déclaration des variables locales
-            clsObjetRetour voRetour = new clsObjetRetour();
-            clsObjetEnvoi voParam = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsOperateur> vlisClsOperateur = new List<clsOperateur>();
             clsOperateur vloclsOperateur = new clsOperateur();
             List<clsMiccomptewebResultat> vlisCode = new List<clsMiccomptewebResultat>();
@@ -253,7 +253,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -268,7 +268,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -283,7 +283,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -298,7 +298,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -314,7 +314,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -329,7 +329,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -344,7 +344,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -359,7 +359,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -374,7 +374,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 vloclsOperateur.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -390,10 +390,10 @@ namespace TontineMobile.WCF
                 {
                     /////////////////////////******///////////////////////
                     //Affectaion des paramétres du Web.config aux proprietés de l'objet voParam
-                    voParam.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    voParam.OE_X = ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = voParam.OE_D;
-                    clsDonnee.vogUtilisateur = voParam.OE_X;
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     clsDonnee.pvgDemarrerTransaction();
 
@@ -410,11 +410,11 @@ namespace TontineMobile.WCF
                     }
 
                     //Définir les paramétres
-                    voParam.OE_PARAM = new string[] { AG_CODEAGENCE, OP_JOURNEEOUVERTE, OP_CODEOPERATEUR };
+                    clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, OP_JOURNEEOUVERTE, OP_CODEOPERATEUR };
 
                     //Composer la requête
                     DataSet oData = new DataSet();
-                    oData = clsTontinewebWSBLL.pvgChargerDansDataSetPourComboOP_CAISSIERPassationFond(clsDonnee, voParam);
+                    oData = clsTontinewebWSBLL.pvgChargerDansDataSetPourComboOP_CAISSIERPassationFond(clsDonnee, clsObjetEnvoi);
 
                     if (oData.Tables[0].Rows.Count > 0)
                     {
@@ -445,17 +445,17 @@ namespace TontineMobile.WCF
 
                 catch (SqlException ex)
                 {
-                    voRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     vlisClsOperateur = new List<clsOperateur> { new clsOperateur { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
-                    voRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     vlisClsOperateur = new List<clsOperateur> { new clsOperateur { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!voRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
                 return vlisClsOperateur;
             }
@@ -466,8 +466,8 @@ namespace TontineMobile.WCF
         public List<clsSchemacomptable> pvgChargerDansDataSetSC_SCHEMACOMPTABLECODE(string DATEJOURNEE, string AG_CODEAGENCE, string OB_NOMOBJET, string SC_SCHEMACOMPTABLECODE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //Déclaration des variables locales
-            clsObjetRetour voRetour = new clsObjetRetour();
-            clsObjetEnvoi voParam = new clsObjetEnvoi();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsSchemacomptable> vlisClsLiaison = new List<clsSchemacomptable>();
             clsSchemacomptable vloClsLiaison = new clsSchemacomptable();
             List<clsMiccomptewebResultat> vlisCode = new List<clsMiccomptewebResultat>();
@@ -477,7 +477,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -492,7 +492,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -508,7 +508,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -525,7 +525,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -541,7 +541,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -556,7 +556,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -571,7 +571,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -586,7 +586,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -601,7 +601,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
-                clsDonnee.vogCleCryptage = voParam.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 vlisCode = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
 
                 vloClsLiaison.SL_CODEMESSAGE = vlisCode[0].SL_CODEMESSAGE;
@@ -617,10 +617,10 @@ namespace TontineMobile.WCF
                 {
                     /////////////////////////******///////////////////////
                     //Affectaion des paramétres du Web.config aux proprietés de l'objet voParam
-                    voParam.OE_D = ConfigurationManager.AppSettings["OE_D"];
-                    voParam.OE_X = ConfigurationManager.AppSettings["OE_X"];
-                    clsDonnee.vogCleCryptage = voParam.OE_D;
-                    clsDonnee.vogUtilisateur = voParam.OE_X;
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     clsDonnee.pvgDemarrerTransaction();
 
@@ -637,11 +637,11 @@ namespace TontineMobile.WCF
                     }
 
                     //Définir les paramétres
-                    voParam.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET, SC_SCHEMACOMPTABLECODE };
+                    clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET, SC_SCHEMACOMPTABLECODE };
 
                     //Composer la requête
                     DataSet oData = new DataSet();
-                    oData = clsTontinewebWSBLL.pvgChargerDansDataSetSC_SCHEMACOMPTABLECODE(clsDonnee, voParam);
+                    oData = clsTontinewebWSBLL.pvgChargerDansDataSetSC_SCHEMACOMPTABLECODE(clsDonnee, clsObjetEnvoi);
 
                     if (oData.Tables[0].Rows.Count > 0)
                     {
@@ -687,17 +687,17 @@ namespace TontineMobile.WCF
 
                 catch (SqlException ex)
                 {
-                    voRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     vlisClsLiaison = new List<clsSchemacomptable> { new clsSchemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 catch (Exception ex)
                 {
-                    voRetour.SetValueMessage(false, ex.Message);
+                    clsObjetRetour.SetValueMessage(false, ex.Message);
                     vlisClsLiaison = new List<clsSchemacomptable> { new clsSchemacomptable { SL_RESULTAT = "FALSE", SL_MESSAGE = ex.Message } };
                 }
                 finally
                 {
-                    clsDonnee.pvgTerminerTransaction(!voRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                 }
                 return vlisClsLiaison;
             }

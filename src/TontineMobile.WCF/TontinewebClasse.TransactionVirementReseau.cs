@@ -697,10 +697,10 @@ namespace TontineMobile.WCF
             bool blnOtStatut = false;
 
             //Instance de l'objet de retour
-            clsObjetRetour clsTontinewebWSObjetRetour = new clsObjetRetour();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
 
             //Creation de l'instance de l'objet de l'envoi
-            clsObjetEnvoi clsTontinewebWSObjetEnvoi = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             var clsTotalmiccomptewebReseaux = new List<clsReseau>();
             clsReseau clsTotalmiccomptewebReseau = new clsReseau();
@@ -717,7 +717,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
 
@@ -738,7 +738,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -755,7 +755,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -773,7 +773,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -790,7 +790,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -807,7 +807,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0007", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -824,7 +824,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -841,7 +841,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -858,7 +858,7 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 //initialisation de la cle cryptage
-                clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                 ListeclsMiccomptewebResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                 clsTotalmiccomptewebReseau.SL_CODEMESSAGE = ListeclsMiccomptewebResultats[0].SL_CODEMESSAGE;
@@ -873,16 +873,16 @@ namespace TontineMobile.WCF
                 try
                 {
                     //Lecture de la cle de cryptage
-                    clsTontinewebWSObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+                    clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
 
                     //Lecture de l'utlisateur
-                    clsTontinewebWSObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+                    clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
 
                     //Initialisation de l'instance de clsDonnee
-                    clsDonnee.vogCleCryptage = clsTontinewebWSObjetEnvoi.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 
                     //Initialisation de l'utilisateur
-                    clsDonnee.vogUtilisateur = clsTontinewebWSObjetEnvoi.OE_X;
+                    clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
                     //-Validation de la cle de session--ÉTAPE 1 ************************************************
 
@@ -933,7 +933,7 @@ namespace TontineMobile.WCF
                 finally
                 {
                     //Validation des transaction
-                    clsDonnee.pvgTerminerTransaction(!clsTontinewebWSObjetRetour.OR_BOOLEEN);
+                    clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
 
 
 

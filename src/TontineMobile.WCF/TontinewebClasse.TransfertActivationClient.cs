@@ -13,20 +13,20 @@ namespace TontineMobile.WCF
         #region pvgTransfertportefeuilleclientTontine
         public clsMiccomptewebResultat pvgTransfertPortefeuilleClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string CM_IDCOMMERCIALINITIAL, string CM_IDCOMMERCIALFINAL, string[] EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION)
         {
-            clsObjetRetour Api_retour = new clsObjetRetour();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
             List<clsMiccomptewebResultat> SL_RESULTAT = new List<clsMiccomptewebResultat>();
             bool GE_Transaction = false;
-            clsObjetEnvoi Api_objet = new clsObjetEnvoi();
-            Api_objet.OE_D = ConfigurationManager.AppSettings["OE_D"];
-            Api_objet.OE_X = ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = Api_objet.OE_D;
-            clsDonnee.vogUtilisateur = Api_objet.OE_X;
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
             List<clsMiccomptewebResultat> SL_Result = new List<clsMiccomptewebResultat>();
             if (EJ_IDEPARGNANTJOURNALIER == null)
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -38,7 +38,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -50,7 +50,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -62,7 +62,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -74,7 +74,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -86,7 +86,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -98,7 +98,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -109,14 +109,14 @@ namespace TontineMobile.WCF
             else
             {
                 clsJourneetravailWSBLL JourneetravailWSBLL = new clsJourneetravailWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
-                Api_objet.OE_A = AG_CODEAGENCE;
-                Api_objet.OE_J = DateTime.Parse(DATEJOURNEE);
-                if (JourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, Api_objet) == "0")
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                clsObjetEnvoi.OE_A = AG_CODEAGENCE;
+                clsObjetEnvoi.OE_J = DateTime.Parse(DATEJOURNEE);
+                if (JourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -128,7 +128,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -140,7 +140,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -152,7 +152,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -164,7 +164,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -211,8 +211,8 @@ namespace TontineMobile.WCF
                     }
                     finally
                     {
-                        if (SL_Result.Exists(r => r.SL_RESULTAT == "FALSE")) Api_retour.SetValue(false);
-                        clsDonnee.pvgTerminerTransaction(!Api_retour.OR_BOOLEEN);
+                        if (SL_Result.Exists(r => r.SL_RESULTAT == "FALSE")) clsObjetRetour.SetValue(false);
+                        clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
                     return SL_Result[0];
 
@@ -226,20 +226,20 @@ namespace TontineMobile.WCF
         #region pvgActivationDesactivationClientTontine
         public clsMiccomptewebResultat pvgActivationDesactivationClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION)
         {
-            clsObjetRetour Api_retour = new clsObjetRetour();
+            clsObjetRetour clsObjetRetour = new clsObjetRetour();
             List<clsMiccomptewebResultat> SL_RESULTAT = new List<clsMiccomptewebResultat>();
             bool GE_Transaction = false;
-            clsObjetEnvoi Api_objet = new clsObjetEnvoi();
-            Api_objet.OE_D = ConfigurationManager.AppSettings["OE_D"];
-            Api_objet.OE_X = ConfigurationManager.AppSettings["OE_X"];
-            clsDonnee.vogCleCryptage = Api_objet.OE_D;
-            clsDonnee.vogUtilisateur = Api_objet.OE_X;
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
+            clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
             List<clsMiccomptewebResultat> SL_Result = new List<clsMiccomptewebResultat>();
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -251,7 +251,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -263,7 +263,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -275,7 +275,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -287,7 +287,7 @@ namespace TontineMobile.WCF
             {
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                 Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -298,14 +298,14 @@ namespace TontineMobile.WCF
             else
             {
                 clsJourneetravailWSBLL JourneetravailWSBLL = new clsJourneetravailWSBLL();
-                clsDonnee.vogCleCryptage = Api_objet.OE_D;
-                Api_objet.OE_A = AG_CODEAGENCE;
-                Api_objet.OE_J = DateTime.Parse(DATEJOURNEE);
-                if (JourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, Api_objet) == "0")
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                clsObjetEnvoi.OE_A = AG_CODEAGENCE;
+                clsObjetEnvoi.OE_J = DateTime.Parse(DATEJOURNEE);
+                if (JourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -317,7 +317,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -329,7 +329,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -341,7 +341,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -353,7 +353,7 @@ namespace TontineMobile.WCF
                 {
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = Api_objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
                     Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
@@ -396,8 +396,8 @@ namespace TontineMobile.WCF
                     }
                     finally
                     {
-                        if (SL_Result.Exists(r => r.SL_RESULTAT == "FALSE")) Api_retour.SetValue(false);
-                        clsDonnee.pvgTerminerTransaction(!Api_retour.OR_BOOLEEN);
+                        if (SL_Result.Exists(r => r.SL_RESULTAT == "FALSE")) clsObjetRetour.SetValue(false);
+                        clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
                     }
 
                     return SL_Result[0];

@@ -19,16 +19,16 @@ namespace TontineMobile.WCF
             string vaStartTime = "";
 
             clsObjetRetour Retour = new clsObjetRetour();
-            clsObjetEnvoi objet = new clsObjetEnvoi();
+            clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
 
 
 
-            objet.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
-            objet.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
+            clsObjetEnvoi.OE_D = System.Configuration.ConfigurationManager.AppSettings["OE_D"];
+            clsObjetEnvoi.OE_X = System.Configuration.ConfigurationManager.AppSettings["OE_X"];
 
-            clsDonnee.vogCleCryptage = objet.OE_D;
-            clsDonnee.vogUtilisateur = objet.OE_X;
+            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+            clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
             List<clsResultatOperation1> Resultat = new List<clsResultatOperation1>();
             List<clsMiccomptewebResultat> clsMiccomptewebResultat = new List<clsMiccomptewebResultat>();
@@ -53,7 +53,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -66,7 +66,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -81,7 +81,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -93,7 +93,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -105,7 +105,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -117,7 +117,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0157", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -130,7 +130,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -143,7 +143,7 @@ namespace TontineMobile.WCF
             {
                 clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                 clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
                 oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                 oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -156,15 +156,15 @@ namespace TontineMobile.WCF
             {
 
                 clsJourneetravailWSBLL = new clsJourneetravailWSBLL();
-                clsDonnee.vogCleCryptage = objet.OE_D;
-                objet.OE_A = AG_CODEAGENCE;
-                objet.OE_J = System.DateTime.Parse(DATEJOURNEE);
+                clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
+                clsObjetEnvoi.OE_A = AG_CODEAGENCE;
+                clsObjetEnvoi.OE_J = System.DateTime.Parse(DATEJOURNEE);
 
-                if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, objet) == "0")
+                if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -176,7 +176,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0202", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -189,7 +189,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0203", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -202,7 +202,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -214,7 +214,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -226,7 +226,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -238,7 +238,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -250,7 +250,7 @@ namespace TontineMobile.WCF
                 {
                     clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                     clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                    clsDonnee.vogCleCryptage = objet.OE_D;
+                    clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0230", "01");
                     oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                     oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -269,7 +269,7 @@ namespace TontineMobile.WCF
 
                             clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                             clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                            clsDonnee.vogCleCryptage = objet.OE_D;
+                            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                             clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0231", "01");
                             oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                             oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -283,7 +283,7 @@ namespace TontineMobile.WCF
                         {
                             clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                             clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                            clsDonnee.vogCleCryptage = objet.OE_D;
+                            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                             clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0232", "01");
                             oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                             oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -295,7 +295,7 @@ namespace TontineMobile.WCF
                         {
                             clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                             clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                            clsDonnee.vogCleCryptage = objet.OE_D;
+                            clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                             clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0233", "01");
                             oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                             oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -312,7 +312,7 @@ namespace TontineMobile.WCF
                     {
                         clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                         clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = objet.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0059", "01");
                         oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                         oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
@@ -324,7 +324,7 @@ namespace TontineMobile.WCF
                     {
                         clsResultatOperation1 oCClsResultatOperation = new clsResultatOperation1();
                         clsTontinewebWSBLL oTontinewebWSBLL = new clsTontinewebWSBLL();
-                        clsDonnee.vogCleCryptage = objet.OE_D;
+                        clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                         clsMiccomptewebResultat = oTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0060", "01");
                         oCClsResultatOperation.SL_CODEMESSAGE = clsMiccomptewebResultat[0].SL_CODEMESSAGE;
                         oCClsResultatOperation.SL_RESULTAT = clsMiccomptewebResultat[0].SL_RESULTAT;
