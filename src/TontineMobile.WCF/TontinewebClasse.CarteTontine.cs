@@ -372,7 +372,7 @@ namespace TontineMobile.WCF
         {
             clsMiccomptewebResultat clsMiccomptewebResultat = new clsMiccomptewebResultat();
 
-            foreach(clsParametreCartediffere Objet2 in Objet){
+            foreach(clsParametreCartediffere clsParametreCartediffere in Objet){
 
             clsDonnee = new TontineMobile.WSTOOLS.clsDonnee();
             #region CRYPTAGE  et ENCRYPTAGE 1: KEY  2:VALUE
@@ -384,10 +384,10 @@ namespace TontineMobile.WCF
             #endregion
 
            
-                 clsMiccomptewebResultat clsMiccomptewebResultatCarte = pvgCreationCarteTontineBis(Objet2.LG_CODELANGUE,Objet2.AG_CODEAGENCE,Objet2.OP_CODEOPERATEUR,
-                                                                                            Objet2.EJ_IDEPARGNANTJOURNALIER,Objet2.DATEJOURNEE,Objet2.CM_IDCOMMERCIAL,
-                                                                                            Objet2.MI_VALEUR,Objet2.TY_CODETYPECARTE,Objet2.CT_IDCARTECARNET,
-                                                                                            Objet2.CT_DUREE,Objet2.PE_CODEPERIODICITE,Objet2.TC_CODECARTETYPECARNET,Objet2.SL_LOGIN,Objet2.SL_MOTPASSE,Objet2.OS_MACADRESSE,Objet2.TYPEOPERATION,clsDonnee,clsObjetEnvoi
+                 clsMiccomptewebResultat clsMiccomptewebResultatCarte = pvgCreationCarteTontineBis(clsParametreCartediffere.LG_CODELANGUE,clsParametreCartediffere.AG_CODEAGENCE,clsParametreCartediffere.OP_CODEOPERATEUR,
+                                                                                            clsParametreCartediffere.EJ_IDEPARGNANTJOURNALIER,clsParametreCartediffere.DATEJOURNEE,clsParametreCartediffere.CM_IDCOMMERCIAL,
+                                                                                            clsParametreCartediffere.MI_VALEUR,clsParametreCartediffere.TY_CODETYPECARTE,clsParametreCartediffere.CT_IDCARTECARNET,
+                                                                                            clsParametreCartediffere.CT_DUREE,clsParametreCartediffere.PE_CODEPERIODICITE,clsParametreCartediffere.TC_CODECARTETYPECARNET,clsParametreCartediffere.SL_LOGIN,clsParametreCartediffere.SL_MOTPASSE,clsParametreCartediffere.OS_MACADRESSE,clsParametreCartediffere.TYPEOPERATION,clsDonnee,clsObjetEnvoi
                                                                                             );
                  //Le premier echec du lot reste la reponse
                  if (clsMiccomptewebResultat.SL_RESULTAT != "FALSE") clsMiccomptewebResultat = clsMiccomptewebResultatCarte;

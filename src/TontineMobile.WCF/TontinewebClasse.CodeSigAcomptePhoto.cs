@@ -379,10 +379,10 @@ public partial class TontinewebClasse : ITontinewebClasse
 
     public static bool IsNetworkConnected()
     {
-        bool ___bRetVal = SystemInformation.Network;
-        if (___bRetVal)
+        bool vlpConnecte = SystemInformation.Network;
+        if (vlpConnecte)
         {
-            ___bRetVal = false;
+            vlpConnecte = false;
             ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT NetConnectionStatus FROM Win32_NetworkAdapter");
             foreach (ManagementObject queryObj in searcher.Get())
             {
@@ -390,14 +390,14 @@ public partial class TontinewebClasse : ITontinewebClasse
                 {
                     if (Convert.ToInt32(queryObj["NetConnectionStatus"]).Equals(2))
                     {
-                        ___bRetVal = true;
+                        vlpConnecte = true;
                         break;
                     }
                 }
             }
             searcher.Dispose();
         }
-        return ___bRetVal;
+        return vlpConnecte;
     }
 
     public TontineMobile.BOJ.clsMiccomptewebUserLogin pvgUploadPhotoSignature(  string DATEJOURNEE, string PHOTO, string SIGNATURE, string NOMPHOTO, string NOMSIGNATURE,

@@ -360,10 +360,10 @@ namespace TontineMobile.WCF
                                 string FromMail = AG_EMAIL;
                                 string FromMailPassword = AG_EMAILMOTDEPASSE;
                                 string ToMail = ObjListeRetour[0].CL_EMAIL;
-                                string ToCCMail = "";
-                                string Cc = "";
-                                string CheminDePieceJointe = "";
-                                sendmail(SL_MESSAGEOBJETEMAIL, SL_MESSAGEEMAIL, FromMail, FromMailPassword, ToMail, ToCCMail, Cc, CheminDePieceJointe);
+                                string PieceJointe1 = "";
+                                string PieceJointe2 = "";
+                                string PieceJointe3 = "";
+                                sendmail(SL_MESSAGEOBJETEMAIL, SL_MESSAGEEMAIL, FromMail, FromMailPassword, ToMail, PieceJointe1, PieceJointe2, PieceJointe3);
                             }
 
                         }

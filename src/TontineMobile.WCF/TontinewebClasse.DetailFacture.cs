@@ -216,11 +216,11 @@ namespace TontineMobile.WCF
                                     string Emeteur = clsResultatOperation1[0].AG_EMAIL;
                                     string MotdepasseEmeteur = clsResultatOperation1[0].AG_EMAILMOTDEPASSE;
                                     string Recepteurs = clsResultatOperation1[0].EJ_EMAIL;
-                                    string Recepteurscopiecarbone = "";
-                                    string Recepteursmasques = "";
-                                    string Fichierjoints = "";
+                                    string Fichierjoint1 = "";
+                                    string Fichierjoint2 = "";
+                                    string Fichierjoint3 = "";
 
-                                    sendmail(Objet, Client, Emeteur, MotdepasseEmeteur, Recepteurs, Recepteurscopiecarbone, Recepteursmasques, Fichierjoints);
+                                    sendmail(Objet, Client, Emeteur, MotdepasseEmeteur, Recepteurs, Fichierjoint1, Fichierjoint2, Fichierjoint3);
                                 }
 
                             }
@@ -434,7 +434,7 @@ namespace TontineMobile.WCF
                                 PI_CODEPIECE = dr2["PI_CODEPIECE"].ToString();
                                 MC_NUMPIECETIERS = dr2["DT_NUMPIECETIERS"].ToString();
                                 MONTANT = double.Parse(dr2["DT_PU"].ToString()).ToString();
-                                OP_CODEOPERATEUR = dr2["OP_CODEOPERATEUR"].ToString().ToString();
+                                OP_CODEOPERATEUR = dr2["OP_CODEOPERATEUR"].ToString();
                                 clsResultatOperation1 = clsTontinewebWSBLL.pvgVersementTontine(clsDonnee, LG_CODELANGUE, AG_CODEAGENCE, NO_CODENATUREVIREMENT1, EJ_CODEEPARGNANTJOURNALIER, CT_CODECARTE, MI_CODEMISE, STICKER, ST_STICKERCODE1, ST_STICKERCODE2, MC_NOMTIERS, PI_CODEPIECE, MC_NUMPIECETIERS, MONTANT, SM_TELEPHONE, DATEJOURNEE, OP_CODEOPERATEUR, SIGNATURE, TYPEOPERATION);
                                 foreach (clsResultatOperation1 dr1 in clsResultatOperation1)
                                 {
@@ -460,10 +460,10 @@ namespace TontineMobile.WCF
                                             string Emeteur = clsResultatOperation1[0].AG_EMAIL;
                                             string MotdepasseEmeteur = clsResultatOperation1[0].AG_EMAILMOTDEPASSE;
                                             string Recepteurs = clsResultatOperation1[0].EJ_EMAIL;
-                                            string Recepteurscopiecarbone = "";
-                                            string Recepteursmasques = "";
-                                            string Fichierjoints = "";
-                                            sendmail(Objet, Client, Emeteur, MotdepasseEmeteur, Recepteurs, Recepteurscopiecarbone, Recepteursmasques, Fichierjoints);
+                                            string Fichierjoint1 = "";
+                                            string Fichierjoint2 = "";
+                                            string Fichierjoint3 = "";
+                                            sendmail(Objet, Client, Emeteur, MotdepasseEmeteur, Recepteurs, Fichierjoint1, Fichierjoint2, Fichierjoint3);
                                         }
 
                                     }
@@ -558,11 +558,11 @@ namespace TontineMobile.WCF
                                 string Objet = "Code de validation";
                                 string Client = "Merci de bien vouloir recevoir votre code de validation : " + clsHttoken.TK_TOKEN;
                                 string Recepteurs = EJ_EMAIL;
-                                string Recepteurscopiecarbone = "";
-                                string Recepteursmasques = "";
-                                string Fichierjoints = "";
+                                string Fichierjoint1 = "";
+                                string Fichierjoint2 = "";
+                                string Fichierjoint3 = "";
 
-                                sendmail(Objet, Client, Emeteur, MotdepasseEmeteur, Recepteurs, Recepteurscopiecarbone, Recepteursmasques, Fichierjoints);
+                                sendmail(Objet, Client, Emeteur, MotdepasseEmeteur, Recepteurs, Fichierjoint1, Fichierjoint2, Fichierjoint3);
                             }
                         }
                     }

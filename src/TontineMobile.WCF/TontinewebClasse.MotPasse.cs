@@ -213,16 +213,16 @@ namespace TontineMobile.WCF
                     if (CL_CONTACT.Contains("@") && CheckForInternetConnection())
                     {
 
-                        string myBody = clsMiccomptewebmotpasseoublieBOJ[0].SL_MESSAGEOBJET;
-                        string mySubject = clsMiccomptewebmotpasseoublieBOJ[0].SL_MESSAGECLIENT + " ";
+                        string mySubject = clsMiccomptewebmotpasseoublieBOJ[0].SL_MESSAGEOBJET;
+                        string myBody = clsMiccomptewebmotpasseoublieBOJ[0].SL_MESSAGECLIENT + " ";
                         string myGmail = clsMiccomptewebmotpasseoublieBOJ[0].AG_EMAIL;
                         string myGmailPassword = clsMiccomptewebmotpasseoublieBOJ[0].AG_EMAILMOTDEPASSE;
                         string myTo = CL_CONTACT;
-                        string myAttachment = "";
-                        string myCC = "";
-                        string clsParams = "";
+                        string myAttachment1 = "";
+                        string myAttachment2 = "";
+                        string myAttachment3 = "";
 
-                        sendmail(myBody, mySubject, myGmail, myGmailPassword, myTo, myAttachment, myCC, clsParams);
+                        sendmail(mySubject, myBody, myGmail, myGmailPassword, myTo, myAttachment1, myAttachment2, myAttachment3);
                     }
                 }
             }

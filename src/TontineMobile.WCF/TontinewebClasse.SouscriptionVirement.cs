@@ -31,7 +31,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -46,7 +46,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -61,7 +61,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -76,7 +76,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "L\'agence est obligatoire !!!";
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
             else if (string.IsNullOrEmpty(ID_CLIENTSIG))
             {
@@ -87,7 +87,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "Le code sig est obligatoire !!!";
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
             else if (string.IsNullOrEmpty(AG_CODEAGENCESIG))
             {
@@ -98,7 +98,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "Le code de l\'agence sig est obligatoire !!!";
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
             else if (string.IsNullOrEmpty(DATEJOURNEE))
             {
@@ -109,7 +109,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
             //'------Date format obligatoire------'
@@ -123,7 +123,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
             //'-------JOURNEE DE TRAVAIL-------'
@@ -143,7 +143,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 //'*-----TYPEOPERATION-----*'
@@ -155,7 +155,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_MESSAGE = "Le type opération n\'est pas correct !!!";
                     L_Resultat.SL_CODEMESSAGE = "00";
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
 
@@ -170,7 +170,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 //'*-----TYPEOPERATION-----*'
@@ -183,7 +183,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 //'*----Login obligatoire------*'
@@ -197,7 +197,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
 
@@ -212,7 +212,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 //'*----Clé de session obligatoiore---*'
@@ -226,7 +226,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
 
@@ -240,7 +240,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = "FALSE";
                     L_Resultat.SL_MESSAGE = "Token invalide !!!";
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
 
@@ -254,7 +254,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = "FALSE";
                     L_Resultat.SL_MESSAGE = "Le code de l\'épargnant est obligatoire !!!";
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 else
@@ -276,7 +276,7 @@ namespace TontineMobile.WCF
                             L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                             L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                             LT_Resultat.Add(L_Resultat);
-                            return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                            return LT_Resultat[0];
                         }
 
 
@@ -293,7 +293,7 @@ namespace TontineMobile.WCF
                             L_Resultat.SL_RESULTAT = R_token.SL_RESULTAT;
                             L_Resultat.SL_MESSAGE = R_token.SL_MESSAGE;
                             LT_Resultat.Add(L_Resultat);
-                            return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                            return LT_Resultat[0];
                         }
 
                         //'-----RECUPERATION DE L ID CLIENT------'
@@ -333,7 +333,7 @@ namespace TontineMobile.WCF
                         }
                         clsDonnee.pvgTerminerTransaction(! clsObjetRetour.OR_BOOLEEN);
                     }
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
             }
 
@@ -369,7 +369,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -384,7 +384,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -399,7 +399,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -414,7 +414,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = "L\'agence est obligatoire !!!";
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
 
@@ -429,7 +429,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
             //'------Date format obligatoire------'
@@ -443,7 +443,7 @@ namespace TontineMobile.WCF
                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                 LT_Resultat.Add(L_Resultat);
-                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                return LT_Resultat[0];
             }
 
             //'-------JOURNEE DE TRAVAIL-------'
@@ -463,7 +463,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 //'*-----TYPEOPERATION-----*'
@@ -477,7 +477,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
 
@@ -488,7 +488,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_MESSAGE = "Le type opération n\'est pas correct !!!";
                     L_Resultat.SL_CODEMESSAGE = "00";
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 //'*-----CL_ID-----*'
@@ -502,7 +502,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = "L\'id du client est obligatoire !!!";
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 // '*-----CL_CODE----*'
@@ -515,7 +515,7 @@ namespace TontineMobile.WCF
                     L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                     L_Resultat.SL_MESSAGE = "Le code du client est obligatoire !!!";
                     LT_Resultat.Add(L_Resultat);
-                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                    return LT_Resultat[0];
                 }
 
                 else
@@ -535,7 +535,7 @@ namespace TontineMobile.WCF
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                         LT_Resultat.Add(L_Resultat);
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
 
 
@@ -550,7 +550,7 @@ namespace TontineMobile.WCF
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                         LT_Resultat.Add(L_Resultat);
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
 
 
@@ -565,7 +565,7 @@ namespace TontineMobile.WCF
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                         LT_Resultat.Add(L_Resultat);
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
 
                     //'*----Clé de session obligatoiore---*'
@@ -579,7 +579,7 @@ namespace TontineMobile.WCF
                         L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                         L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                         LT_Resultat.Add(L_Resultat);
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
 
 
@@ -593,7 +593,7 @@ namespace TontineMobile.WCF
                         L_Resultat.SL_RESULTAT = "FALSE";
                         L_Resultat.SL_MESSAGE = "Token invalide !!!";
                         LT_Resultat.Add(L_Resultat);
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
 
 
@@ -607,7 +607,7 @@ namespace TontineMobile.WCF
                         L_Resultat.SL_RESULTAT = "FALSE";
                         L_Resultat.SL_MESSAGE = "Le code de l\'épargnant est obligatoire !!!";
                         LT_Resultat.Add(L_Resultat);
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
 
                     else
@@ -629,7 +629,7 @@ namespace TontineMobile.WCF
                                 L_Resultat.SL_RESULTAT = LT_Message[0].SL_RESULTAT;
                                 L_Resultat.SL_MESSAGE = LT_Message[0].SL_MESSAGE;
                                 LT_Resultat.Add(L_Resultat);
-                                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                                return LT_Resultat[0];
                             }
 
 
@@ -646,7 +646,7 @@ namespace TontineMobile.WCF
                                 L_Resultat.SL_RESULTAT = R_token.SL_RESULTAT;
                                 L_Resultat.SL_MESSAGE = R_token.SL_MESSAGE;
                                 LT_Resultat.Add(L_Resultat);
-                                return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                                return LT_Resultat[0];
                             }
 
 
@@ -669,7 +669,7 @@ namespace TontineMobile.WCF
                                     L_Resultat.SL_RESULTAT = "FALSE";
                                     L_Resultat.SL_MESSAGE = "Client inexistant !!!";
                                     LT_Resultat.Add(L_Resultat);
-                                    return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                                    return LT_Resultat[0];
                                 }
                             }
 
@@ -701,7 +701,7 @@ namespace TontineMobile.WCF
                             }
                             clsDonnee.pvgTerminerTransaction(! clsObjetRetour.OR_BOOLEEN);
                         }
-                        return LT_Resultat[0] as TontineMobile.BOJ.clsResultat;
+                        return LT_Resultat[0];
                     }
                 }
             }

@@ -411,10 +411,10 @@ namespace TontineMobile.WCF
                                     string mailFrom = Resultat[0].AG_EMAIL;
                                     string mailFromPwd = Resultat[0].AG_EMAILMOTDEPASSE;
                                     string mailTo = Resultat[0].EJ_EMAIL;
-                                    string mailCc = "";
-                                    string mailBcc = "";
-                                    string attachmentFile = "";
-                                    sendmail(MessageObjet, MessageCorps, mailFrom, mailFromPwd, mailTo, mailCc, mailBcc, attachmentFile);
+                                    string attachmentFile1 = "";
+                                    string attachmentFile2 = "";
+                                    string attachmentFile3 = "";
+                                    sendmail(MessageObjet, MessageCorps, mailFrom, mailFromPwd, mailTo, attachmentFile1, attachmentFile2, attachmentFile3);
                                 }
 
                             }
@@ -457,15 +457,15 @@ namespace TontineMobile.WCF
         {
 
             clsResultatOperation1 Resultat = new clsResultatOperation1();
-            foreach (clsParametreVersementdiffere xxx in Objet)
+            foreach (clsParametreVersementdiffere clsParametreVersementdiffere in Objet)
             {
                 clsDonnee = new clsDonnee();
 
-                clsResultatOperation1 ResultatVersement = pvgVersementTontine(xxx.DATEJOURNEE, xxx.AG_CODEAGENCE, xxx.TE_CODESMSTYPEOPERATION,
-                xxx.EJ_CODEEPARGNANTJOURNALIER, xxx.CT_CODECARTE, xxx.STICKER, xxx.ST_STICKERCODE1, xxx.ST_STICKERCODE2,
-                xxx.MC_NOMTIERS, xxx.PI_CODEPIECE, xxx.MC_NUMPIECETIERS, xxx.MONTANT, xxx.SM_TELEPHONE,
-                xxx.OP_CODEOPERATEUR, xxx.SL_LOGIN, xxx.SL_MOTDEPASSE, xxx.SL_CLESESSION, xxx.SL_VERSIONAPK, xxx.SIGNATURE, xxx.TYPEOPERATION,
-                xxx.TYPEOPERATEUR, xxx.LG_CODELANGUE, xxx.OS_MACADRESSE);
+                clsResultatOperation1 ResultatVersement = pvgVersementTontine(clsParametreVersementdiffere.DATEJOURNEE, clsParametreVersementdiffere.AG_CODEAGENCE, clsParametreVersementdiffere.TE_CODESMSTYPEOPERATION,
+                clsParametreVersementdiffere.EJ_CODEEPARGNANTJOURNALIER, clsParametreVersementdiffere.CT_CODECARTE, clsParametreVersementdiffere.STICKER, clsParametreVersementdiffere.ST_STICKERCODE1, clsParametreVersementdiffere.ST_STICKERCODE2,
+                clsParametreVersementdiffere.MC_NOMTIERS, clsParametreVersementdiffere.PI_CODEPIECE, clsParametreVersementdiffere.MC_NUMPIECETIERS, clsParametreVersementdiffere.MONTANT, clsParametreVersementdiffere.SM_TELEPHONE,
+                clsParametreVersementdiffere.OP_CODEOPERATEUR, clsParametreVersementdiffere.SL_LOGIN, clsParametreVersementdiffere.SL_MOTDEPASSE, clsParametreVersementdiffere.SL_CLESESSION, clsParametreVersementdiffere.SL_VERSIONAPK, clsParametreVersementdiffere.SIGNATURE, clsParametreVersementdiffere.TYPEOPERATION,
+                clsParametreVersementdiffere.TYPEOPERATEUR, clsParametreVersementdiffere.LG_CODELANGUE, clsParametreVersementdiffere.OS_MACADRESSE);
                 //Le premier echec du lot reste la reponse
                 if (Resultat.SL_RESULTAT != "FALSE") Resultat = ResultatVersement;
 

@@ -374,7 +374,7 @@ namespace TontineMobile.WCF
             if (clsResultats[0].CL_TELEPHONE != "")
             {
 
-              List<clsCinetpay> clsTypeMiseDatas = new List<TontineMobile.BOJ.clsCinetpay>();
+              List<clsCinetpay> clsCinetpays = new List<TontineMobile.BOJ.clsCinetpay>();
               clsCinetpaytoken clsCinetpaytokens = new clsCinetpaytoken();
 
               TontineMobile.BOJ.clsParametre clsParam = new TontineMobile.BOJ.clsParametre();
@@ -387,7 +387,7 @@ namespace TontineMobile.WCF
               clsAgences =  clsParametreWSBLL.pvgTableLabelAgenceCrypter(clsDonnee, clsObjetEnvoi);
               clsCinetpaytokens.Password = clsAgences.AG_CINETAPIPWD;
               clsCinetpaytokens.Apikey = clsAgences.AG_CINETAPIKEY;
-              if (IsNetworkConnected()) clsTypeMiseDatas =  pvgDemendetoken(clsCinetpaytokens);
+              if (IsNetworkConnected()) clsCinetpays =  pvgDemendetoken(clsCinetpaytokens);
 
               var clsResultat1 = new System.Collections.Generic.List<TontineMobile.BOJ.clsResultat>();
               var clsResultat2 = new TontineMobile.BOJ.clsResultat();
@@ -395,20 +395,20 @@ namespace TontineMobile.WCF
               List<TontineMobile.BOJ.clsDataContact> lstdatacontact = new List<TontineMobile.BOJ.clsDataContact>();
               
               List<clsCinetpayContact> lstcontact = new List<TontineMobile.BOJ.clsCinetpayContact>();
-              TontineMobile.BOJ.clsCinetpayContact lstcontact1 = new clsCinetpayContact();
+              TontineMobile.BOJ.clsCinetpayContact clsCinetpayContact = new clsCinetpayContact();
               TontineMobile.BOJ.clsDataToken datacinetpaytoken = new clsDataToken();
-              datacinetpaytoken = clsTypeMiseDatas[0].data;
+              datacinetpaytoken = clsCinetpays[0].data;
               //Nom et prenoms de l'epargnant du versement
               clsObjetEnvoi.OE_PARAM = new[] { AG_CODEAGENCE, clsResultats[0].CL_IDCLIENT };
               foreach (System.Data.DataRow dr in clsTontinewebWSBLL.pvgChargerDansDataSetEPARGNANTJOURNALIERSelonId(clsDonnee, clsObjetEnvoi).Tables[0].Rows)
                 clsResultat1.Add(new TontineMobile.BOJ.clsResultat { SL_NOM = dr["EJ_NOMEPARGNANTJOURNALIER"].ToString(), SL_PRENOMS = dr["EJ_PRENOMEPARGNANTJOURNALIER"].ToString() });
               
-              lstcontact1.email = "";
-              lstcontact1.prefix = "225";
-              lstcontact1.phone = SM_TELEPHONE;
-              lstcontact1.name = clsResultat1[0].SL_NOM;
-              lstcontact1.surname = clsResultat1[0].SL_PRENOMS;
-              lstcontact.Add(lstcontact1);
+              clsCinetpayContact.email = "";
+              clsCinetpayContact.prefix = "225";
+              clsCinetpayContact.phone = SM_TELEPHONE;
+              clsCinetpayContact.name = clsResultat1[0].SL_NOM;
+              clsCinetpayContact.surname = clsResultat1[0].SL_PRENOMS;
+              lstcontact.Add(clsCinetpayContact);
 
               if (lstdatacontact.Count == 0)
               {
@@ -459,11 +459,11 @@ namespace TontineMobile.WCF
               string MessageEmail = clsResultats[0].SL_MESSAGECLIENT + " ";
               string EmailAgence = clsResultats[0].AG_EMAIL;
               string MotdepasseEmailAgence = clsResultats[0].AG_EMAILMOTDEPASSE;
-              string EmailEpargants = clsResultats[0].EJ_EMAIL;
-              string Sujet = "";
+              string EmailEpargnant = clsResultats[0].EJ_EMAIL;
               string nomFichier1 = "";
               string nomFichier2 = "";
-              sendmail(ObjetEmail, MessageEmail, EmailAgence, MotdepasseEmailAgence, EmailEpargants, Sujet, nomFichier1, nomFichier2);
+              string nomFichier3 = "";
+              sendmail(ObjetEmail, MessageEmail, EmailAgence, MotdepasseEmailAgence, EmailEpargnant, nomFichier1, nomFichier2, nomFichier3);
             }
           }
         }
