@@ -205,7 +205,6 @@ public partial class TontinewebClasse : ITontinewebClasse
         #region "VALIDATION DES VARIABLES"
         if (String.IsNullOrEmpty(SL_VERSIONAPK))
         {
-            TontineMobile.BOJ.clsTontineweb clsTontineweb = new TontineMobile.BOJ.clsTontineweb();
 
             if (String.IsNullOrEmpty(LG_CODELANGUE))
             {
@@ -274,7 +273,6 @@ public partial class TontinewebClasse : ITontinewebClasse
         }
         else if (String.IsNullOrEmpty(CL_IDCLIENT) && String.IsNullOrEmpty(MB_IDTIERS))
         {
-            TontineMobile.BOJ.clsTontineweb clsTontineweb = new TontineMobile.BOJ.clsTontineweb();
             TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
             clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
             IdentificationResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0002", "01");

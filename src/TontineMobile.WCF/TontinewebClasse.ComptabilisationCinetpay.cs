@@ -465,10 +465,10 @@ namespace TontineMobile.WCF
                 var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 var result = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
                 httpResponse.Close();
-                string corectedData = result;
-                corectedData = corectedData.Replace("[[", "[");
-                corectedData = corectedData.Replace("]]", "]");
-                clsDataContact = JsonConvert.DeserializeObject<clsDataContact>(corectedData);
+                string correctedData = result;
+                correctedData = correctedData.Replace("[[", "[");
+                correctedData = correctedData.Replace("]]", "]");
+                clsDataContact = JsonConvert.DeserializeObject<clsDataContact>(correctedData);
                 clsDataContacts.Add(clsDataContact);
             }
 
@@ -483,8 +483,8 @@ namespace TontineMobile.WCF
         public List<clsDataTransferts> pvgAddTransfert(List<clsCinetpayMoneyContac> ListclsCinetpayMoneyContac, clsDataToken clsDataTokens)
         {
             // Déclarations des variables.			
-            clsDataTransferts clsDataContact = new clsDataTransferts();
-            List<clsDataTransferts> clsDataContacts = new List<clsDataTransferts>();
+            clsDataTransferts clsDataTransfert = new clsDataTransferts();
+            List<clsDataTransferts> clsDataTransferts = new List<clsDataTransferts>();
             try
             {
                 string token = clsDataTokens.token;
@@ -503,17 +503,17 @@ namespace TontineMobile.WCF
                 var httpResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 var result = new StreamReader(httpResponse.GetResponseStream()).ReadToEnd();
                 httpResponse.Close();
-                string corectedData = result;
-                corectedData = corectedData.Replace("[[", "[");
-                corectedData = corectedData.Replace("]]", "]");
-                clsDataContact = JsonConvert.DeserializeObject<clsDataTransferts>(corectedData);
-                clsDataContacts.Add(clsDataContact);
+                string correctedData = result;
+                correctedData = correctedData.Replace("[[", "[");
+                correctedData = correctedData.Replace("]]", "]");
+                clsDataTransfert = JsonConvert.DeserializeObject<clsDataTransferts>(correctedData);
+                clsDataTransferts.Add(clsDataTransfert);
             }
             catch (Exception ex)
             {
                 string ERREUR = ex.Message;
             }
-            return clsDataContacts;
+            return clsDataTransferts;
 
         }
         private clsSoldecompteTransfertCinetpay pvgSOLDE_COMPTE_TRANSFERT_CINET_PAY(string token)

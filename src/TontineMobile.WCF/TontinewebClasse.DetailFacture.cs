@@ -284,7 +284,6 @@ namespace TontineMobile.WCF
                     List<clsCinetpay> clsCinetpays = new List<clsCinetpay>();
                     clsCinetpaytoken CinetpayID_Password = new clsCinetpaytoken();
 
-                    clsParametre clsParametre = new clsParametre();
                     clsParametreWSBLL clsParametreWSBLL = new clsParametreWSBLL();
                     clsObjetEnvoi clsObjetEnvoi_ = new clsObjetEnvoi();
                     clsAgence clsAgence = new clsAgence();

@@ -339,7 +339,7 @@ namespace TontineMobile.WCF
 
 			BOJ.clsObjetEnvoi clsObjetEnvoi = new BOJ.clsObjetEnvoi();
 
-			List<BOJ.clsTypeoperation> lstclsUserlogin = new List<BOJ.clsTypeoperation>();
+			List<BOJ.clsTypeoperation> lstclsTypeoperation = new List<BOJ.clsTypeoperation>();
 
 			BOJ.clsTypeoperation clsBilletageenr = new BOJ.clsTypeoperation();
 
@@ -353,8 +353,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(OB_NOMOBJET))
 			{
@@ -364,8 +364,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = "Le nom de l'objet est obligatoire !!!";
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(LG_CODELANGUE))
 			{
@@ -375,8 +375,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(OS_MACADRESSE))
 			{
@@ -386,8 +386,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(SL_VERSIONAPK))
 			{
@@ -397,8 +397,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(SL_LOGIN))
 			{
@@ -408,8 +408,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
 			{
@@ -419,8 +419,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else if (string.IsNullOrEmpty(SL_CLESESSION))
 			{
@@ -430,8 +430,8 @@ namespace TontineMobile.WCF
 				clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 				clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 				clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-				lstclsUserlogin.Add(clsBilletageenr);
-				return lstclsUserlogin;
+				lstclsTypeoperation.Add(clsBilletageenr);
+				return lstclsTypeoperation;
 			}
 			else
 			{
@@ -449,8 +449,8 @@ namespace TontineMobile.WCF
 						clsBilletageenr.SL_CODEMESSAGE = olsResultatOUT[0].SL_CODEMESSAGE;
 						clsBilletageenr.SL_RESULTAT = olsResultatOUT[0].SL_RESULTAT;
 						clsBilletageenr.SL_MESSAGE = olsResultatOUT[0].SL_MESSAGE;
-						lstclsUserlogin.Add(clsBilletageenr);
-						return lstclsUserlogin;
+						lstclsTypeoperation.Add(clsBilletageenr);
+						return lstclsTypeoperation;
 					}
 					clsObjetEnvoi.OE_PARAM = new string[] { AG_CODEAGENCE, OB_NOMOBJET };
 					DataSet Ods_Tableau = new DataSet();
@@ -469,7 +469,7 @@ namespace TontineMobile.WCF
 							clsBilletageenr.SL_RESULTAT = "TRUE";
 							clsBilletageenr.SL_MESSAGE = "Opération réalisée avec succès !!!";
 
-							lstclsUserlogin.Add(clsBilletageenr);
+							lstclsTypeoperation.Add(clsBilletageenr);
 						}
 
 					}
@@ -479,7 +479,7 @@ namespace TontineMobile.WCF
 						clsBilletageenr.SL_CODEMESSAGE = "99";
 						clsBilletageenr.SL_RESULTAT = "FALSE";
 						clsBilletageenr.SL_MESSAGE = "Aucun enregistrement trouvé !!!";
-						lstclsUserlogin.Add(clsBilletageenr);
+						lstclsTypeoperation.Add(clsBilletageenr);
 					}
 				}
 				catch (SqlException ex)
@@ -488,7 +488,7 @@ namespace TontineMobile.WCF
 					clsBilletageenr = new BOJ.clsTypeoperation();
 					clsBilletageenr.SL_RESULTAT = "FALSE";
 					clsBilletageenr.SL_MESSAGE = ex.Message;
-					lstclsUserlogin = new List<BOJ.clsTypeoperation> { clsBilletageenr };
+					lstclsTypeoperation = new List<BOJ.clsTypeoperation> { clsBilletageenr };
 				}
 				catch (Exception ex)
 				{
@@ -496,14 +496,14 @@ namespace TontineMobile.WCF
 					clsBilletageenr = new BOJ.clsTypeoperation();
 					clsBilletageenr.SL_RESULTAT = "FALSE";
 					clsBilletageenr.SL_MESSAGE = ex.Message;
-					lstclsUserlogin = new List<BOJ.clsTypeoperation> { clsBilletageenr };
+					lstclsTypeoperation = new List<BOJ.clsTypeoperation> { clsBilletageenr };
 				}
 				finally
 				{
 					clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
 				}
 
-				return lstclsUserlogin;
+				return lstclsTypeoperation;
 			}
 		}
 		#endregion "MOBILE WEB "

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using WEB.WSTOOLS.clsDate;
-using WEB.WSTOOLS.clsRandom;
-using WEB.WSTOOLS.clsSDates;
-using WEB.WSTOOLS.clsMail;
 using TontineMobile.BOJ;
 using TontineMobile.WSTOOLS;
 using TontineMobile.WSBLL;
@@ -389,7 +386,6 @@ namespace TontineMobile.WCF
                 {
                     List<clsCinetpay> Items_Login = new List<clsCinetpay>();
                     clsCinetpaytoken cls_Login = new clsCinetpaytoken();
-                    clsParametre clsParametre = new clsParametre();
                     clsParametreWSBLL clsParametreWSBLL = new clsParametreWSBLL();
                     clsObjetEnvoi pcls_ObjetEnvoi = new clsObjetEnvoi();
                     clsAgence clsAgence = new clsAgence();

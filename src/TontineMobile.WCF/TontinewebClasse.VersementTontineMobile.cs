@@ -377,7 +377,6 @@ namespace TontineMobile.WCF
               List<clsCinetpay> clsCinetpays = new List<TontineMobile.BOJ.clsCinetpay>();
               clsCinetpaytoken clsCinetpaytokens = new clsCinetpaytoken();
 
-              TontineMobile.BOJ.clsParametre clsParam = new TontineMobile.BOJ.clsParametre();
               clsParametreWSBLL clsParametreWSBLL = new clsParametreWSBLL();
               clsParametreWSBLL = new clsParametreWSBLL();
               TontineMobile.BOJ.clsAgence clsAgences = new TontineMobile.BOJ.clsAgence();
