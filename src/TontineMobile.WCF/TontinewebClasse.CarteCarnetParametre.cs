@@ -27,7 +27,6 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat clsMicagence = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
@@ -101,7 +100,6 @@ namespace TontineMobile.WCF
 
             if (TYPEOPERATION != "02" && string.IsNullOrEmpty(CL_CODECLIENT))
             {
-                clsMiccomptewebResultat clsMicclient = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
@@ -219,7 +217,6 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat clsMicagence = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
@@ -364,7 +361,6 @@ namespace TontineMobile.WCF
 
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat clsMicagence = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
@@ -439,7 +435,6 @@ namespace TontineMobile.WCF
 
             if (TYPEOPERATION != "02" && string.IsNullOrEmpty(CL_CODECLIENT))
             {
-                clsMiccomptewebResultat clsMicclient = new clsMiccomptewebResultat();
                 WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 LesResultats = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");

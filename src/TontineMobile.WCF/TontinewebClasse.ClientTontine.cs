@@ -42,7 +42,6 @@ namespace TontineMobile.WCF
 
 			List<clsMiccomptewebResultat> Liste_clsMiccomptewebResultat = new List<clsMiccomptewebResultat>();
 
-			Boolean SW_SENDAC = false;
 
 			//--------------------------------------------------------------------------------------------------------------------
 			//Gestion des cas NULL
@@ -205,7 +204,6 @@ namespace TontineMobile.WCF
 				if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
 				{
 
-					clsResultatOperation1 clsResultatOperation = new clsResultatOperation1();
 					clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 					clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 					Liste_clsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
@@ -246,7 +244,6 @@ namespace TontineMobile.WCF
 				else if (EJ_TELEPHONE.Replace("-", "") != EJ_TELEPHONE)
 				{
 
-					List<clsMiccomptewebResultat> Liste_clsMiccomptewebResultat2 = new List<clsMiccomptewebResultat>();
 					clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 					clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
 					Liste_clsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0012", "01");

@@ -54,7 +54,6 @@ namespace TontineMobile.WCF
             clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublie = new clsMiccomptewebmotpasseoublie();
 
             List<clsMiccomptewebResultat> lgclsMiccomptewebResultat = new List<clsMiccomptewebResultat>();
-            Boolean IsTelephone = false;
 
             if (string.IsNullOrEmpty(EJ_LONGITUDELATIITUDE)) EJ_LONGITUDELATIITUDE = "0";
             if (string.IsNullOrEmpty(EJ_NBENFANT)) EJ_NBENFANT = "0";
@@ -191,7 +190,6 @@ namespace TontineMobile.WCF
 
                 if (clsJourneetravailWSBLL.pvgValeurScalaireRequeteCount2(clsDonnee, clsObjetEnvoi) == "0")
                 {
-                    clsResultatOperation1 clsResultatOperation3 = new clsResultatOperation1();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     lgclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
@@ -226,7 +224,6 @@ namespace TontineMobile.WCF
                 }
                 else if (EJ_TELEPHONE.Replace("-", "") != EJ_TELEPHONE)
                 {
-                    List<clsMiccomptewebResultat> lgclsMiccomptewebResultat2 = new List<clsMiccomptewebResultat>();
                     clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                     lgclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0012", "01");

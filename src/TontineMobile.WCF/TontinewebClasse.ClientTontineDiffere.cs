@@ -32,7 +32,6 @@ namespace TontineMobile.WCF
                 // Etablir la connexion de l'utilisateur
                 clsDonnee = new clsDonnee();
 
-                SqlConnection sqlConnection = new SqlConnection();
 
                 // CHARGEMENT DES PARAMETRES DE L'OBJET ENVOI.
                 clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();

@@ -31,7 +31,6 @@ namespace TontineMobile.WCF
             List<clsResultat> list = new List<clsResultat>();
             clsResultat rt = new clsResultat();
             string TYPEOPERATION = "0001";
-            string langueFR = "I";
             List<clsMiccomptewebResultat> clsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
             #region Gestion du paramétrage.
             if (String.IsNullOrEmpty(AG_CODEAGENCE))
@@ -248,7 +247,6 @@ namespace TontineMobile.WCF
                     }
 
 
-					DataSet dataset = new DataSet();
 					string NumberBordereau = "";
                     NumberBordereau = clsTontinewebWSBLL.pvgAjouterComptabilisation(clsDonnee, Listclsetatmouvementacomptabiliser1, Listclsetatmouvementacomptabiliser2, Listclsetatmouvementacomptabiliser3, Listclsbilletage,clsObjetEnvoi);
                    

@@ -329,7 +329,6 @@ namespace TontineMobile.WCF
                             if (ObjListeRetour[0].CL_TELEPHONE != "" && ObjListeRetour[0].SL_NOMBRECONNECTION != 0)
                             {
                                 clsSmsoutWSBLL clsSmsoutWSBLL = new clsSmsoutWSBLL();
-                                string SL_LIBELLEMESSAGE = "";
                                 clsParams ObjEntity = new clsParams();
                                 ObjEntity = clsSmsoutWSBLL.pvgTraitementSmsSimple(clsDonnee, ObjListeRetour[0].AG_CODEAGENCE, ObjListeRetour[0].CL_TELEPHONE, ObjListeRetour[0].SL_MESSAGECLIENT, DateTime.Parse(ObjListeRetour[0].JT_DATEJOURNEETRAVAIL), "0", ObjListeRetour[0].SL_LIBELLE1, ObjListeRetour[0].SL_LIBELLE2);
                                 //Message de SMS

@@ -32,7 +32,6 @@ namespace TontineMobile.WCF
             clsHttoken clsVersion = new clsHttoken();
             List<clsMiccomptewebResultat> lstclsMiccomptewebResultat = new List<clsMiccomptewebResultat>();
 
-            bool vlbClose = false;
 
 
 

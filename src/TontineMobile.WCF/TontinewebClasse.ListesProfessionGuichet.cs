@@ -37,7 +37,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat cls2 = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
@@ -177,7 +176,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat cls2 = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
@@ -315,7 +313,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat cls2 = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 ocollectionresuleRetour = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");

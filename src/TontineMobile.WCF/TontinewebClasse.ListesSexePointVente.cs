@@ -35,7 +35,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat objclsMiccomptewebResultat = new clsMiccomptewebResultat();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
@@ -186,7 +185,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat objclsMiccomptewebResultat = new clsMiccomptewebResultat();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
@@ -325,7 +323,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat objclsMiccomptewebResultat = new clsMiccomptewebResultat();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
@@ -464,7 +461,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat objclsMiccomptewebResultat = new clsMiccomptewebResultat();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;
@@ -479,7 +475,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat objclsMiccomptewebResultat = new clsMiccomptewebResultat();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = objEnvoi.OE_D;

@@ -22,7 +22,6 @@ namespace TontineMobile.WCF
             List<clsMiccomptewebmotpasseoublie> clsMiccomptewebmotpasseoublieBOJ = new List<clsMiccomptewebmotpasseoublie>();
             clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublie = new clsMiccomptewebmotpasseoublie();
             List<clsMiccomptewebResultat> clsMiccomptewebResultatBOJ = new List<clsMiccomptewebResultat>();
-            Boolean IsDBopen = false;
 
             if (string.IsNullOrEmpty(CL_CODECLIENT))
                 CL_CODECLIENT = "";
@@ -187,7 +186,6 @@ namespace TontineMobile.WCF
                 }
 
                 clsMiccomptewebmotpasseoublieBOJ = clsTontinewebWSBLL.pvgSelectDataSetUserForgotPassword(clsDonnee, LG_CODELANGUE, CL_CONTACT, CL_CODECLIENT, TYPEOPERATION);
-                String SL_ID = "1000";
                 if (clsMiccomptewebmotpasseoublieBOJ[0].SL_RESULTAT == "TRUE")
                 {
 
@@ -301,7 +299,6 @@ namespace TontineMobile.WCF
             List<clsMiccomptewebUserNewPassword> clsMiccomptewebUserNewPasswordBOJ = new List<clsMiccomptewebUserNewPassword>();
             clsMiccomptewebUserNewPassword clsMiccomptewebUserNewPassword = new clsMiccomptewebUserNewPassword();
             List<clsMiccomptewebResultat> clsMiccomptewebResultatBOJ = new List<clsMiccomptewebResultat>();
-            Boolean IsDBopen = false;
 
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {

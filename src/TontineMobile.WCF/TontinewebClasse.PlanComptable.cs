@@ -85,7 +85,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat RIV_TYPERESULTAT = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
@@ -340,7 +339,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat RIV_TYPERESULTAT = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL WSBLL = new clsTontinewebWSBLL();
                 //Cryptage de la chaine de connexion
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
@@ -457,7 +455,6 @@ namespace TontineMobile.WCF
 
                     clsObjetEnvoi.OE_PARAM = new string[] { TS_CODETYPESCHEMACOMPTABLE };
 
-                    DataSet vodsSchemacomptable = new DataSet();
 
                     CLSSchemacomptable = new clsSchemacomptable();
 

@@ -31,7 +31,6 @@ namespace TontineMobile.WCF
             //---------Controle des Champs Obligatoires---------
             if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat resultats = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
@@ -80,7 +79,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat resultats = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
@@ -93,7 +91,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(CM_IDCOMMERCIAL))
             {
-                clsMiccomptewebResultat resultats = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
 
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
@@ -233,10 +230,8 @@ namespace TontineMobile.WCF
             clsObjetEnvoi ObjetEnvoi = new clsObjetEnvoi();
 
             List<clsListedesclients> ListeClient = new List<clsListedesclients>();
-            clsMiccomptewebResultat Resultat = new clsMiccomptewebResultat();
             List<clsMiccomptewebResultat> ListeResult = new List<clsMiccomptewebResultat>();
             clsListedesclients client = new clsListedesclients();
-            bool LK_ACTIF = false;
 
             if (string.IsNullOrEmpty(PV_CODEPOINTVENTE)) PV_CODEPOINTVENTE = "";
 

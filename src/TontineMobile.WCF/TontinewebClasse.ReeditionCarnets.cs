@@ -47,14 +47,12 @@ namespace TontineMobile.WCF
             List<clsReedition> olsReedition = new List<clsReedition>();
             clsReedition oclsReedition = new clsReedition();
             List<clsMiccomptewebResultat> olsMiccomptewebResultat = new List<clsMiccomptewebResultat>();
-            bool vlbTransaction = false;
 
             // Making sure the operation
             if (String.IsNullOrEmpty(TYPEOPERATION))
                 TYPEOPERATION = "01";
             if (String.IsNullOrEmpty(LG_CODELANGUE))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
@@ -66,7 +64,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 oclsReedition.SL_CODEMESSAGE = olsMiccomptewebResultat[0].SL_CODEMESSAGE;
@@ -77,7 +74,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(MC_NUMPIECE))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0258", "01");
@@ -152,7 +148,6 @@ namespace TontineMobile.WCF
             // Checking sur les paramettres obligatoires
             else if (String.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
@@ -164,7 +159,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
@@ -338,7 +332,6 @@ namespace TontineMobile.WCF
             // Making sure the agence code is passed
             if (String.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
@@ -361,7 +354,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
                 olsTontineCarnet.SL_CODEMESSAGE = olsMiccomptewebResultat[0].SL_CODEMESSAGE;
@@ -372,7 +364,6 @@ namespace TontineMobile.WCF
             }
             else if (String.IsNullOrEmpty(CL_CODECLIENT))
             {
-                clsMiccomptewebResultat oclsMiccomptewebResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL oclsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
                 olsMiccomptewebResultat = oclsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");

@@ -52,7 +52,6 @@ namespace TontineMobile.WCF
 
 
             //check
-            bool blnCheck = false;
 
 
             //extraction de la liste des parametres
@@ -720,7 +719,6 @@ namespace TontineMobile.WCF
 
 
             //check
-            bool blnCheck = false;
 
 
             //extraction de la liste des parametres

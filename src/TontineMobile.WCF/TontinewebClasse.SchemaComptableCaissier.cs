@@ -85,7 +85,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat vloResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
@@ -310,7 +309,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat vloResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 
@@ -537,7 +535,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat vloResultat = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 //Récupérer les messages d'erreurs du fichier de configuration app.config
 

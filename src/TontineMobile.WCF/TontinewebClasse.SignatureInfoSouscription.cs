@@ -147,7 +147,6 @@ namespace TontineMobile.WCF
 
             BOJ.clsInfoSouscriptionMobile olsMobileWeb = new BOJ.clsInfoSouscriptionMobile();
 
-			BOJ.clsNumeroMobileMappe lstclsNumMobileMappe = new BOJ.clsNumeroMobileMappe();
 
 			List<BOJ.clsMiccomptewebResultat> olsListeResultatOUT = new List<BOJ.clsMiccomptewebResultat>();
 
@@ -254,7 +253,6 @@ namespace TontineMobile.WCF
 
 			BOJ.clsInfoSouscriptionMobile olsMobileWeb = new BOJ.clsInfoSouscriptionMobile();
 
-			BOJ.clsNumeroMobileMappe lstclsNumMobileMappe = new BOJ.clsNumeroMobileMappe();
 
 			List<BOJ.clsMiccomptewebResultat> olsListeResultatOUT = new List<BOJ.clsMiccomptewebResultat>();
 

@@ -64,7 +64,6 @@ namespace TontineMobile.WCF
             clsResultat clsReponse = new clsResultat();
             List<clsMiccomptewebResultat> ListeDonnee = new List<clsMiccomptewebResultat>();
 
-            bool bool_recordSoucritionDejaExiste = false;
             clsJourneetravailWSBLL pcls_journeeTravailWSBLL;
 
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
@@ -170,7 +169,6 @@ namespace TontineMobile.WCF
 
             if (SO_TELEPHONE.Replace(" ", "") != SO_TELEPHONE)
             {
-                clsMiccomptewebResultat clsResultatDonnee = new clsMiccomptewebResultat();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
@@ -184,7 +182,6 @@ namespace TontineMobile.WCF
 
             if (SO_TELEPHONE.Replace("-", "") != SO_TELEPHONE)
             {
-                List<clsMiccomptewebResultat> listeDonnee = new List<clsMiccomptewebResultat>();
 
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;

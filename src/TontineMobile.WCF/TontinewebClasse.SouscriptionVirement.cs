@@ -18,7 +18,6 @@ namespace TontineMobile.WCF
             System.Collections.Generic.List<TontineMobile.BOJ.clsResultat> LT_Resultat = new System.Collections.Generic.List<TontineMobile.BOJ.clsResultat>();
             TontineMobile.BOJ.clsResultat L_Resultat = new TontineMobile.BOJ.clsResultat();
             System.Collections.Generic.List<TontineMobile.BOJ.clsMiccomptewebResultat> LT_Message = new System.Collections.Generic.List<TontineMobile.BOJ.clsMiccomptewebResultat>();
-            bool L_ISerreur = false;
             //'*----blocage de l'apk ------*'
 
             TontineMobile.WSBLL.clsJourneetravailWSBLL clsJourneetravailWSBLL;
@@ -356,7 +355,6 @@ namespace TontineMobile.WCF
             System.Collections.Generic.List<TontineMobile.BOJ.clsResultat> LT_Resultat = new System.Collections.Generic.List<TontineMobile.BOJ.clsResultat>();
             TontineMobile.BOJ.clsResultat L_Resultat = new TontineMobile.BOJ.clsResultat();
             System.Collections.Generic.List<TontineMobile.BOJ.clsMiccomptewebResultat> LT_Message = new System.Collections.Generic.List<TontineMobile.BOJ.clsMiccomptewebResultat>();
-            bool L_ISerreur = false;
             //'*----blocage de l'apk ------*'
 
             TontineMobile.WSBLL.clsJourneetravailWSBLL clsJourneetravailWSBLL;

@@ -45,14 +45,12 @@ namespace TontineMobile.WCF
             var ListetransactionTontine = new List<clsTransactiontontine>();
 
             //création d'une instance de la classe clsMiccomptewebResultat pour les résultats de validation
-            clsMiccomptewebResultat clsMiccomptewebResultats = new clsMiccomptewebResultat();
             var ListeclsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
 
             //création d'une instance de la classe clsTransactiontontine pour le retour
             clsTransactiontontine clsTransactiontontine = new clsTransactiontontine();
 
             //Déclarer la variable du status de la transaction à False
-            bool blnOtStatut = false;
 
             //Test si la langue est vide
             if (String.IsNullOrEmpty(LG_CODELANGUE))
@@ -378,14 +376,12 @@ namespace TontineMobile.WCF
             var ListetransactionTontine = new List<clsTransactiontontine>();
 
             //création d'une instance de la classe clsMiccomptewebResultat pour les résultats de validation
-            clsMiccomptewebResultat clsMiccomptewebResultats = new clsMiccomptewebResultat();
             var ListeclsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
 
             //création d'une instance de la classe clsTransactiontontine pour le retour
             clsTransactiontontine clsTransactiontontine = new clsTransactiontontine();
 
             //Déclarer la variable du status de la transaction à False
-            bool blnOtStatut = false;
 
             //Test si la langue est vide
             if (String.IsNullOrEmpty(LG_CODELANGUE))
@@ -694,7 +690,6 @@ namespace TontineMobile.WCF
         public List<clsReseau> pvgReseau(string DATEJOURNEE, string NOMBRELIGNE, string CL_ADRESSEGEOGRAPHIQUE, string SL_LOGIN, string SL_MOTDEPASSE, string SL_CLESESSION, string SL_VERSIONAPK, string LG_CODELANGUE, string OS_MACADRESSE)
         {
             //Mettre la variable du statut de la transaction à faux
-            bool blnOtStatut = false;
 
             //Instance de l'objet de retour
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
@@ -732,7 +727,6 @@ namespace TontineMobile.WCF
 
             else if (String.IsNullOrEmpty(OS_MACADRESSE))
             {
-                clsMiccomptewebResultat clsTontinewebWSResultats = new clsMiccomptewebResultat();
 
                 //appel à la BLL
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();

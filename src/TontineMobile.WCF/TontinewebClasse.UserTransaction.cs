@@ -21,7 +21,6 @@ namespace TontineMobile.WCF
             List<TontineMobile.BOJ.clsMiccomptewebResultat> lstMiccomptewebResultat = new List<TontineMobile.BOJ.clsMiccomptewebResultat>();
             if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
-                TontineMobile.BOJ.clsMiccomptewebResultat MiccomptewebResultat = new TontineMobile.BOJ.clsMiccomptewebResultat();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
@@ -33,7 +32,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
-                TontineMobile.BOJ.clsMiccomptewebResultat MiccomptewebResultat = new TontineMobile.BOJ.clsMiccomptewebResultat();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
@@ -45,7 +43,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
-                TontineMobile.BOJ.clsClient MiccomptewebResultat = new TontineMobile.BOJ.clsClient();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
@@ -57,7 +54,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
-                TontineMobile.BOJ.clsMiccomptewebResultat MiccomptewebResultat = new TontineMobile.BOJ.clsMiccomptewebResultat();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0027", "01");
@@ -69,7 +65,6 @@ namespace TontineMobile.WCF
             }
             else if ((string.IsNullOrEmpty(OP_CODEOPERATEUR)) && (string.IsNullOrEmpty(CL_IDCLIENT)) && (string.IsNullOrEmpty(MB_IDTIERS)))
             {
-                TontineMobile.BOJ.clsMiccomptewebResultat MiccomptewebResultat = new TontineMobile.BOJ.clsMiccomptewebResultat();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0028", "01");
@@ -81,7 +76,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(CL_CODECLIENT))
             {
-                TontineMobile.BOJ.clsMiccomptewebResultat MiccomptewebResultat = new TontineMobile.BOJ.clsMiccomptewebResultat();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0155", "01");
@@ -93,7 +87,6 @@ namespace TontineMobile.WCF
             }
             else if (string.IsNullOrEmpty(CT_IDCARTE))
             {
-                TontineMobile.BOJ.clsMiccomptewebResultat MiccomptewebResultat = new TontineMobile.BOJ.clsMiccomptewebResultat();
                 TontineMobile.WSBLL.clsTontinewebWSBLL clsTontinewebWSBLL = new TontineMobile.WSBLL.clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0257", "01");

@@ -37,7 +37,6 @@ namespace TontineMobile.WCF
       if (String.IsNullOrEmpty(LG_CODELANGUE))
       {
         clsResultatOperation1 clsResultat = new clsResultatOperation1();
-        clsMiccomptewebResultat clsMESSAGE = new clsMiccomptewebResultat();
         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
         clsMESSAGE3 = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee,
@@ -65,7 +64,6 @@ namespace TontineMobile.WCF
       else if (String.IsNullOrEmpty(SL_VERSIONAPK))
       {
         clsResultatOperation1 clsResultat = new clsResultatOperation1();
-        clsMiccomptewebResultat clsMESSAGE = new clsMiccomptewebResultat();
         clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
         clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
         clsMESSAGE3 = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee,

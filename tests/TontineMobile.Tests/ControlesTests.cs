@@ -5,7 +5,7 @@ using Xunit;
 namespace TontineMobile.Tests
 {
     /// <summary>
-    /// Regles dont les jobs dependent : messages, cle de session, licence
+    /// Regles dont les operations dependent : messages, cle de session, licence
     /// </summary>
     public class ControlesTests : clsBaseTest
     {
