@@ -29,7 +29,7 @@ namespace TontineMobile.WCF
             clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = clsObjetEnvoi.OE_X;
 
-            clsHttoken clsVersion = new clsHttoken();
+            clsHttoken clsHttoken = new clsHttoken();
             List<clsMiccomptewebResultat> lstclsMiccomptewebResultat = new List<clsMiccomptewebResultat>();
 
 
@@ -40,90 +40,90 @@ namespace TontineMobile.WCF
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0001", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(LG_CODELANGUE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(OS_MACADRESSE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(AG_CODEAGENCE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(TK_CODETYPEOPERATION))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = "Le type opération n'est pas correct !!!";
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = "Le type opération n'est pas correct !!!";
             }
             else if (string.IsNullOrEmpty(EJ_IDEPARGNANTJOURNALIER))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0074", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = "Le client est obligatoire !!!";
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = "Le client est obligatoire !!!";
             }
             else if (string.IsNullOrEmpty(TYPEOPERATION))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0006", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(SL_LOGIN))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(SL_MOTDEPASSE))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else if (string.IsNullOrEmpty(SL_CLESESSION))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
                 lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0005", "01");
-                clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
             }
             else
             {
@@ -134,23 +134,23 @@ namespace TontineMobile.WCF
                     lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaCledeSession(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTDEPASSE, SL_CLESESSION, SL_VERSIONAPK, "01");
                     if (lstclsMiccomptewebResultat[0].SL_RESULTAT == "FALSE")
                     {
-                        clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                        clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                        clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
-                        return clsVersion;
+                        clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                        clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                        clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                        return clsHttoken;
                     }
 
                     lstclsMiccomptewebResultat = clsTontinewebWSBLL.pvgValidationdelaLicence(clsDonnee, LG_CODELANGUE, OS_MACADRESSE, "01");
                     
                     if (lstclsMiccomptewebResultat[0].SL_RESULTAT == "FALSE")
                     {
-                        clsVersion.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
-                        clsVersion.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
-                        clsVersion.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
-                        return clsVersion;
+                        clsHttoken.SL_CODEMESSAGE = lstclsMiccomptewebResultat[0].SL_CODEMESSAGE;
+                        clsHttoken.SL_RESULTAT = lstclsMiccomptewebResultat[0].SL_RESULTAT;
+                        clsHttoken.SL_MESSAGE = lstclsMiccomptewebResultat[0].SL_MESSAGE;
+                        return clsHttoken;
                     }
 
-                    clsVersion = clsTontinewebWSBLL.pvgDemandeToken(clsDonnee, 
+                    clsHttoken = clsTontinewebWSBLL.pvgDemandeToken(clsDonnee, 
                                                                               AG_CODEAGENCE,
                                                                               TK_TOKEN,
                                                                               TK_CODETYPEOPERATION,
@@ -159,24 +159,24 @@ namespace TontineMobile.WCF
                 }
                 catch (SqlException Exce)
                 {
-                    clsVersion.SL_RESULTAT = "FALSE";
-                    clsVersion.SL_MESSAGE = Exce.Message;
+                    clsHttoken.SL_RESULTAT = "FALSE";
+                    clsHttoken.SL_MESSAGE = Exce.Message;
                 }
                 catch (Exception e)
                 {
-                    clsVersion.SL_RESULTAT = "FALSE";
-                    clsVersion.SL_MESSAGE = e.Message;
+                    clsHttoken.SL_RESULTAT = "FALSE";
+                    clsHttoken.SL_MESSAGE = e.Message;
                 }
                 finally
                 {
-                    if (clsVersion.SL_RESULTAT == "FALSE")
+                    if (clsHttoken.SL_RESULTAT == "FALSE")
                     {
                         clsObjetRetour.SetValue(false);
                     }
                     clsDonnee.pvgTerminerTransaction((clsObjetRetour.OR_BOOLEEN ? false : true));
                 }
             }
-            return clsVersion;
+            return clsHttoken;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace TontineMobile.WCF
         public clsMiccomptewebResultat pvgTransfertPortefeuilleClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string CM_IDCOMMERCIALINITIAL, string CM_IDCOMMERCIALFINAL, string[] EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION)
         {
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
-            List<clsMiccomptewebResultat> SL_RESULTAT = new List<clsMiccomptewebResultat>();
+            List<clsMiccomptewebResultat> clsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
             bool GE_Transaction = false;
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
@@ -27,9 +27,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE ="Le client est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -39,9 +39,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE ="Le client est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -51,9 +51,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE ="L'agence est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -63,9 +63,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE ="Le commercial initial est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -75,9 +75,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE ="Le commercial final est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -87,10 +87,10 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                 SL_Result.Add(Result);
                 return SL_Result[0];
             }
@@ -99,10 +99,10 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                 SL_Result.Add(Result);
                 return SL_Result[0];
             }
@@ -117,10 +117,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -129,10 +129,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -141,10 +141,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -153,10 +153,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -165,10 +165,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -177,13 +177,13 @@ namespace TontineMobile.WCF
                     try
                     {
                         clsDonnee.pvgDemarrerTransaction();
-                        SL_RESULTAT = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
-                        if (SL_RESULTAT[0].SL_RESULTAT == "FALSE")
+                        clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+                        if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
                         {
                             clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
-                            Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                            Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                            Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                            Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                            Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                            Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                             SL_Result.Add(Result);
                             return SL_Result[0];
                         }
@@ -227,7 +227,7 @@ namespace TontineMobile.WCF
         public clsMiccomptewebResultat pvgActivationDesactivationClientTontine(string LG_CODELANGUE, string AG_CODEAGENCE, string EJ_IDEPARGNANTJOURNALIER, string OP_CODEOPERATEUR, string DATEJOURNEE, string SL_LOGIN, string SL_MOTPASSE, string OS_MACADRESSE, string TYPEOPERATION)
         {
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
-            List<clsMiccomptewebResultat> SL_RESULTAT = new List<clsMiccomptewebResultat>();
+            List<clsMiccomptewebResultat> clsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
             bool GE_Transaction = false;
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
@@ -240,9 +240,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE = "L'agence est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -252,9 +252,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE = "Le client est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -264,9 +264,9 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
                 Result.SL_MESSAGE = "L'opérateur est obligatoire !!!";
                 SL_Result.Add(Result);
                 return SL_Result[0];
@@ -276,10 +276,10 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0014", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                 SL_Result.Add(Result);
                 return SL_Result[0];
             }
@@ -288,10 +288,10 @@ namespace TontineMobile.WCF
                 clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                 clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                 clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
-                Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0015", "01");
+                Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                 SL_Result.Add(Result);
                 return SL_Result[0];
             }
@@ -306,10 +306,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "GNE0076", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -318,10 +318,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0255", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -330,10 +330,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0241", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -342,10 +342,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0003", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -354,10 +354,10 @@ namespace TontineMobile.WCF
                     clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
                     clsTontinewebWSBLL TontinewebWSBLL = new clsTontinewebWSBLL();
                     clsDonnee.vogCleCryptage = clsObjetEnvoi.OE_D;
-                    SL_RESULTAT = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
-                    Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                    Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                    Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                    clsMiccomptewebResultats = TontinewebWSBLL.pvgMobileSystemeException(clsDonnee, LG_CODELANGUE, "MSB0004", "01");
+                    Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                    Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                    Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                     SL_Result.Add(Result);
                     return SL_Result[0];
                 }
@@ -366,13 +366,13 @@ namespace TontineMobile.WCF
                     try
                     {
                         clsDonnee.pvgDemarrerTransaction();
-                        SL_RESULTAT = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
-                        if (SL_RESULTAT[0].SL_RESULTAT == "FALSE")
+                        clsMiccomptewebResultats = clsTontinewebWSBLL.pvgValidationduLogin(clsDonnee, LG_CODELANGUE, SL_LOGIN, SL_MOTPASSE);
+                        if (clsMiccomptewebResultats[0].SL_RESULTAT == "FALSE")
                         {
                             clsMiccomptewebResultat Result = new clsMiccomptewebResultat();
-                            Result.SL_CODEMESSAGE = SL_RESULTAT[0].SL_CODEMESSAGE;
-                            Result.SL_RESULTAT = SL_RESULTAT[0].SL_RESULTAT;
-                            Result.SL_MESSAGE = SL_RESULTAT[0].SL_MESSAGE;
+                            Result.SL_CODEMESSAGE = clsMiccomptewebResultats[0].SL_CODEMESSAGE;
+                            Result.SL_RESULTAT = clsMiccomptewebResultats[0].SL_RESULTAT;
+                            Result.SL_MESSAGE = clsMiccomptewebResultats[0].SL_MESSAGE;
                             SL_Result.Add(Result);
                             return SL_Result[0];
                         }
