@@ -23,7 +23,6 @@ namespace TontineMobile.WCF
 
             //Premier epargnant du lot en echec
             clsMiccomptewebmotpasseoublie clsMiccomptewebmotpasseoublieEchec = null;
-            int TYPEOPERATION = 0;
             foreach (clsParametreClientdiffere clsParametreClientdiffere in Objet)
             {
 

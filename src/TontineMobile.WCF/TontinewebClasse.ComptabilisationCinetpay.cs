@@ -30,7 +30,6 @@ namespace TontineMobile.WCF
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             List<clsResultat> list = new List<clsResultat>();
             clsResultat rt = new clsResultat();
-            string TYPEOPERATION = "0001";
             List<clsMiccomptewebResultat> clsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
             #region Gestion du paramétrage.
             if (String.IsNullOrEmpty(AG_CODEAGENCE))

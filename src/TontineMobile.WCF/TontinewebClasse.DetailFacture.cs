@@ -37,7 +37,6 @@ namespace TontineMobile.WCF
             if (TYPEOPERATION == "0" || TYPEOPERATION == "5" || TYPEOPERATION == "7")
                 DT_NUMEROTRANSACTION = Guid.NewGuid().ToString();
             List<clsMiccomptewebResultat> clsMiccomptewebResultats = new List<clsMiccomptewebResultat>();
-            bool OR_BOOLEEN = false;
             if (string.IsNullOrEmpty(SL_VERSIONAPK))
             {
                 clsTontinewebWSBLL clsTontinewebWSBLL = new clsTontinewebWSBLL();

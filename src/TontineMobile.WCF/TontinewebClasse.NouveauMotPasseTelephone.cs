@@ -8,7 +8,6 @@ using TontineMobile.BOJ;
 using WEB.WSTOOLS.clsDate;
 using System.Configuration;
 using System.Data.SqlClient;
-using System.Configuration;
 
 namespace TontineMobile.WCF
 {
