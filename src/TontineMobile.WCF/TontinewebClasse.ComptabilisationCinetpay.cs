@@ -2,7 +2,6 @@ namespace TontineMobile.WCF
 {
     using System;
     using System.Configuration;
-    using System.Data;
     using System.Data.SqlClient;
     using TontineMobile.BOJ;
     using System.Collections.Generic;    
